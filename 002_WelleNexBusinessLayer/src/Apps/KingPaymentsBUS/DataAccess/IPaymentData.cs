@@ -1,0 +1,16 @@
+using System.Data;
+
+using WelleNex.BusinessLayer.Apps.KingPaymentsBUS.Class;
+
+namespace WelleNex.BusinessLayer.Apps.KingPaymentsBUS.DataAccess
+{
+    public interface IPaymentData
+    {
+        Payment GetPaymentByID(int PaymentID);
+
+        bool SavePayment(Payment payment, Invoice invoice);
+        bool DeletePayment(int PaymentID, Invoice invoice);
+
+        DataTable GetAllPayments(string InvoiceID);
+    }
+}

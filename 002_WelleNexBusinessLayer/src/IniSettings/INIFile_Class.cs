@@ -1,0 +1,6 @@
+using WelleNex.BusinessLayer.Common;
+
+namespace WelleNex.BusinessLayer.IniSettings
+{
+    public delegate void INIFileChangedHandler(object sender, INIFileEventArgs e);
+}
