@@ -425,7 +425,7 @@ namespace WelleNex.BusinessLayer.Setting
                 }
 
                 // wenn z.B.: von 10 auf 9 herunter gesetzt wird aus 1 musste eine 9 werden
-                if (n.ToString().Length < oldLength)
+                if (n.ToString().Length < oldLength && counter > 0)
                     counter++;
 
                 var result = "";
