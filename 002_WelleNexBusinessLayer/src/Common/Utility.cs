@@ -180,7 +180,7 @@ namespace WelleNex.BusinessLayer.Common
             }
         }
 
-        public static bool ColumnExistsInTable(DataTable dataTable, string columnName)
+        public static bool ColumnExistsInTable(this DataTable dataTable, string columnName)
         {
             return !(dataTable.Columns.IndexOf(columnName) == -1);
         }
