@@ -439,7 +439,7 @@ namespace WelleNex.BusinessLayer.Setting
         {
             try
             {
-                return GetDefaultText(pTextCategory, pSettingSection);
+                return GetDefaultText(pSettingSection, pTextCategory);
             }
             catch (Exception ex)
             {

@@ -975,7 +975,7 @@ namespace WelleNex.BusinessLayer.Setting
                 if (Store.Contains("VAT-" + keyVat))
                 {
                     if (string.IsNullOrEmpty(GetValue("VAT", keyVat)))
-                        value.Add(GetValue("VAT", keyVat));
+                        value.Add("0");
                     else
                         value.Add(GetValue("VAT", keyVat));
                 }
