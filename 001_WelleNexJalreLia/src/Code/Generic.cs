@@ -452,7 +452,7 @@ namespace WelleNex.JalreLia.Code
          {
             dbString = string.Format(@"{0}\{1}\{2}", @"{0}", "Daten", "briefdaten.mdb");
 
-            tmp = PublicConst.WELLENEX_APP_PATH.Substring(0, PublicConst.WELLENEX_APP_PATH.LastIndexOf(@"\"));
+            tmp = PublicConst.WELLENEX_APP_PATH.Substring(0, PublicConst.WELLENEX_APP_PATH.LastIndexOf(Path.DirectorySeparatorChar));
             tmp += @"\KingNotes";
             tmp = string.Format(dbString, tmp );
 
@@ -726,7 +726,7 @@ namespace WelleNex.JalreLia.Code
             ret = PublicConst.WELLENEX_APP_PATH;
 
          if ( Application == "KingNotes" )
-            ret = PublicConst.WELLENEX_APP_PATH.Substring(0, PublicConst.WELLENEX_APP_PATH.LastIndexOf(@"\")) + "\\KingNotes";
+            ret = PublicConst.WELLENEX_APP_PATH.Substring(0, PublicConst.WELLENEX_APP_PATH.LastIndexOf(Path.DirectorySeparatorChar)) + Path.DirectorySeparatorChar + "KingNotes";
 
          return ret;
       }

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using WelleNex.BusinessLayer.Access.Code;
-using WelleNex.BusinessLayer.SQL.Code;
 
 
 namespace WelleNex.JalreLia.Code
@@ -55,7 +54,7 @@ namespace WelleNex.JalreLia.Code
         #region Infos fuer Zip Datei
 
         public static string ZIPFileName = "WelleNex-Sicherung_" + DateTime.Now.ToString("yyyy_MM_dd") + ".zip";
-        public static string ZIPFileNameValneRia = "ValneRia-Sicherung_" + DateTime.Now.ToString("yyyy_MM_dd") + ".zip";
+        public static string ZIPFileNameKingNotes = "KingNotes-Sicherung_" + DateTime.Now.ToString("yyyy_MM_dd") + ".zip";
 
         #endregion
 
@@ -125,12 +124,12 @@ namespace WelleNex.JalreLia.Code
             // ValneRia Infos holen und in die Klasse einfügen
             foreach (string item in ExtraApplications)
             {
-                if (item == "ValneRia")
+                if (item == "KingNotes")
                 {
                     // ValneRia Verzeichnis
-                    string ValneRiaPath = PublicConst.WELLENEX_APP_PATH.Substring(0, PublicConst.WELLENEX_APP_PATH.LastIndexOf(@"\") + 1) + "ValneRia";
+                    string KingNotesPath = PublicConst.WELLENEX_APP_PATH.Substring(0, PublicConst.WELLENEX_APP_PATH.LastIndexOf(Path.DirectorySeparatorChar) + 1) + "KingNotes";
 
-                    MainInfo.ValneRiaNetworkPath = GetIniValue("ValneRiaNetwork", "Path", Path.Combine(ValneRiaPath, PublicConst.WELLENEX_INI_FILE));
+                    MainInfo.KingNotesNetworkPath = GetIniValue("KingNotesNetwork", "Path", Path.Combine(KingNotesPath, PublicConst.WELLENEX_INI_FILE));
                 }
             }
         }
@@ -148,7 +147,7 @@ namespace WelleNex.JalreLia.Code
             // Daten zum Netzwerk holen
             MainInfo.UseNetwork = NetworkInUse;
             if (MainInfo.UseNetwork)
-                MainInfo.NetworkPath = MainInfo.WelleNexDatabasePath.Replace("\\" + PublicConst.WELLENEX_DATABASE_FOLDER, "");
+                MainInfo.NetworkPath = MainInfo.WelleNexDatabasePath.Replace(Path.DirectorySeparatorChar + PublicConst.WELLENEX_DATABASE_FOLDER, "");
         }
 
         private static void SetApplicationLevel()
@@ -169,7 +168,7 @@ namespace WelleNex.JalreLia.Code
             }
             else
             {
-                PublicConst.WELLENEX_APP_PATH = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf(@"\"));
+                PublicConst.WELLENEX_APP_PATH = Application.StartupPath.Substring(0, Application.StartupPath.LastIndexOf(Path.DirectorySeparatorChar));
             }
         }
 
