@@ -88,7 +88,7 @@ namespace combit.ListLabel18.Dom
         public void SetFont(System.Drawing.Font font)
         {
             Default = "False";
-            Set("FaceName", font.Name);
+            Set("FaceName", font.OriginalFontName ?? font.Name);
             Size = font.SizeInPoints.ToString(CultureInfo.InvariantCulture);
             Bold = font.Bold ? "True" : "False";
             Set("Italic", font.Italic ? "True" : "False");
