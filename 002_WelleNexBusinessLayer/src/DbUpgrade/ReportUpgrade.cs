@@ -438,7 +438,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                                     if (tf is TableFieldRtf)
                                     {
                                         ((TableFieldRtf)tf).Contents = ((TableFieldRtf)tf).Contents.SearchAndReplaceRTF(Migration2012Values());
-                                        tf.Condition = tf.Condition.SearchAndReplaceRTF(Migration2012Values());
+                                        tf.Condition = tf.Condition.SearchAndReplace(Migration2012Values());
                                     }
                                     if (tf is TableFieldText)
                                     {
@@ -455,7 +455,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                                     if (tf is TableFieldRtf)
                                     {
                                         ((TableFieldRtf)tf).Contents = ((TableFieldRtf)tf).Contents.SearchAndReplaceRTF(Migration2012Values());
-                                        tf.Condition = tf.Condition.SearchAndReplaceRTF(Migration2012Values());
+                                        tf.Condition = tf.Condition.SearchAndReplace(Migration2012Values());
                                     }
                                     if (tf is TableFieldText)
                                     {
@@ -834,6 +834,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
             //old / new
             return new List<KeyValuePair<string, string>>() 
         {
+                                    new KeyValuePair<string, string>("SubCategory" ,"Unterkapitel"),
                                     new KeyValuePair<string, string>("Category","Kapitelname"),
                                     new KeyValuePair<string, string>("Discount" , "Rabatt"),
                                     new KeyValuePair<string, string>("PosNr" , "Positionsnummer"),
@@ -842,7 +843,6 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                                     new KeyValuePair<string, string>("ProdComment" , "Kommentar"),
                                     new KeyValuePair<string, string>("ProdPicturePath" , "Artikelbild"),
                                     new KeyValuePair<string, string>("Quantity" , "Menge"),
-                                    new KeyValuePair<string, string>("SubCategory" ,"Unterkapitel"),
                                     new KeyValuePair<string, string>("Unit" , "Einheit"),
                                     new KeyValuePair<string, string>("VatID" , "MwSt"),
                                     new KeyValuePair<string, string>("Product.Field1" , "Zusatzfeld1") ,
@@ -880,6 +880,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                                     new KeyValuePair<string, string>("MobilePhone" , "Kunde.Mobil"),
                                     new KeyValuePair<string, string>("Phone" , "Kunde.Telefon"),
                                     new KeyValuePair<string, string>("PostCode_City" , "Kunde.Plz + \" \" + Kunde.Ort"),
+		                            new KeyValuePair<string, string>("ReceiverTitel" , "Kunde.Titel"),
                                     new KeyValuePair<string, string>("Receiver" , "Kunde.Kontaktperson"),
                                     new KeyValuePair<string, string>("Salutation" , "Kunde.Anrede + \" \" + Kunde.Titel"),
                                     new KeyValuePair<string, string>("StNr" , "Kunde.Steuernummer"),
@@ -912,12 +913,13 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                                     new KeyValuePair<string, string>("AnzahlungVal" , "AnzahlungWert"),
 		                            new KeyValuePair<string, string>("PreSubject" , "Mahnung.Betreff"),
 		                            new KeyValuePair<string, string>("InvoiceDate" , "Mahnung.Rechnungsdatum"),
+		                            new KeyValuePair<string, string>("ChargeAmount" , "Mahnung.EingangsBetrag"),
+		                            new KeyValuePair<string, string>("ChargeDate" , "Mahnung.EingangsDatum"),
 		                            new KeyValuePair<string, string>("Amount" , "Mahnung.OffenerBetrag"),
 		                            new KeyValuePair<string, string>("Charge" , "Mahnung.Mahnspesen"),
 		                            new KeyValuePair<string, string>("ExtraTextCaption" ,"ExtraTextTitel"),
 		                            new KeyValuePair<string, string>("ExtraTextValue" , "ExtraText"),
 		                            new KeyValuePair<string, string>("Outstanding" ,"Mahnung.Rechnungsbetrag"),
-		                            new KeyValuePair<string, string>("ReceiverTitel" , "Kunde.Titel"),
 		                            new KeyValuePair<string, string>("ShowExpiryDate" , "ZeigeFaelligkeitsDatum"),
 		                            new KeyValuePair<string, string>("ShowLogo" , "ZeigeLogo"),
 		                            new KeyValuePair<string, string>("Subject" , "Betreff"),
@@ -927,8 +929,6 @@ namespace WelleNex.BusinessLayer.DbUpgrade
 		                            new KeyValuePair<string, string>("txtExpiryDate" , "Fällig am: "),
 		                            new KeyValuePair<string, string>("UIDNr" , "Kunde.UID"),
 		                            new KeyValuePair<string, string>("valExpiryDate" , "FaelligkeitsDatum"),
-		                            new KeyValuePair<string, string>("ChargeAmount" , "Mahnung.EingangsBetrag"),
-		                            new KeyValuePair<string, string>("ChargeDate" , "Mahnung.EingangsDatum"),
 		                            new KeyValuePair<string,string>("TotPrice" , "Summe"),
 		                            new KeyValuePair<string,string>("CurSymbol" , "Waehrung"),
 		                            new KeyValuePair<string,string>("Price", "Einzelpreis"),
