@@ -143,7 +143,7 @@ namespace WelleNex.BusinessLayer.LLDomApi
         {
             string fileText;
 
-            fileText = File.ReadAllText(file, System.Text.Encoding.Default);
+            fileText = File.ReadAllText(file, System.Text.Encoding.GetEncoding("iso-8859-1"));
 
             if (!fileText.Contains(key))
                 return false;
@@ -153,7 +153,7 @@ namespace WelleNex.BusinessLayer.LLDomApi
             int endIndex = fileText.IndexOf(endPoint, startIndex) + 1;
             fileText = fileText.Remove(startIndex, endIndex - startIndex);
 
-            File.WriteAllText(file, fileText, System.Text.Encoding.Default);
+            File.WriteAllText(file, fileText, System.Text.Encoding.GetEncoding("iso-8859-1"));
 
             return true;
         }
