@@ -106,7 +106,7 @@ namespace WelleNex.BusinessLayer.Product
             {
                 DocumentItem td = new DocumentItem();
                 List<DocumentItem> tempList = documentItems.Cast<DocumentItem>().Where(i => i.ProductID == id).ToList<DocumentItem>();
-                td = tempList[0];
+                td.ProductID = id; td.Quantitiy = tempList[0].Quantitiy;
 
                 for (int i = 1; i < tempList.Count; i++)
                     td.Quantitiy += tempList[i].Quantitiy;

@@ -249,7 +249,7 @@ namespace WelleNex.BusinessLayer.Product
                                             "WHERE [ID]={3}",
                                                 pro.Wareneingang_ID,
                                                 pro.Produkt_ID,
-                                                pro.Menge,
+                                                pro.Menge.CleanSql(),
                                                 pro.ID
                                                  );
 
@@ -298,10 +298,10 @@ namespace WelleNex.BusinessLayer.Product
         {
             string strsql = String.Format("INSERT INTO WareneingangProdukte " +
                                                         "([Wareneingang_ID],[Produkt_ID],[Menge]) " +
-                                                        "VALUES ({0},'{1}','{2}');",
+                                                        "VALUES ({0},'{1}',{2});",
                                                         pro.Wareneingang_ID,
                                                         pro.Produkt_ID,
-                                                        pro.Menge
+                                                        pro.Menge.CleanSql()
                                                         );
 
             return ExecuteTransactionNonQuery(strsql);
