@@ -330,13 +330,14 @@ namespace WelleNex.BusinessLayer.Teamwork
                     string connStr = OpenConnection();
                     BeginTrans();
 
-                    string sql = "ALTER TABLE " + TABLE_NAME + " ADD COLUMN [Bill_ID] long [NOT NULL]"; 
+                    string sql = "ALTER TABLE " + TABLE_NAME + " ADD COLUMN [Bill_ID] long"; 
                     ExecuteTransactionNonQuery(sql);
 
                     sql = "update " + TABLE_NAME + " set [Bill_ID]=-1";
                     ExecuteTransactionNonQuery(sql);
 
                     CommitTrans();
+                    table.Columns.Add(new DataColumn("Bill_ID", typeof(int)) { DefaultValue = -1 });
                 }
                 catch
                 {
