@@ -429,7 +429,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
                         try
                         {
-                            access = new TeamworkCategoryAccess(ConnString);
+                            access = new TeamworkCategoryAccess(CommonCode.FullPathDataSource);
                             entry.Category = access.get(category_id);
                         }
                         finally
@@ -443,7 +443,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
                         try
                         {
-                           sol = new TeamworkSolutionAccess(ConnString);
+                           sol = new TeamworkSolutionAccess(CommonCode.FullPathDataSource);
                            entry.Solutions = sol.get_entry_solutions(entry.ID);
                         }
                         finally
@@ -457,7 +457,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
                         try
                         {
-                            z = new TeamZuordnungAccess(ConnString);
+                            z = new TeamZuordnungAccess(CommonCode.FullPathDataSource);
                             entry.Communitys = z.get(entry.ID);
                         }
                         finally
