@@ -9,5 +9,14 @@ namespace WelleNex.BusinessLayer.Document
         public int ProductID { get; set; }
 
         public decimal Quantitiy { get; set; }
+
+        /// <summary> Einzelpreis netto </summary>
+        public decimal Price { get; set; }
+
+        /// <summary> Rabatt in Prozent </summary>
+        public decimal DiscountPercent { get; set; }
+
+        /// <summary> MwSt in Prozent </summary>
+        public decimal VatPercent { get; set; }
     }
 }

@@ -1,4 +1,3 @@
-using ComponentFactory.Krypton.Toolkit;
 
 namespace WelleNex.BusinessLayer.DocumentStatus
 {

@@ -7,9 +7,6 @@ using WelleNex.BusinessLayer.Access.Code;
 
 using System.Collections;
 using WelleNex.BusinessLayer.Common;
-using WelleNex.BusinessLayer.Config;
-using WelleNex.BusinessLayer.Finances.Logic;
-using WelleNex.BusinessLayer.TeamWork.Logic;
 using WelleNex.BusinessLayer.Teamwork;
 
 #endregion

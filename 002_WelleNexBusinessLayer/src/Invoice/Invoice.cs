@@ -106,7 +106,7 @@ namespace WelleNex.BusinessLayer.Invoice
                 foreach (DataRow item in payments.Rows)
                 {
                     value += Convert.ToDecimal(item["Betrag"].ToString());
-                    value += Convert.ToDecimal(item["Skonto"]);
+                    value += item["Skonto"].DBNullDecimal();
                 }
 
                 this.OffenerBetrag = this.Brutto - value;
