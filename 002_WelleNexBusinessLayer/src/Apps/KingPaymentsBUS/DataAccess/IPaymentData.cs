@@ -4,6 +4,7 @@ using WelleNex.BusinessLayer.Apps.KingPaymentsBUS.Class;
 
 namespace WelleNex.BusinessLayer.Apps.KingPaymentsBUS.DataAccess
 {
+    using Invoice = WelleNex.BusinessLayer.Apps.KingPaymentsBUS.Class.Invoice;
     public interface IPaymentData
     {
         Payment GetPaymentByID(int PaymentID);

@@ -5,7 +5,9 @@ using WelleNex.BusinessLayer.Access.Code;
 
 namespace WelleNex.BusinessLayer.Apps.KingPaymentsBUS.DataAccess
 {
-    public class InvoiceDataDefaultImpl
+    using Invoice = WelleNex.BusinessLayer.Apps.KingPaymentsBUS.Class.Invoice;
+
+    public class InvoiceDataDefaultImpl : IInvoiceData
     {
         #region private / protected stuff 
 
@@ -54,6 +56,65 @@ namespace WelleNex.BusinessLayer.Apps.KingPaymentsBUS.DataAccess
             }
 
             return Result;
+        }
+
+        /// <summary>
+        /// Schreibt offenen Betrag und Status der Rechnung; liefert die Anzahl geänderter Zeilen
+        /// </summary>
+        public int UpdateInvoice(Invoice invoice)
+        {
+            string SQLString = "UPDATE Invoices SET OffeneBetrag = " + invoice.OffeneBetrag.CleanSql() +
+                               ", Stat = '" + invoice.Stat.CleanSql() + "' WHERE ID = " + invoice.ID;
+
+            try
+            {
+                OpenConnection();
+
+                return LowDA.ExecuteNonQuery(SQLString);
+            }
+            catch (Exception ex)
+            {
+                PublicCode.WriteErrorLog(ex.Message, ModulName, "UpdateInvoice");
+                throw new Exception(ex.Message);
+            }
+            finally
+            {
+                LowDA.CloseConnection();
+            }
+        }
+
+        /// <summary>
+        /// Zahlungsstand einer Rechnung; null, wenn es die ID nicht gibt
+        /// </summary>
+        public Invoice GetInvoiceByID(int InvoiceID)
+        {
+            string SQLString = "SELECT ID, GesamtBetrag, OffeneBetrag, Stat FROM Invoices WHERE ID = " + InvoiceID;
+
+            try
+            {
+                OpenConnection();
+
+                DataTable Result = LowDA.GetDataTable(SQLString);
+                if (Result.Rows.Count == 0) return null;
+
+                DataRow Row = Result.Rows[0];
+                return new Invoice
+                {
+                    ID = Row["ID"].DBNullInt32(),
+                    GesamtBetrag = Row["GesamtBetrag"].DBNullDecimal(),
+                    OffeneBetrag = Row["OffeneBetrag"].DBNullDecimal(),
+                    Stat = Row["Stat"].DBNullStr()
+                };
+            }
+            catch (Exception ex)
+            {
+                PublicCode.WriteErrorLog(ex.Message, ModulName, "GetInvoiceByID");
+                throw new Exception(ex.Message);
+            }
+            finally
+            {
+                LowDA.CloseConnection();
+            }
         }
 
         #endregion
