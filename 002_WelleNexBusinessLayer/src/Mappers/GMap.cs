@@ -181,6 +181,7 @@ namespace WelleNex.BusinessLayer.Mappers
                 VatVersand = pPreiseAreNetto ? VersandkostenProduct.Betrag * VersandkostenProduct.ProdMwSt / 100 : VersandkostenProduct.Summe / (VersandkostenProduct.ProdMwSt + 100) * VersandkostenProduct.ProdMwSt;
             }
             amounts.TotalVat = pDokumentRechnungC.TotMwst + VatVersand;
+            amounts.TotalAmount += VatVersand;
             if (CommonCode.ApplicationCountrySetting.CultureName == "de-CH" && CommonCode.SettingsCache.GetValue("Extra", "Round5", false))
             {
                 amounts.TotalPrice = Math.Round(amounts.TotalPrice * 20, MidpointRounding.AwayFromZero) / 2 / 10;
