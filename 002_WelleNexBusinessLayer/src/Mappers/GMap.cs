@@ -186,6 +186,7 @@ namespace WelleNex.BusinessLayer.Mappers
             {
                 amounts.TotalPrice = Math.Round(amounts.TotalPrice * 20, MidpointRounding.AwayFromZero) / 2 / 10;
                 amounts.TotalVat = Math.Round(amounts.TotalVat * 20, MidpointRounding.AwayFromZero) / 2 / 10;
+                amounts.TotalAmount = Math.Round(amounts.TotalAmount * 20, MidpointRounding.AwayFromZero) / 2 / 10;
             }
             else
             {
