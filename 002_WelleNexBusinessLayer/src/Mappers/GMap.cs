@@ -1037,9 +1037,9 @@ namespace WelleNex.BusinessLayer.Mappers
             }
             if (CommonCode.ApplicationCountrySetting.CultureName == "de-CH" && CommonCode.SettingsCache.GetValue("Extra", "Round5", false))
             {
-                summen.TotalAmount = (Math.Round(summen.TotalAmount * 20) / 2) / 10;
-                summen.TotalPrice = (Math.Round(summen.TotalPrice * 20) / 2) / 10;
-                summen.TotalDiscount = (Math.Round(summen.TotalDiscount * 20) / 2) / 10;
+                summen.TotalAmount = (Math.Round(summen.TotalAmount * 20, MidpointRounding.AwayFromZero) / 2) / 10;
+                summen.TotalPrice = (Math.Round(summen.TotalPrice * 20, MidpointRounding.AwayFromZero) / 2) / 10;
+                summen.TotalDiscount = (Math.Round(summen.TotalDiscount * 20, MidpointRounding.AwayFromZero) / 2) / 10;
                 summen.TotalVat =  summen.TotalAmount - (summen.TotalPrice-summen.TotalDiscount);
             }
             return summen;
