@@ -1114,6 +1114,14 @@ namespace WelleNex.BusinessLayer.Mappers
                         pVariablesData["TaxSumme2"] = FormatNumber(VatSum2);
                         pVariablesData["txtTax2"] = DocAmounts.VatInfo[1].Percent + "";
                         pVariablesData["valTax2"] = FormatNumber(DocAmounts.VatInfo[1].Value);
+
+                        if (DocAmounts.VatInfo.Count > 2)
+                        {
+                            VatSum3 = DocAmounts.VatInfo[2].FromAmount;
+                            pVariablesData["TaxSumme3"] = FormatNumber(VatSum3);
+                            pVariablesData["txtTax3"] = DocAmounts.VatInfo[2].Percent + "";
+                            pVariablesData["valTax3"] = FormatNumber(DocAmounts.VatInfo[2].Value);
+                        }
                     }
                    
                 }
