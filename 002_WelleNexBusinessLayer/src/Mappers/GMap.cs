@@ -521,7 +521,7 @@ namespace WelleNex.BusinessLayer.Mappers
             pVariablesData["Salutation"] = pDokumentGutschrift.Anrede ?? "";
             pVariablesData["Company"] = pDokumentGutschrift.KundenName.ForLL() ?? "";
             pVariablesData["Receiver"] = pDokumentGutschrift.Kontaktperson ?? "";
-            pVariablesData["Address"] = pDokumentGutschrift.Adresse ?? "";
+            pVariablesData["Address"] = pDokumentGutschrift.Adresse.ForLL() ?? "";
             pVariablesData["PostCode_City"] = (pDokumentGutschrift.Plz + " " + pDokumentGutschrift.Ort).ForLL() ?? "";
             pVariablesData["Country"] = pDokumentGutschrift.Land ?? "";
             pVariablesData["UIDNr"] = pDokumentGutschrift.UID ?? "";
