@@ -11,6 +11,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
 
     using WelleNex.BusinessLayer.Access.Classes;
     using WelleNex.BusinessLayer.Access.Dal;
+    using WelleNex.BusinessLayer.Apps.KingPaymentsBUS.DataAccess;
     using WelleNex.BusinessLayer.Common;
     using WelleNex.BusinessLayer.Invoice;
     using WelleNex.BusinessLayer.Teamwork;

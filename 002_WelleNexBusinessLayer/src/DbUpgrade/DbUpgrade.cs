@@ -4,7 +4,7 @@ using System.Data.OleDb;
 using System.IO;
 using System.Windows.Forms;
 using System.Data;
-using WelleNex.BusinessLayer.Common.CommonCode;
+using static WelleNex.BusinessLayer.Common.CommonCode;
 using WelleNex.BusinessLayer.Common;
 
 namespace WelleNex.BusinessLayer.DbUpgrade

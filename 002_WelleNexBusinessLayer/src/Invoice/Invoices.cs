@@ -104,6 +104,8 @@ namespace WelleNex.BusinessLayer.Invoice
     /// <summary> Eine Position einer Rechnung (Tabelle InRptDetails) </summary>
     public class InRptDetails
     {
+        public int ID { get; set; }
+
         /// <summary> Produkt; -10 Versandkosten, -20 Rabatt, -30 Abschlag </summary>
         public int ProdID { get; set; }
 

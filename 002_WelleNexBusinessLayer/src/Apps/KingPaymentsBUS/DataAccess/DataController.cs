@@ -1,3 +1,5 @@
+using WelleNex.BusinessLayer.Generic;
+
 namespace WelleNex.BusinessLayer.Apps.KingPaymentsBUS.DataAccess
 {
     public class DataController
@@ -10,6 +12,11 @@ namespace WelleNex.BusinessLayer.Apps.KingPaymentsBUS.DataAccess
         private InvoiceManager _InvoiceMan;
         private OutstandingPaymentManager _OutstandingPaymentMan;
         private PaymentManager _PaymentMan;
+        private GenericManager _GenericMan;
+
+        public DataController()
+        {
+        }
 
         public DataController(string dataAccessComponent, string dataSource)
         {
@@ -26,6 +33,17 @@ namespace WelleNex.BusinessLayer.Apps.KingPaymentsBUS.DataAccess
         {
             get { return _PaymentMan; }
             set { _PaymentMan = value; }
+        }
+
+        public GenericManager GenericMan
+        {
+            get { return _GenericMan; }
+            set { _GenericMan = value; }
+        }
+
+        public void InitGenericManager(string dataSource)
+        {
+            _GenericMan = new GenericManager(GetDefaultConnectionString(dataSource));
         }
 
         public OutstandingPaymentManager OutstandingPaymentMan
