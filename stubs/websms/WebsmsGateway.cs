@@ -8,7 +8,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
-using System.Web;
 
 namespace WebsmsToolkitCS.Gateway
 {
@@ -68,8 +67,11 @@ namespace WebsmsToolkitCS.Gateway
             string body;
             using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
                 body = reader.ReadToEnd();
-            var form = HttpUtility.ParseQueryString(body);
-            string recipient = form["recipient"] ?? "", text = form["text"] ?? "";
+            // form "name=value&..." parsed here: System.Web would replace the host's configuration under Mono
+            var form = body.Split('&').Select(f => f.Split(new[] { '=' }, 2)).Where(f => f.Length == 2)
+                .ToDictionary(f => f[0], f => Uri.UnescapeDataString(f[1].Replace('+', ' ')));
+            Func<string, string> field = name => form.ContainsKey(name) ? form[name] : "";
+            string recipient = field("recipient"), text = field("text");
             status = 400;
             if (recipient.Length < 8 || recipient.Length > 15 || !recipient.All(char.IsDigit))
                 return "invalid recipient";
@@ -77,7 +79,7 @@ namespace WebsmsToolkitCS.Gateway
             int parts = (text.Length + 159) / 160;
             status = 402;
             if (account.Credit < parts) return "not enough credit";
-            if (form["test"] != "true") account.Credit -= parts;
+            if (field("test") != "true") account.Credit -= parts;
             status = 200;
             return "accepted, parts=" + parts;
         }
