@@ -1,0 +1,8 @@
+CREATE TABLE Settings ([Section] text(255), [Key] text(255), [Val] memo)
+CREATE TABLE DokumentAuftrag (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, [Betreff] text(255))
+CREATE TABLE StandardTexts (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, [Category] text(255), [Key] text(255), [Val] memo)
+CREATE TABLE Lists (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, [Section] text(255), [Val] text(255))
+CREATE TABLE InRptHeads ([Betreff] text(255))
+CREATE TABLE OffRptHeads ([Betreff] text(255))
+CREATE TABLE DokumentLieferschein ([Betreff] text(255))
+CREATE TABLE DokumentGutschrift ([Betreff] text(255))
