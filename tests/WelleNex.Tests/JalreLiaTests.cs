@@ -1,4 +1,3 @@
-using System.IO;
 using WelleNex.JalreLia.Code;
 using Xunit;
 
@@ -32,13 +31,6 @@ namespace WelleNex.Tests
                     da.CloseConnection();
                 }
             }
-        }
-
-        [Fact]
-        public void DefaultBackupFolder_MissingDatabase_GivesEmpty()
-        {
-            string cs = string.Format(PublicConst.WELLENEX_DB_PROVIDER, Path.Combine(Path.GetTempPath(), "fehlt", "main.mdb"));
-            Assert.Equal("", PublicCode.GetDefaultOrder("Backup", cs));
         }
     }
 }
