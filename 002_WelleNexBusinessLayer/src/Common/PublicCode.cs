@@ -15,7 +15,7 @@ namespace WelleNex.BusinessLayer.Common
         {
             string logMessage =
                 string.Format("{0} | {1} | {2} | {3} | {4}", Application.ProductVersion, DateTime.Now, Message, Modul, Function);
-            string fullFilePath  = Path.Combine(CommonCode.WELLENEX_LOGFILES_FOLDER, "log.txt");
+            string fullFilePath  = CommonCode.WELLENEX_LOGFILES_FOLDER + Path.DirectorySeparatorChar + "log.txt";
             try
             {
                 File.AppendAllText(fullFilePath, logMessage + Environment.NewLine);
