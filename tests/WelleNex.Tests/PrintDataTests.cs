@@ -189,9 +189,12 @@ namespace WelleNex.Tests
 
             Assert.Equal("1", v["IsDeliveryReceipt"]);
             Assert.Equal(N(5m), v["valVersandkosten"]);
-            Assert.Equal(N(39.5m), v["valTaxSum"]);
-            Assert.Equal(N(259.5m), v["valTotalPrice"]);
+            AssertTotals(v, 220m);
             Assert.Equal(2, t.Rows.Count);
+
+            // net after the item discount also with gross prices (it printed 240.00 net, 244.00 gross)
+            GMap.MapDokumenLieferschein(doc, out v, out t, false);
+            AssertTotals(v, 220m);
         }
 
         [Fact]

@@ -660,6 +660,7 @@ namespace WelleNex.BusinessLayer.Mappers
             DocumentAmounts amounts = ReadInputData(pFieldsData, pPreiseAreNetto);
 
             pFieldsData = FillFromDokumentLieferschein(pDokumentLieferschein, pPreiseAreNetto, true);
+            amounts.TotalPrice = amounts.TotalAmount - amounts.TotalVat;
             FillContainer(ref pVariablesData, pFieldsData, amounts);
         }
 
