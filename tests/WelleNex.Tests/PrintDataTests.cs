@@ -35,10 +35,6 @@ namespace WelleNex.Tests
 
         public PrintDataTests()
         {
-            // tables of other areas that main.sql does not hold yet (settings cache, payments)
-            Ensure("StandardTexts", "CREATE TABLE StandardTexts (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, [Category] text(255), [Key] text(255), [Val] memo)");
-            Ensure("Lists", "CREATE TABLE Lists (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, [Section] text(255), [Val] text(255))");
-            Ensure("Payments", "CREATE TABLE Payments (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, REID long, Datum DATETIME, Betrag decimal(24,6), Skonto decimal(24,6), Bemerkungen text(255))");
             db.Execute("INSERT INTO Customers (Nummer, Firma, Steuernummer, Telefon) VALUES ('K-1', 'Kunde GmbH', '12/345', '01 234')",
                 "INSERT INTO Payments (REID, Datum, Betrag, Skonto, Bemerkungen) VALUES (7, #3/1/2024#, 100, NULL, 'Anzahlung')",
                 "INSERT INTO Payments (REID, Datum, Betrag, Skonto, Bemerkungen) VALUES (7, #3/10/2024#, 50, 2, 'Rate')",
@@ -48,14 +44,6 @@ namespace WelleNex.Tests
         }
 
         public void Dispose() { db.Dispose(); }
-
-        void Ensure(string table, string ddl)
-        {
-            var da = db.Open();
-            bool exists = da.table_exist(table);
-            da.CloseConnection();
-            if (!exists) db.Execute(ddl);
-        }
 
         void Setting(string section, string key, string val)
         {
