@@ -34,25 +34,25 @@ namespace WelleNex.BusinessLayer.DbUpgrade
 
         private void SetNewNetworkDB(string pNewNetworkDB)
         {
-            string settingsFile = Application.StartupPath + @"\settings.ini";
+            string settingsFile = Path.Combine(Application.StartupPath, "settings.ini");
             bool full = Utility.WriteIniValue("Network", "InUse", "1", settingsFile);
-            bool path = Utility.WriteIniValue("Network", "Path", pNewNetworkDB.Replace(@"\database\main.mdb", ""), settingsFile);
+            bool path = Utility.WriteIniValue("Network", "Path", pNewNetworkDB.Replace(@"\database\main.mdb".Replace('\\', Path.DirectorySeparatorChar), ""), settingsFile);
 
         }
 
         private string GetOldNetworkDB(string pOldPath)
         {
-            string iniFile = Path.Combine(pOldPath.Replace(@"database\main.mdb", ""), "settings.ini");
+            string iniFile = Path.Combine(pOldPath.Replace(@"database\main.mdb".Replace('\\', Path.DirectorySeparatorChar), ""), "settings.ini");
             string full=Utility.GetIniValue("Network", "InUse", iniFile);
             string path = Utility.GetIniValue("Network", "Path", iniFile);
 
-            return full.Trim() == "1" ? path + @"\database\main.mdb" : null;
+            return full.Trim() == "1" ? Path.Combine(path, "database", "main.mdb") : null;
         }
 
         public static bool DoQueryJob(string pDbPathOld, string pDbPathNew)
         {
             string newDbPath = pDbPathNew;
-            string oldListDir = Path.Combine(pDbPathOld.Replace(@"\database\main.mdb", ""), "list");
+            string oldListDir = Path.Combine(pDbPathOld.Replace(@"\database\main.mdb".Replace('\\', Path.DirectorySeparatorChar), ""), "list");
             string queryFile = Path.Combine(Application.StartupPath, "querys.sql");
             string employeeSetFile = Path.Combine(oldListDir, "Employee.set");
             string[] listFiles = new string[] { Path.Combine(oldListDir, "CustCountry.set"), Path.Combine(oldListDir, "CustGroup.set"), Path.Combine(oldListDir, "CustSalutation.set"), Path.Combine(oldListDir, "ProdGroup.set"), Path.Combine(oldListDir, "ProdUnit.set") };
