@@ -181,10 +181,12 @@ namespace WelleNex.BusinessLayer.Mappers
                 VatVersand = pPreiseAreNetto ? VersandkostenProduct.Betrag * VersandkostenProduct.ProdMwSt / 100 : VersandkostenProduct.Summe / (VersandkostenProduct.ProdMwSt + 100) * VersandkostenProduct.ProdMwSt;
             }
             amounts.TotalVat = pDokumentRechnungC.TotMwst + VatVersand;
+            amounts.TotalAmount += VatVersand;
             if (CommonCode.ApplicationCountrySetting.CultureName == "de-CH" && CommonCode.SettingsCache.GetValue("Extra", "Round5", false))
             {
                 amounts.TotalPrice = Math.Round(amounts.TotalPrice * 20, MidpointRounding.AwayFromZero) / 2 / 10;
                 amounts.TotalVat = Math.Round(amounts.TotalVat * 20, MidpointRounding.AwayFromZero) / 2 / 10;
+                amounts.TotalAmount = Math.Round(amounts.TotalAmount * 20, MidpointRounding.AwayFromZero) / 2 / 10;
             }
             else
             {
@@ -519,7 +521,7 @@ namespace WelleNex.BusinessLayer.Mappers
             pVariablesData["Salutation"] = pDokumentGutschrift.Anrede ?? "";
             pVariablesData["Company"] = pDokumentGutschrift.KundenName.ForLL() ?? "";
             pVariablesData["Receiver"] = pDokumentGutschrift.Kontaktperson ?? "";
-            pVariablesData["Address"] = pDokumentGutschrift.Adresse ?? "";
+            pVariablesData["Address"] = pDokumentGutschrift.Adresse.ForLL() ?? "";
             pVariablesData["PostCode_City"] = (pDokumentGutschrift.Plz + " " + pDokumentGutschrift.Ort).ForLL() ?? "";
             pVariablesData["Country"] = pDokumentGutschrift.Land ?? "";
             pVariablesData["UIDNr"] = pDokumentGutschrift.UID ?? "";
@@ -658,6 +660,7 @@ namespace WelleNex.BusinessLayer.Mappers
             DocumentAmounts amounts = ReadInputData(pFieldsData, pPreiseAreNetto);
 
             pFieldsData = FillFromDokumentLieferschein(pDokumentLieferschein, pPreiseAreNetto, true);
+            amounts.TotalPrice = amounts.TotalAmount - amounts.TotalVat;
             FillContainer(ref pVariablesData, pFieldsData, amounts);
         }
 
@@ -1035,9 +1038,9 @@ namespace WelleNex.BusinessLayer.Mappers
             }
             if (CommonCode.ApplicationCountrySetting.CultureName == "de-CH" && CommonCode.SettingsCache.GetValue("Extra", "Round5", false))
             {
-                summen.TotalAmount = (Math.Round(summen.TotalAmount * 20) / 2) / 10;
-                summen.TotalPrice = (Math.Round(summen.TotalPrice * 20) / 2) / 10;
-                summen.TotalDiscount = (Math.Round(summen.TotalDiscount * 20) / 2) / 10;
+                summen.TotalAmount = (Math.Round(summen.TotalAmount * 20, MidpointRounding.AwayFromZero) / 2) / 10;
+                summen.TotalPrice = (Math.Round(summen.TotalPrice * 20, MidpointRounding.AwayFromZero) / 2) / 10;
+                summen.TotalDiscount = (Math.Round(summen.TotalDiscount * 20, MidpointRounding.AwayFromZero) / 2) / 10;
                 summen.TotalVat =  summen.TotalAmount - (summen.TotalPrice-summen.TotalDiscount);
             }
             return summen;
@@ -1112,6 +1115,14 @@ namespace WelleNex.BusinessLayer.Mappers
                         pVariablesData["TaxSumme2"] = FormatNumber(VatSum2);
                         pVariablesData["txtTax2"] = DocAmounts.VatInfo[1].Percent + "";
                         pVariablesData["valTax2"] = FormatNumber(DocAmounts.VatInfo[1].Value);
+
+                        if (DocAmounts.VatInfo.Count > 2)
+                        {
+                            VatSum3 = DocAmounts.VatInfo[2].FromAmount;
+                            pVariablesData["TaxSumme3"] = FormatNumber(VatSum3);
+                            pVariablesData["txtTax3"] = DocAmounts.VatInfo[2].Percent + "";
+                            pVariablesData["valTax3"] = FormatNumber(DocAmounts.VatInfo[2].Value);
+                        }
                     }
                    
                 }
