@@ -3,6 +3,8 @@ namespace WelleNex.BusinessLayer.Customer
     /// <summary> Ein Kunde (Tabelle Customers) </summary>
     public class Customer
     {
+        public int ID { get; set; }
+
         public string Nummer { get; set; }
 
         public string Salutation { get; set; }

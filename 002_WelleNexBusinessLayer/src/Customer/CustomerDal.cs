@@ -20,6 +20,7 @@ namespace WelleNex.BusinessLayer.Customer
                 DataRow row = dt.Rows[0];
                 return new Customer
                 {
+                    ID = row["ID"].DBNullInt32(),
                     Nummer = row["Nummer"].DBNullStr(),
                     Salutation = row["Anrede"].DBNullStr(),
                     Company = row["Firma"].DBNullStr(),
