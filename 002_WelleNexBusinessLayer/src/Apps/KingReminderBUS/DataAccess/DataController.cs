@@ -456,7 +456,7 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
             {
                 //Datatable-be
                 DataRow dataset = ReminderLogsDataTable.NewRow();
-                DataRow RowBase = OutstandingPaymentsDataTable.Rows.OfType<DataRow>().Where(r => int.Parse(r["InvoiceID"].ToString()) == log.RechnungID).First();
+                DataRow RowBase = OutstandingPaymentsDataTable.Rows.OfType<DataRow>().Where(r => int.Parse(r["InvoiceID"].ToString()) == log.RechnungID).FirstOrDefault();
 
                 dataset["REID"] = log.RechnungID;
                 dataset["KundeID"] = log.KundeID;
@@ -469,7 +469,7 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
                 dataset["Versandtyp"] = log.Versandtyp;
                 dataset["Status"] = log.Status;
                 dataset["ID"] = LogID;
-                dataset["KundeName"] = RowBase["InvoiceKundeName"];
+                dataset["KundeName"] = RowBase?["InvoiceKundeName"] ?? DBNull.Value;
 
                 ReminderLogsDataTable.Rows.Add(dataset);
             }
@@ -603,7 +603,7 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
             if (cacheCustomer == null)
             {
                 cust = CustomerMan.GetCustomerByID(id);
-                Customers.Add(cust);
+                if (cust != null) Customers.Add(cust);
             }
             return cust ?? cacheCustomer;
 
