@@ -148,7 +148,6 @@ namespace WelleNex.Tests
             using (var db = Version0Database(errors, out updater))
             {
                 db.Execute("INSERT INTO Settings ([Section],[Key],[Val]) VALUES ('Database','Version','5')",
-                           "ALTER TABLE InRptDetails ADD COLUMN Summe currency",
                            "INSERT INTO Invoices (ReNr) VALUES (1)",
                            "INSERT INTO InRptDetails (REID, Summe) VALUES (1, 100)",
                            "INSERT INTO InRptDetails (REID, Summe) VALUES (1, 250)",
@@ -190,8 +189,8 @@ namespace WelleNex.Tests
             using (var db = new TestDatabase())
             {
                 string mdb = Create(Path.Combine(db.Folder, "Database", "main.mdb"), Layout2010);
-                Directory.CreateDirectory(Path.Combine(db.Folder, "Database", "Bilder"));
-                File.WriteAllBytes(Path.Combine(db.Folder, "Database", "Bilder", "logo.png"), new byte[] { 1, 2, 3 });
+                Directory.CreateDirectory(Path.Combine(db.Folder, "Artikelbilder"));
+                File.WriteAllBytes(Path.Combine(db.Folder, "Artikelbilder", "logo.png"), new byte[] { 1, 2, 3 });
 
                 RunProgram(Path.Combine(db.Folder, "Programm"), "online", mdb);
 

@@ -10,7 +10,7 @@ CREATE TABLE Products (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, [StockTot] 
 CREATE TABLE Invoices (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, [ReNr] long, [KundeID] long, [KundeName] text(255), [Stat] text(1), [MahnStatus] long, [NextMahnDatum] DATETIME, [GesSumNetto] currency, [TotMwst] currency, [GesamtBetrag] currency, [OffeneBetrag] currency, Wiederholung DATETIME, WiederholungStatus long)
 CREATE TABLE Payments (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, [REID] long, [Datum] DATETIME, [Betrag] currency, [Skonto] currency, [Bemerkungen] memo)
 CREATE TABLE Customers (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, [Nummer] text(255), [Anrede] text(255), [Firma] text(255), [Kontaktperson] text(255), [Adresse] memo, [Plz] text(50), [Ort] text(255), [Land] text(255), [UID] text(50), [LieferAdresse] memo, [Steuernummer] text(255), [Email] text(255), [Telefon] text(255), [Fax] text(255), [TelefonPrivat] text(255), [Mobil] text(255))
-CREATE TABLE InRptDetails (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, REID long, ProdID long, Menge decimal(24,6), Betrag currency, ProdMwSt decimal(24,6), PerRabatt decimal(24,6))
+CREATE TABLE InRptDetails (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, REID long, ProdID long, Menge decimal(24,6), Betrag currency, ProdMwSt decimal(24,6), PerRabatt decimal(24,6), Summe currency)
 CREATE TABLE InRepetitions (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, REID long, BisGesamt integer, TotWiederholung long, [Max] long, DatumBis DATETIME)
 CREATE TABLE Offers (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, Stat text(10))
 CREATE TABLE OffRptDetails (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, KVID long, ProdID long, Menge decimal(24,6), Betrag currency, ProdMwSt decimal(24,6), PerRabatt decimal(24,6))

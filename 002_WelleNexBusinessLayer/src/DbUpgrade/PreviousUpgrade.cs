@@ -11,12 +11,12 @@ namespace WelleNex.BusinessLayer.DbUpgrade
         private const string CONNECTION_STRING = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Persist Security Info=False";
 
         /// <summary>
-        /// Übernimmt die Bilddateien aus dem Ordner "Bilder" neben der Datenbank in die Tabelle Bilder (Name, Bild),
+        /// Übernimmt die Bilddateien aus dem Ordner "Artikelbilder" der Installation (neben dem Ordner Database) in die Tabelle Bilder (Name, Bild),
         /// damit die Online-Datenbank sie selbst enthält; legt die Tabelle an, wenn es sie noch nicht gibt.
         /// </summary>
         public static void import_db_images(string mdbPath)
         {
-            string folder = Path.Combine(Path.GetDirectoryName(mdbPath), "Bilder");
+            string folder = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(mdbPath)), "Artikelbilder");
             if (!Directory.Exists(folder))
                 return;
 
