@@ -103,12 +103,24 @@ namespace C1.C1Zip
             string[] parts = path.Split(separators);
             string name = string.Join("/", parts.Skip(Math.Max(0, parts.Length - pathLevels - 1)));
 
+            // an entry of the same name is replaced
+            ZipArchiveEntry existing = _archive.GetEntry(Directory.Exists(path) ? name + "/" : name);
+            if (existing != null)
+                existing.Delete();
+
             if (Directory.Exists(path))
                 _archive.CreateEntry(name + "/");
             else
                 _archive.CreateEntryFromFile(path, name);
 
             _owner.OnProgress();
+        }
+
+        /// <summary>True when the zip file holds an entry of that name.</summary>
+        public bool Contains(string entryName)
+        {
+            string name = entryName.Replace('\\', '/');
+            return _archive.Entries.Any(e => string.Equals(e.FullName, name, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>Extracts the entry to the destination file.</summary>

@@ -121,7 +121,8 @@ namespace WelleNex.JalreLia.Code
                 TempZipOut.Entries.Add(BuildLocalName(ZipFileName, BackData.PostFix));
 
                 // Check if everything was zipped correctly
-                FilesOK = (TempZipOut.Entries.Count == EntryCount);
+                FilesOK = TempZipOut.Entries.Contains(Path.GetFileName(BuildLocalName(ZipFileName, BackData.PostFix)))
+                    && (BackData.NetworkSourcePath == "" || TempZipOut.Entries.Contains(Path.GetFileName(BuildNetworkName(ZipFileName, BackData.PostFix))));
                 TempZipOut.Close();
 
                 DeleteTempBackupFiles(ZipFileName, BackData.PostFix);

@@ -210,6 +210,7 @@ namespace WelleNex.JalreLia.Code
                networkElement = GetNetworkElements("KingNotes");
 
                bkData.Application = "KingNotes";
+               bkData.PostFix = "";
                string tmp;
 
                tmp = Path.Combine(GetApplicationPath("KingNotes"), "Daten");
