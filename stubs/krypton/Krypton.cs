@@ -27,6 +27,16 @@ namespace ComponentFactory.Krypton.Toolkit
     /// <summary>Form with the Krypton look (here a plain Form).</summary>
     public class KryptonForm : Form
     {
+        /// <summary>
+        /// Font scaling is not done: the Designer's sizes are those of its font on Windows (6 x 13), Mono measures
+        /// the font that stands in for Microsoft Sans Serif larger (7 x 14) and would push the controls out of the
+        /// window size that MainForm sets.
+        /// </summary>
+        public new AutoScaleMode AutoScaleMode
+        {
+            get { return base.AutoScaleMode; }
+            set { base.AutoScaleMode = value == AutoScaleMode.Font ? AutoScaleMode.None : value; }
+        }
     }
 
     /// <summary>Panel whose back colour comes from the palette style named by PanelBackStyle.</summary>
