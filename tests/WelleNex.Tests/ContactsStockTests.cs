@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using WelleNex.BusinessLayer.Ansprechpartner;
@@ -124,6 +125,23 @@ namespace WelleNex.Tests
                 Assert.Empty(dal.GetAll().Single().Produkte);
                 Assert.Equal(1, dal.delete_wareneingang(leer.ID));
                 Assert.Empty(dal.GetAll());
+            }
+        }
+
+        [Fact]
+        public void A_goods_receipt_line_that_cannot_be_read_is_left_out_and_logged_under_its_table()
+        {
+            using (var db = NewDatabase())
+            {
+                CommonCode.WELLENEX_LOGFILES_FOLDER = db.Folder;
+                var dal = new WareneingangDal(db.MdbPath);
+                var w = new Wareneingang { Lieferant = "Holz GmbH" };
+                w.Produkte.Add(new WareneingangProdukt { Produkt_ID = 1, Menge = 2 });
+                dal.save(w);
+                db.Execute("UPDATE WareneingangProdukte SET Menge = NULL");
+
+                Assert.Empty(dal.Get(w.ID).Produkte);
+                Assert.Contains("Fehler in table 'WareneingangProdukte'", File.ReadAllText(Path.Combine(db.Folder, "log.txt")));
             }
         }
 

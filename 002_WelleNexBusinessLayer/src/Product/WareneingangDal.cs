@@ -397,7 +397,7 @@ namespace WelleNex.BusinessLayer.Product
                     }
                     catch (System.Exception e)
                     {
-                        string message = string.Format("Fehler in table '{0}' mit der ID={1}", WARENEINGNG_TABLE_NAME, pro.ID);
+                        string message = string.Format("Fehler in table '{0}' mit der ID={1}", WProdukte_TABLE_NAME, pro.ID);
                         Handler.HandleException(message, e, false);
                         continue;
                     }
