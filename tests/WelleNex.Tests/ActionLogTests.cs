@@ -71,13 +71,13 @@ namespace WelleNex.Tests
         [Fact]
         public void Without_the_table_errors_are_logged_not_thrown()
         {
-            CommonCode.WELLENEX_LOGFILES_FOLDER = Path.GetTempPath();
+            CommonCode.WELLENEX_LOGFILES_FOLDER = db.Folder;
             logger.Log(Task.Print, Typ.Invoice, 1, Typ.None, 0, DateTime.Now);
 
             Assert.Empty(logger.Get());
             Assert.Null(logger.Get(1));
             Assert.False(logger.Delete(1));
-            Assert.Contains("ActionLogger.Get(int)", File.ReadAllText(Path.Combine(Path.GetTempPath(), "log.txt")));
+            Assert.Contains("ActionLogger.Get(int)", File.ReadAllText(Path.Combine(db.Folder, "log.txt")));
         }
     }
 }
