@@ -67,6 +67,8 @@ namespace System.Data.OleDb
             else if (alter.Groups[2].Value.ToUpperInvariant() != "ALTER") // ALTER COLUMN: SQLite braucht keine Typänderung
                 foreach (string spalte in Spalten(alter.Groups[3].Value))
                     ergebnis.AddRange(SpalteAendern(alter.Groups[1].Value, alter.Groups[2].Value.ToUpperInvariant(), spalte));
+            else // wie bei Jet: Tabelle und Spalte müssen bestehen
+                ergebnis.Add("SELECT " + Regex.Match(alter.Groups[3].Value, @"^(\[[^\]]+\]|\S+)").Value + " FROM " + alter.Groups[1].Value + " LIMIT 0");
             return ergebnis;
         }
 

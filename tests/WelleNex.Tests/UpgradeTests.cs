@@ -84,6 +84,8 @@ namespace WelleNex.Tests
                        "INSERT INTO Offers (Stat) VALUES ('2')",
                        "CREATE TABLE Eingangsrechnungen (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, Buchungsnummer long)",
                        "CREATE TABLE EingangsrechnungenZahlungen (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY)");
+            foreach (string table in new[] { "OffRptHeads", "DokumentAuftrag", "DokumentGutschrift", "DokumentLieferschein", "InRptHeads" })
+                db.Execute("ALTER TABLE " + table + " ADD COLUMN LieferAdresse text(255)");
             CommonCode.FullPathDataSource = db.MdbPath;
             CommonCode.WELLENEX_INI_PATH = Path.Combine(db.Folder, "settings.ini");
             updater = new DatabaseUpdater();
