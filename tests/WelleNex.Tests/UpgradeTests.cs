@@ -208,6 +208,20 @@ namespace WelleNex.Tests
         }
 
         [Fact]
+        public void Without_offers_the_start_offer_number_stays()
+        {
+            using (var db = new TestDatabase())
+            {
+                string mdb = Create(Path.Combine(db.Folder, "Database", "main.mdb"), Layout2010.Where(sql => !sql.StartsWith("INSERT INTO Offers")).ToArray());
+
+                RunProgram(Path.Combine(db.Folder, "Programm"), "online", mdb);
+
+                Assert.Equal("100", Setting(mdb, "Document", "StartOfferNr"));
+                Assert.Equal("42", Setting(mdb, "Document", "StartInvoiceNr"));
+            }
+        }
+
+        [Fact]
         public void A_2010_installation_is_converted_with_its_list_files_and_its_network_database()
         {
             using (var db = new TestDatabase())

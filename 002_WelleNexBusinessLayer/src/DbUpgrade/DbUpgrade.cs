@@ -147,6 +147,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                         DataTable rs = new DataTable();
                         OleDbDataAdapter cs = new OleDbDataAdapter(startNrQuerys[i], conn);
                         cs.Fill(rs);
+                        if (rs.Rows[0].ItemArray[0] == DBNull.Value) continue; // keine Rechnungen bzw. Angebote: die Startnummer bleibt
 
                         int val = Convert.ToInt32(rs.Rows[0].ItemArray[0].DBNullValue());
                         cmd.CommandText = string.Format(startNrSetQuerys[i], val);
@@ -310,6 +311,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                         DataTable rs = new DataTable();
                         OleDbDataAdapter cs = new OleDbDataAdapter(startNrQuerys[i], conn);
                         cs.Fill(rs);
+                        if (rs.Rows[0].ItemArray[0] == DBNull.Value) continue; // keine Rechnungen bzw. Angebote: die Startnummer bleibt
 
                         int val = Convert.ToInt32(rs.Rows[0].ItemArray[0].DBNullValue());
                         cmd.CommandText = string.Format(startNrSetQuerys[i], val);
