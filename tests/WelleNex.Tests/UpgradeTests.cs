@@ -84,6 +84,8 @@ namespace WelleNex.Tests
                        "INSERT INTO Offers (Stat) VALUES ('2')",
                        "CREATE TABLE Eingangsrechnungen (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, Buchungsnummer long)",
                        "CREATE TABLE EingangsrechnungenZahlungen (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY)");
+            foreach (string table in new[] { "OffRptHeads", "DokumentAuftrag", "DokumentGutschrift", "DokumentLieferschein", "InRptHeads" })
+                db.Execute("ALTER TABLE " + table + " ADD COLUMN LieferAdresse text(255)");
             CommonCode.FullPathDataSource = db.MdbPath;
             CommonCode.WELLENEX_INI_PATH = Path.Combine(db.Folder, "settings.ini");
             updater = new DatabaseUpdater();
@@ -202,6 +204,20 @@ namespace WelleNex.Tests
                 Assert.Equal("", Rows(mdb, "SELECT ExtraText FROM InRptTexts") + Rows(mdb, "SELECT ExtraText FROM OffRptTexts"));
                 Assert.Equal("Monate,1;Wochen,0", Rows(mdb, "SELECT Zeit, bisgesamt FROM InRepetitions"));
                 Assert.Equal("logo.png,3", Rows(mdb, "SELECT Name, LENGTH(Bild) FROM Bilder"));
+            }
+        }
+
+        [Fact]
+        public void Without_offers_the_start_offer_number_stays()
+        {
+            using (var db = new TestDatabase())
+            {
+                string mdb = Create(Path.Combine(db.Folder, "Database", "main.mdb"), Layout2010.Where(sql => !sql.StartsWith("INSERT INTO Offers")).ToArray());
+
+                RunProgram(Path.Combine(db.Folder, "Programm"), "online", mdb);
+
+                Assert.Equal("100", Setting(mdb, "Document", "StartOfferNr"));
+                Assert.Equal("42", Setting(mdb, "Document", "StartInvoiceNr"));
             }
         }
 
