@@ -1,7 +1,8 @@
 // Stand-in für combit List & Label 18 (combit.ListLabel18.Dom, nicht erhältlich):
 // Basis der DOM-Elemente, ihre Sammlungen und Eigenschaftsgruppen. Jede Eigenschaft ist ein Text
 // unter ihrem Namen (Unterobjekte mit Punkt, z. B. "Position.Left"); so schreibt ProjectList sie
-// als "Schlüssel=Wert"-Zeilen in die .lst-Datei.
+// als "Schlüssel=Wert"-Zeilen in die .lst-Datei; der Inhalt (Contents) von Absätzen und Tabellenfeldern
+// steht wie in List & Label in "Text="-Zeilen, die ReportUpgrade danach als Text bearbeitet.
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;

@@ -41,7 +41,7 @@ namespace combit.ListLabel18.Dom
     {
         public Paragraph(DomCollection<Paragraph> paragraphs) { paragraphs.Einfuegen(this, -1); }
 
-        public string Contents { get { return Get("Contents"); } set { Set("Contents", value); } }
+        public string Contents { get { return Get("Text"); } set { Set("Text", value); } }
         public string Condition { get { return Get("Condition"); } set { Set("Condition", value); } }
         public PropertyFont Font { get { return new PropertyFont(this, "Font."); } }
     }

@@ -111,7 +111,7 @@ namespace combit.ListLabel18.Dom
     {
         public TableFieldText(CollectionTableFields fields) : base(fields, -1) { }
 
-        public string Contents { get { return Get("Contents"); } set { Set("Contents", value); } }
+        public string Contents { get { return Get("Text"); } set { Set("Text", value); } }
         public PropertyAlignment AlignmentHorizontal { get { return new PropertyAlignment(this, "AlignmentHorizontal."); } }
     }
 
@@ -124,7 +124,7 @@ namespace combit.ListLabel18.Dom
         /// </summary>
         public TableFieldRtf(CollectionTableFields fields, int index) : base(fields, index) { }
 
-        public string Contents { get { return Get("Contents"); } set { Set("Contents", value); } }
+        public string Contents { get { return Get("Text"); } set { Set("Text", value); } }
     }
     #endregion
 }

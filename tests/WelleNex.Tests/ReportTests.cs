@@ -34,22 +34,22 @@ Source.FileInfo.FileName=logo.bmp
 [ObjectText]
 Name=Anschrift
 [Paragraph]
-Contents=Company
+Text=Company
 [Paragraph]
-Contents=Receiver + "" "" + ReceiverTitel
+Text=Receiver + "" "" + ReceiverTitel
 Condition=not Empty(Receiver)
 [ObjectText]
 Name=Dokument-Nummer
 [Paragraph]
-Contents=""Rechnung "" + Subject
+Text=""Rechnung "" + Subject
 [ObjectText]
 Name=Mahntext
 [Paragraph]
-Contents=ChargeDate + "": "" + ChargeAmount
+Text=ChargeDate + "": "" + ChargeAmount
 [ObjectText]
 Name=Fußzeile
 [Paragraph]
-Contents=Bank
+Text=Bank
 [ObjectRtf]
 Name=Hinweis
 Condition=ShowExpiryDate
@@ -60,43 +60,43 @@ Name=Artikelliste
 [TableLineHeader]
 Name=Vortext
 [TableFieldText]
-Contents=ShortText
+Text=ShortText
 Width=176000
 [TableLineData]
 Name=Position
 Condition=Quantity<>0
 [TableFieldText]
-Contents=Quantity + "" "" + Unit
+Text=Quantity + "" "" + Unit
 [TableFieldText]
-Contents=Description
+Text=Description
 Width=80000
 [TableFieldText]
-Contents=Cond(Val(Price)=0,"""",TotPrice)
+Text=Cond(Val(Price)=0,"""",TotPrice)
 Condition=SubCategory<>""SubCategory""
 [TableLineFooter]
 Name=Summe
 [TableFieldText]
-Contents=""Summe "" + CurSymbol
+Text=""Summe "" + CurSymbol
 [TableFieldText]
-Contents=BruttoSumme
+Text=BruttoSumme
 [TableLineFooter]
 Name=Zahlung
 [TableFieldText]
-Contents=PayConditions
+Text=PayConditions
 [TableLineFooter]
 Name=Faellig
 [TableFieldText]
-Contents=txtExpiryDate + valExpiryDate
+Text=txtExpiryDate + valExpiryDate
 [ObjectReportContainer]
 Name=Zusatz
 [SubItemTable]
 [TableLineHeader]
 [TableFieldRtf]
-Contents={\rtf1 \'abExtraTextCaption\'bb}
+Text={\rtf1 \'abExtraTextCaption\'bb}
 Condition=ExtraTextCaption<>""""
 [TableLineData]
 [TableFieldRtf]
-Contents={\rtf1 \'abExtraTextValue\'bb}
+Text={\rtf1 \'abExtraTextValue\'bb}
 Condition=ExtraTextValue<>""""
 ";
 
@@ -130,9 +130,9 @@ Condition=ExtraTextValue<>""""
             Assert.Contains("MailSubject.Contents=\"Betreff\"\r\nMailTo.Contents=\"Kunde.Email\"", t);
             Assert.Contains("Name=@Kapitelsumme\r\nContents=Summe", t);
             Assert.DoesNotContain("Fußzeile", t);
-            Assert.Contains("Contents=Kunde.Firma\r\n", t);
-            Assert.Contains("Contents=Menge + \" \" + Einheit", t);
-            Assert.Contains("[TableFieldRtf]\r\nName=Artikelbeschreibung\r\nContents=«Artikelbeschreibung»", t);
+            Assert.Contains("Text=Kunde.Firma\r\n", t);
+            Assert.Contains("Text=Menge + \" \" + Einheit", t);
+            Assert.Contains("[TableFieldRtf]\r\nName=Artikelbeschreibung\r\nText=«Artikelbeschreibung»", t);
             Assert.Contains("Source.Text={\\rtf1\\ansi Zahlbar bis \\'abFaelligkeitsDatum\\'bb, Kunde \\'abKunde.Nummer\\'bb}", t);
             Assert.Contains("Condition=ZeigeLogo", t);
             Assert.Contains("Cond(Val(Einzelpreis)=0,\"\", Fstr$(Summe,\"-##,###,##&.##\"))", t);
@@ -166,7 +166,7 @@ Condition=ExtraTextValue<>""""
             var p = LlJobs.GetLlProjectObject();
             p.Open(lst, LlDomFileMode.Open, LlDomAccessMode.ReadOnly, true);
             Assert.Equal(new[] { "Summe", "AnzahlungTitel", "Anzahlung", "AnzahlungOffen", "Zahlung", "Faellig" }, FussZeilen(p));
-            Assert.Contains("Name=Anzahlung\r\n[TableFieldText]\r\nContents=AnzahlungText", Text());
+            Assert.Contains("Name=Anzahlung\r\n[TableFieldText]\r\nText=AnzahlungText", Text());
         }
 
         [Fact]
@@ -196,8 +196,8 @@ Condition=ExtraTextValue<>""""
             ReportUpgrade.MigrateTo2012(lst);
             string t = Text();
 
-            Assert.Contains("Contents=Kunde.Kontaktperson + \" \" + Kunde.Titel\r\n", t);
-            Assert.Contains("Contents=Mahnung.EingangsDatum + \": \" + Mahnung.EingangsBetrag\r\n", t);
+            Assert.Contains("Text=Kunde.Kontaktperson + \" \" + Kunde.Titel\r\n", t);
+            Assert.Contains("Text=Mahnung.EingangsDatum + \": \" + Mahnung.EingangsBetrag\r\n", t);
             Assert.Contains("Condition=Unterkapitel<>", t);
         }
 
