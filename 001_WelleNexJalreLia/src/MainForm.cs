@@ -505,7 +505,7 @@ namespace WelleNex.JalreLia
     private void ChooseRecoveryFiles(string ZipRecoveryFile)
     {
       var list = this.BackMan.CheckInternalZips(ZipRecoveryFile);
-      if (list.Count > 0)
+      if (list != null && list.Count > 0)
       {
         this.ManageControls(false, true, false);
         this.clbRecoveryList.Enabled = false;

@@ -34,11 +34,11 @@ namespace C1.C1Zip
             Attach(new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite));
         }
 
-        /// <summary>Opens an existing zip file.</summary>
+        /// <summary>Opens an existing zip file (like C1Zip, it does not lock the file against other opens).</summary>
         public void Open(string fileName)
         {
             Close();
-            Attach(new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite));
+            Attach(new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite));
         }
 
         /// <summary>Writes the changes and closes the file.</summary>

@@ -264,7 +264,7 @@ namespace WelleNex.JalreLia.Code
                 for (int i = 0; i < TempZip.Entries.Count; i++)
                 {
                     var tempValue = TempZip.Entries[i].FileName;
-                    tempValue = tempValue.Substring(30, tempValue.Length - 34);
+                    tempValue = tempValue.Substring(tempValue.IndexOf('_') + 12, tempValue.Length - tempValue.IndexOf('_') - 16);
                     ReturnValue.Add(tempValue);
                 }
             }
@@ -367,7 +367,7 @@ namespace WelleNex.JalreLia.Code
                 #region Extract Elements Into Temporary Folder
                 for (int i = 0; i < TempZipExtract.Entries.Count; i++)
                 {
-                    if (TempZipExtract.Entries[i].FileName.Substring(29) == "_" + Extension + ".zip")
+                    if (TempZipExtract.Entries[i].FileName.Substring(TempZipExtract.Entries[i].FileName.IndexOf('_') + 11) == "_" + Extension + ".zip")
                     {
                         tempFileNameExt = TempZipExtract.Entries[i].FileName;
 
@@ -379,7 +379,7 @@ namespace WelleNex.JalreLia.Code
                 #endregion
 
                 #region Extract Local and Network Elements
-                tempFileName = ZipRecoveryPath.Substring(ZipRecoveryPath.LastIndexOf("\\") + 1);
+                tempFileName = ZipRecoveryPath.Substring(ZipRecoveryPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
                 tempFileName = tempFileName.Substring(0, tempFileName.Length - 4) + "_" + Extension + ".zip";
 
                 tempFileName = System.IO.Path.Combine(tempExtractionPath, tempFileName);
