@@ -289,12 +289,10 @@ namespace WelleNex.JalreLia.Code
             if (BackData.LocalElement != null)
             {
                 Success = UnzipEntries(BackData.ZIPFileName, BackData.LocalDestinationPath, BackData.LocalElement, prefix + strLocal);
-                if (!Success)
-                    return Success;
             }
 
             // Check if there are network elements to be recovered
-            if (BackData.NetworkElement != null)
+            if (Success && BackData.NetworkElement != null)
             {
                 string NetworkPath = "";
 
