@@ -13,6 +13,7 @@ namespace WelleNex.Tests
     /// "Sichern": Generic.CreateBackup on a temporary installation (WelleNex with Mandant 01, KingNotes beside it),
     /// joined to the MainForm and a BackupManager as MainForm.CallTask does, called as btnNextBackup_Click does.
     /// </summary>
+    [Collection("JalreLia")]
     public class BackupTests : IDisposable
     {
         private readonly TestDatabase db = new TestDatabase();

@@ -11,6 +11,7 @@ namespace WelleNex.Tests
     /// "Datenbank optimieren": Generic.OptimizeDatabase on a temporary installation (Database/main.mdb, no KingNotes),
     /// joined to the MainForm and a BackupManager as MainForm.CallTask does. Needs MONO_IOMAP=all (test.runsettings).
     /// </summary>
+    [Collection("JalreLia")]
     public class OptimizeTests : IDisposable
     {
         private readonly TestDatabase db = new TestDatabase();
