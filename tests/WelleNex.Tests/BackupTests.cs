@@ -25,15 +25,15 @@ namespace WelleNex.Tests
             wellenex = Path.Combine(db.Folder, "WelleNex");
             target = Path.Combine(db.Folder, "Sicherung");
             zip = Path.Combine(target, "WelleNex-Sicherung_" + date + ".zip");
-            Write(wellenex, "settings.ini", "[JalreLia]\r\nFolder=JalreLia\r\n");
-            Write(wellenex, "mandanten.ini", "[Mandant_01]\r\nname=Demo GmbH\r\n");
-            Write(wellenex, "list/CustCountry.set", "AT;Österreich");
-            Write(wellenex, "Artikelbilder/Gruppe/Klein/bild.jpg", "");
+            TestDatabase.WriteFile(wellenex, "settings.ini", "[JalreLia]\r\nFolder=JalreLia\r\n");
+            TestDatabase.WriteFile(wellenex, "mandanten.ini", "[Mandant_01]\r\nname=Demo GmbH\r\n");
+            TestDatabase.WriteFile(wellenex, "list/CustCountry.set", "AT;Österreich");
+            TestDatabase.WriteFile(wellenex, "Artikelbilder/Gruppe/Klein/bild.jpg", "");
             File.WriteAllBytes(Path.Combine(wellenex, "Artikelbilder/Gruppe/Klein/bild.jpg"), // binary, two levels deep
                 Enumerable.Range(0, 70000).Select(i => (byte)(i * 7)).ToArray());
-            Write(wellenex, "Mandanten/01/settings.ini", "[Network]\r\nInUse=0\r\n");
-            Write(db.Folder, "KingNotes/Daten/briefe/Brief1.txt", "Sehr geehrte Damen und Herren");
-            Write(db.Folder, "KingNotes/Daten/briefdaten.mdb", "");
+            TestDatabase.WriteFile(wellenex, "Mandanten/01/settings.ini", "[Network]\r\nInUse=0\r\n");
+            TestDatabase.WriteFile(db.Folder, "KingNotes/Daten/briefe/Brief1.txt", "Sehr geehrte Damen und Herren");
+            TestDatabase.WriteFile(db.Folder, "KingNotes/Daten/briefdaten.mdb", "");
             Directory.CreateDirectory(Path.Combine(wellenex, "Database"));
             Directory.CreateDirectory(Path.Combine(wellenex, "Mandanten/01/Database"));
             File.Copy(db.MdbPath, Path.Combine(wellenex, "Database/main.mdb"));
@@ -44,13 +44,6 @@ namespace WelleNex.Tests
         public void Dispose()
         {
             db.Dispose();
-        }
-
-        private static void Write(string folder, string file, string text)
-        {
-            string path = Path.Combine(folder, file);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, text);
         }
 
         /// <summary>Runs the backup into the folder and returns the progress panel's header and text.</summary>
@@ -141,8 +134,8 @@ namespace WelleNex.Tests
         public void CreateZip_WithNetwork_RepeatedBackupHoldsEachInnerZipOnceWithNewContent()
         {
             string network = Path.Combine(db.Folder, "Netz");
-            Write(network, "Database/main.mdb", "Netzwerk-Datenbank");
-            Write(network, "list/ProdUnit.set", "Stk");
+            TestDatabase.WriteFile(network, "Database/main.mdb", "Netzwerk-Datenbank");
+            TestDatabase.WriteFile(network, "list/ProdUnit.set", "Stk");
             var data = new BackupData("WelleNex")
             {
                 LocalSourcePath = wellenex, NetworkSourcePath = network, LocalDestinationPath = target, ZIPFileName = Path.GetFileName(zip),
@@ -152,7 +145,7 @@ namespace WelleNex.Tests
             var manager = new BackupManager();
 
             Assert.True(manager.CreateZip(data));
-            Write(wellenex, "settings.ini", "[Network]\r\nInUse=1\r\n");
+            TestDatabase.WriteFile(wellenex, "settings.ini", "[Network]\r\nInUse=1\r\n");
             Assert.True(manager.CreateZip(data));
 
             string local = "WelleNex-Sicherung_" + date + "_Lokal.zip", net = "WelleNex-Sicherung_" + date + "_Netzwerk.zip";

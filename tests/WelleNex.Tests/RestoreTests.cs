@@ -28,15 +28,15 @@ namespace WelleNex.Tests
             wellenex = Path.Combine(db.Folder, "WelleNex");
             kingNotes = Path.Combine(db.Folder, "KingNotes", "Daten");
             target = Path.Combine(db.Folder, "Sicherung");
-            Write(wellenex, "settings.ini", "[JalreLia]\r\nFolder=JalreLia\r\n");
-            Write(wellenex, "mandanten.ini", "[Mandant_01]\r\nname=Demo GmbH\r\n");
-            Write(wellenex, "list/ProdUnit.set", "Stk");
-            Write(wellenex, "reports/RptMain.lst", "[Project]\r\nName=RptMain\r\n");
-            Write(wellenex, "templates/Brief.txt", "Sehr geehrte Damen und Herren");
-            Write(wellenex, "Mandanten/01/settings.ini", "[Network]\r\nInUse=0\r\n");
-            Write(wellenex, "Mandanten/01/list/CustCountry.set", "AT;Österreich");
-            Write(kingNotes, "briefe/Brief1.txt", "Brief");
-            Write(kingNotes, "briefdaten.mdb", "KingNotes");
+            TestDatabase.WriteFile(wellenex, "settings.ini", "[JalreLia]\r\nFolder=JalreLia\r\n");
+            TestDatabase.WriteFile(wellenex, "mandanten.ini", "[Mandant_01]\r\nname=Demo GmbH\r\n");
+            TestDatabase.WriteFile(wellenex, "list/ProdUnit.set", "Stk");
+            TestDatabase.WriteFile(wellenex, "reports/RptMain.lst", "[Project]\r\nName=RptMain\r\n");
+            TestDatabase.WriteFile(wellenex, "templates/Brief.txt", "Sehr geehrte Damen und Herren");
+            TestDatabase.WriteFile(wellenex, "Mandanten/01/settings.ini", "[Network]\r\nInUse=0\r\n");
+            TestDatabase.WriteFile(wellenex, "Mandanten/01/list/CustCountry.set", "AT;Österreich");
+            TestDatabase.WriteFile(kingNotes, "briefe/Brief1.txt", "Brief");
+            TestDatabase.WriteFile(kingNotes, "briefdaten.mdb", "KingNotes");
             Directory.CreateDirectory(Path.Combine(wellenex, "Mandanten/01/Database"));
             Directory.CreateDirectory(Path.Combine(wellenex, "Database"));
             File.Copy(db.MdbPath, Path.Combine(wellenex, "Database/main.mdb"));
@@ -55,13 +55,6 @@ namespace WelleNex.Tests
             PublicConst.WELLENEX_APP_PATH = appPath;
             form.Dispose();
             db.Dispose();
-        }
-
-        private static void Write(string folder, string file, string text)
-        {
-            string path = Path.Combine(folder, file);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, text);
         }
 
         /// <summary>"/relative/name:bytes" of all files below the folder (JalreLia's log aside), those below the excluded folders left out.</summary>

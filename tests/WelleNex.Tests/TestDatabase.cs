@@ -48,6 +48,14 @@ namespace WelleNex.Tests
             }
         }
 
+        /// <summary> Writes a text file below the folder, creating its folders </summary>
+        public static void WriteFile(string folder, string file, string text)
+        {
+            string path = Path.Combine(folder, file);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+        }
+
         public void Dispose()
         {
             if (Directory.Exists(Folder))
