@@ -224,7 +224,7 @@ namespace WelleNex.JalreLia
           string module = "";
           bool zipNetwork = false;
 
-          if (ZipRecoveryPath.ToLower().Contains("wellenex"))
+          if (Path.GetFileName(ZipRecoveryPath).ToLower().Contains("wellenex"))
           {
             module = "WelleNex";
             bool zipLocalData = false;
@@ -305,7 +305,7 @@ namespace WelleNex.JalreLia
               Generic.Recovery(ZipRecoveryPath, module, "All", server, mandant.Item3, "Mandant_" + mandant.Item1 + "_" + mandant.Item2 + "_");
             }
           }
-          else if (ZipRecoveryPath.ToLower().Contains("kingnotes"))
+          else if (Path.GetFileName(ZipRecoveryPath).ToLower().Contains("kingnotes"))
           {
             module = "KingNotes";
             string type = "";
@@ -510,7 +510,7 @@ namespace WelleNex.JalreLia
         this.ManageControls(false, true, false);
         this.clbRecoveryList.Enabled = false;
         this.ZipRecoveryPath = ZipRecoveryFile;
-        bool isKingNotes = ZipRecoveryFile.ToLower().Contains("kingnotes");
+        bool isKingNotes = Path.GetFileName(ZipRecoveryFile).ToLower().Contains("kingnotes");
         bool networkEnabled = !list.Contains("Netzwerk") || PublicCode.MainInfo.NetworkPath != "";
         
         

@@ -119,6 +119,40 @@ namespace WelleNex.Tests
         }
 
         [Fact]
+        public void Recovery_MandantWithItsNetworkLine_RestoresTheMandantsNetworkFiles_AndLeavesTheMainNetwork()
+        {
+            string network = Path.Combine(db.Folder, "Netz"), mandantNetwork = Path.Combine(db.Folder, "Netz01"), networkBefore = PublicCode.MainInfo.NetworkPath;
+            TestDatabase.WriteFile(network, "list/ProdUnit.set", "Stk");
+            TestDatabase.WriteFile(mandantNetwork, "list/CustCountry.set", "DE;Deutschland");
+            foreach (string folder in new[] { network, mandantNetwork })
+            {
+                Directory.CreateDirectory(Path.Combine(folder, "Database"));
+                File.Copy(db.MdbPath, Path.Combine(folder, "Database/main.mdb"));
+            }
+            TestDatabase.WriteFile(wellenex, "settings.ini", "[Network]\r\nInUse=1\r\nPath=" + network + "\r\n");
+            TestDatabase.WriteFile(wellenex, "Mandanten/01/settings.ini", "[Network]\r\nInUse=1\r\nPath=" + mandantNetwork + "\r\n");
+            PublicCode.MainInfo.NetworkPath = network;
+            try
+            {
+                Generic.CreateBackup(target, false);
+            }
+            finally
+            {
+                PublicCode.MainInfo.NetworkPath = networkBefore;
+            }
+            string[] savedNetwork = Files(network), savedMandantNetwork = Files(mandantNetwork);
+            File.AppendAllText(Path.Combine(mandantNetwork, "Database/main.mdb"), "geändert");
+            File.Delete(Path.Combine(mandantNetwork, "list/CustCountry.set"));
+
+            var mandant = Generic.GetMandanten(Path.Combine(wellenex, "mandanten.ini")).Single();
+            Generic.Recovery(Zip("WelleNex"), "WelleNex", "All", true, mandant.Item3, "Mandant_" + mandant.Item1 + "_" + mandant.Item2 + "_");
+
+            Assert.Equal("Wiederherstellung durchgeführt", form.lblProgressHeader.Text);
+            Assert.Equal(savedMandantNetwork, Files(mandantNetwork));
+            Assert.Equal(savedNetwork, Files(network));
+        }
+
+        [Fact]
         public void ChooseRecoveryFiles_ListsTheParts_AndRefusesAFileThatIsNoBackup()
         {
             Generic.CreateBackup(target, true);

@@ -305,7 +305,7 @@ namespace WelleNex.JalreLia.Code
                     NetworkPath = ReadIniValue("Network", "Path", "", System.IO.Path.Combine(BackData.LocalDestinationPath, "settings.ini"));
 
                 // Unzip the network path entries
-                Success = UnzipEntries(BackData.ZIPFileName, NetworkPath, BackData.NetworkElement, strNetwork);
+                Success = UnzipEntries(BackData.ZIPFileName, NetworkPath, BackData.NetworkElement, prefix + strNetwork);
             }
 
             // Finally delete temporary recovery files
