@@ -1,10 +1,36 @@
+using System.IO;
 using WelleNex.JalreLia.Code;
 using Xunit;
 
 namespace WelleNex.Tests
 {
+    [Collection("JalreLia")]
     public class JalreLiaTests
     {
+        [Fact]
+        public void DatabasePath_IsTheNetworksOnlyWhileTheNetworkIsInUse()
+        {
+            using (var db = new TestDatabase())
+            {
+                string appPath = PublicConst.WELLENEX_APP_PATH;
+                PublicConst.WELLENEX_APP_PATH = db.Folder;
+                try
+                {
+                    TestDatabase.WriteFile(db.Folder, "settings.ini", "[Network]\r\nInUse=0\r\nPath=/netz\r\n");
+                    Assert.Equal(Path.Combine(db.Folder, "Database"), PublicCode.GetWelleNexDatabasePath());
+                    Assert.False(PublicCode.NetworkInUse);
+
+                    TestDatabase.WriteFile(db.Folder, "settings.ini", "[Network]\r\nInUse=1\r\nPath=/netz\r\n");
+                    Assert.Equal(Path.Combine("/netz", "Database"), PublicCode.GetWelleNexDatabasePath());
+                }
+                finally
+                {
+                    PublicConst.WELLENEX_APP_PATH = appPath;
+                    PublicCode.NetworkInUse = false;
+                }
+            }
+        }
+
         [Fact]
         public void DefaultBackupFolder_IsInsertedThenUpdated_AndReadBack()
         {

@@ -71,7 +71,7 @@ namespace WelleNex.JalreLia.Code
             string NetworkPathInUse = "";
 
             string NetworkInUse = GetIniValue("Network", "InUse", WelleNexIniFileName);
-            if (NetworkInUse != string.Empty)
+            if (NetworkInUse == "1")
                 NetworkPathInUse = Path.Combine(GetIniValue("Network", "Path", WelleNexIniFileName), PublicConst.WELLENEX_DATABASE_FOLDER);
 
             return NetworkPathInUse;
