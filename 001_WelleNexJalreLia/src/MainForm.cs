@@ -224,7 +224,7 @@ namespace WelleNex.JalreLia
           string module = "";
           bool zipNetwork = false;
 
-          if (Path.GetFileName(ZipRecoveryPath).ToLower().Contains("wellenex"))
+          if (!Path.GetFileName(ZipRecoveryPath).ToLower().Contains("kingnotes"))
           {
             module = "WelleNex";
             bool zipLocalData = false;
@@ -530,8 +530,8 @@ namespace WelleNex.JalreLia
 
             if (item.StartsWith("Mandant_"))
             {
-              string temp = item.Substring(11);
-              string number = item.Substring(8, 2);
+              string temp = item.Substring(item.IndexOf('_', 8) + 1);
+              string number = item.Substring(8, item.IndexOf('_', 8) - 8);
               string name = temp.Substring(0, temp.LastIndexOf('_'));
               string client = temp.Substring(temp.LastIndexOf('_') + 1);
 

@@ -156,9 +156,8 @@ namespace WelleNex.Tests
         public void ChooseRecoveryFiles_ListsTheParts_AndRefusesAFileThatIsNoBackup()
         {
             Generic.CreateBackup(target, true);
-            typeof(MainForm).GetField("BackMan", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, Generic.BackupMan);
-            MethodInfo choose = typeof(MainForm).GetMethod("ChooseRecoveryFiles", BindingFlags.NonPublic | BindingFlags.Instance);
-            var list = (CheckedListBox)typeof(MainForm).GetField("clbRecoveryList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            MethodInfo choose = Choose();
+            var list = RecoveryList();
 
             choose.Invoke(form, new object[] { Zip("WelleNex") });
             Assert.Equal(new[] { "Lokale Sicherung: Daten", "Lokale Sicherung: Druckvorlage", "Mandant demogmbh Lokal" }, list.Items.Cast<string>());
@@ -176,6 +175,50 @@ namespace WelleNex.Tests
                 Assert.Equal("Aktion nicht erfolgreich", form.lblProgressHeader.Text);
                 Assert.EndsWith("Dies ist keine gültige WelleNex-Sicherung!", form.lblProgressInfo.Text);
             }
+        }
+
+        /// <summary>MainForm.ChooseRecoveryFiles, with the form's BackupManager set as CallTask sets it.</summary>
+        private MethodInfo Choose()
+        {
+            typeof(MainForm).GetField("BackMan", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, Generic.BackupMan);
+            return typeof(MainForm).GetMethod("ChooseRecoveryFiles", BindingFlags.NonPublic | BindingFlags.Instance);
+        }
+
+        private CheckedListBox RecoveryList()
+        {
+            return (CheckedListBox)typeof(MainForm).GetField("clbRecoveryList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        [Fact]
+        public void NextRecovery_MandantWithASingleDigitNumber_IsBackedUpAndRestored_AndARenamedBackupIsAnswered()
+        {
+            string mandantFolder = Path.Combine(wellenex, "Mandanten", "1");
+            Directory.Move(Path.Combine(wellenex, "Mandanten", "01"), mandantFolder);
+            TestDatabase.WriteFile(wellenex, "mandanten.ini", "[Mandant_1]\r\nname=Demo GmbH\r\n");
+            Generic.CreateBackup(target, false);
+            string[] saved = Files(mandantFolder);
+            File.Delete(Path.Combine(mandantFolder, "list/CustCountry.set"));
+            MethodInfo next = typeof(MainForm).GetMethod("btnNextRecovery_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+            var list = RecoveryList();
+
+            // only the Mandant ticked
+            Choose().Invoke(form, new object[] { Zip("WelleNex") });
+            Assert.Equal("Mandant demogmbh Lokal", list.Items[2]);
+            list.SetItemChecked(0, false);
+            list.SetItemChecked(1, false);
+            list.SetItemChecked(2, true);
+            next.Invoke(form, new object[] { null, EventArgs.Empty });
+            Assert.Equal("Wiederherstellung durchgeführt", form.lblProgressHeader.Text);
+            Assert.Equal(saved, Files(mandantFolder));
+
+            // a backup under a name without the product's: listed as a WelleNex backup, and "Weiter" answers
+            string renamed = Path.Combine(target, "Sicherung_Montag.zip");
+            File.Copy(Zip("WelleNex"), renamed);
+            list.Items.Clear();
+            form.lblProgressHeader.Text = "";
+            Choose().Invoke(form, new object[] { renamed });
+            next.Invoke(form, new object[] { null, EventArgs.Empty });
+            Assert.Equal("Aktion nicht erfolgreich", form.lblProgressHeader.Text);
         }
 
         [Fact]

@@ -263,7 +263,7 @@ namespace WelleNex.JalreLia.Code
             {
                if (m.StartsWith("Mandant_"))
                {
-                  string id = m.Substring(m.Length - 2);
+                  string id = m.Substring("Mandant_".Length);
                   string mandantName = new string(ReadIniValue(m, "name", "", ini).ToLower().Where( c => (c >= 'a' && c <= 'z') || (c >= '0' && c <= '9')).ToArray());
                   string mPath = Path.Combine(PublicConst.WELLENEX_APP_PATH, "Mandanten", id)  ;
                   string mPathIni = Path.Combine(mPath, "settings.ini");
