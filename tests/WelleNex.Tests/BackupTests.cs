@@ -47,7 +47,7 @@ namespace WelleNex.Tests
         }
 
         /// <summary>Runs the backup into the folder and returns the progress panel's header and text.</summary>
-        private string[] Backup(string folder, bool kingNotes)
+        private string[] Backup(string folder, bool kingNotes, bool welleNex = true)
         {
             string appPath = PublicConst.WELLENEX_APP_PATH;
             PublicConst.WELLENEX_APP_PATH = wellenex;
@@ -58,7 +58,7 @@ namespace WelleNex.Tests
                     Generic.BackupMan = new BackupManager();
                     Generic.ConnectionString = string.Format(PublicConst.WELLENEX_DB_PROVIDER, Path.Combine(wellenex, "Database", "main.mdb"));
                     Generic.mainForm = form;
-                    Generic.BackupWelleNexData = true;
+                    Generic.BackupWelleNexData = welleNex;
                     Generic.CreateBackup(folder, kingNotes);
                     return new[] { form.lblProgressHeader.Text, form.lblProgressInfo.Text };
                 }
@@ -155,6 +155,30 @@ namespace WelleNex.Tests
             Assert.Equal(new[] { "Database/", "Database/main.mdb", "list/", "list/ProdUnit.set" }, entries.Keys);
             AssertSameFiles(network, entries);
             Assert.Equal(new[] { zip }, Directory.GetFiles(target));
+        }
+
+        [Fact]
+        public void Backup_OfKingNotesOnly_LeavesTheMandants_AndWithoutMandantenIniTheLocalPartIsSaved()
+        {
+            // started from KingNotes: the WelleNex data, its Mandants too, stay out
+            Assert.Equal("Backup durchgeführt", Backup(target, true, false)[0]);
+            Assert.Equal(new[] { Path.Combine(target, "KingNotes-Sicherung_" + date + ".zip") }, Directory.GetFiles(target));
+
+            File.Delete(Path.Combine(wellenex, "mandanten.ini"));
+            Assert.Equal("Backup durchgeführt", Backup(target, false)[0]);
+            Assert.Equal(new[] { "WelleNex-Sicherung_" + date + "_Lokal.zip" }, Names(zip));
+        }
+
+        [Fact]
+        public void Backup_WhoseMandantZipMissesAFile_IsReportedAsFailed()
+        {
+            // a link whose file is gone cannot be packed
+            System.Diagnostics.Process.Start("ln", "-s weg " + Path.Combine(wellenex, "Mandanten/01/Database/alt.mdb")).WaitForExit();
+
+            string[] panel = Backup(target, false);
+
+            Assert.Equal("Aktion nicht erfolgreich", panel[0]);
+            Assert.Contains("nicht gesichert", panel[1]);
         }
 
         [Fact]

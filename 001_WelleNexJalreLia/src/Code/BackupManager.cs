@@ -133,6 +133,7 @@ namespace WelleNex.JalreLia.Code
             catch (Exception e)
             {
                 Success = false;
+                _ErrorString = e.Message;
                 PublicCode.WriteErrorLog(e.Message, ModulName, "CreateZip");
             }
             return Success;
@@ -217,6 +218,7 @@ namespace WelleNex.JalreLia.Code
                 if (FilesAddOK)
                 {
                     FilesAddOK = false;
+                    _ErrorString = "Folgende Datei konnte nicht gesichert werden: " + file;
                     PublicCode.WriteErrorLog(ex.Message + "; Datei: " + file, ModulName, "AddFile");
                 }
             }

@@ -188,7 +188,7 @@ namespace WelleNex.JalreLia.Code
 
             // Mandantenpfade auslesen
             var mandantIni = Path.Combine(PublicConst.WELLENEX_APP_PATH, "mandanten.ini");
-            var mandants = GetMandanten(mandantIni);
+            var mandants = BackupWelleNexData ? GetMandanten(mandantIni) : new List<Tuple<string, string, string, string>>();
             foreach (var mandant in mandants)
             {
                bkData.Application = "Mandant_" + mandant.Item1 + "_" + mandant.Item2;
@@ -201,7 +201,13 @@ namespace WelleNex.JalreLia.Code
                bkData.LocalElement = localElement;
                bkData.NetworkElement = networkElement;
 
-               BackupMan.CreateZip(bkData);
+               if ( !BackupMan.CreateZip(bkData) )
+               {
+                  ProgressControlsData(ApplicationTask.Backup, TaskState.FinishedWithError, BackupKingNotesData, BackupMan.ErrorString);
+                  BackupMan.ErrorString = "";
+
+                  return;
+               }
             }
 
             if ( BackupKingNotesData )
@@ -253,7 +259,7 @@ namespace WelleNex.JalreLia.Code
          public static List<Tuple<string, string, string, string>> GetMandanten(string ini)
          {
             var results =
-               (from line in File.ReadLines(ini)
+               (from line in File.Exists(ini) ? File.ReadLines(ini) : new string[0]
                where line.Length > 2 && line[0] == '[' && line[line.Length - 1] == ']'
                select line.Substring(1, line.Length - 2)).ToArray();
 
