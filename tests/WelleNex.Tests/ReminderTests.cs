@@ -89,6 +89,10 @@ namespace WelleNex.Tests
                 Assert.Equal(new[] { 2, 3, 6 }, Ids(dc.FilterCredits("", new string[0], true)));
                 Assert.Equal(new[] { 2, 6 }, Ids(dc.FilterCredits("maier", new[] { "InvoiceKundeName" }, true)));
                 Assert.Same(dc.GetCredits(), dc.FilterCredits("", new string[0], false));
+
+                db.Execute("UPDATE Invoices SET MahnStatus = 1, NextMahnDatum = NULL WHERE ID = 1", "UPDATE Invoices SET MahnStatus = NULL WHERE ID = 3");
+                dc.GetCredits(true);
+                Assert.Equal(new[] { 2, 6 }, Ids(dc.FilterCredits("", new string[0], true)));
             }
         }
 

@@ -193,14 +193,14 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
                                 //vagy ha csak fällige
                                 if (onlyFaellig)
                                 {
-                                    stellung = int.Parse(row["InvoiceMahnStatus"].ToString());
-                                    if (stellung < 0 || stellung > 4)
+                                    // ohne Mahnstatus oder Mahndatum ist die Rechnung nicht fällig
+                                    if (!int.TryParse(row["InvoiceMahnStatus"].ToString(), out stellung) || stellung < 0 || stellung > 4)
                                     {
                                         continue;
 
                                     }
 
-                                    if ((DateTime)row["InvoiceNextMahnDatum"] > DateTime.Today)
+                                    if (row["InvoiceNextMahnDatum"] == DBNull.Value || (DateTime)row["InvoiceNextMahnDatum"] > DateTime.Today)
                                     {
                                         continue;
 
@@ -222,6 +222,7 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
             catch (Exception ex)
             {
                 PublicCode.WriteErrorLog(ex.Message, ModulName, "FilterCredits");
+                ret = null;
             }
 
             return ret;
