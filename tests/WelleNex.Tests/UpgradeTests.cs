@@ -156,7 +156,9 @@ namespace WelleNex.Tests
                            "CREATE TABLE TeamworkProvision (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY, InvoiceId long, InRptDetailId long, Prozent decimal(24,6), Provisionsbetrag decimal(24,6), ProvisionTyp long, Verrechnet BIT)",
                            "INSERT INTO TeamworkProvision (InvoiceId, InRptDetailId, Prozent, Provisionsbetrag, ProvisionTyp, Verrechnet) VALUES (1, 2, 5, 0, 1, False)",
                            "INSERT INTO TeamworkProvision (InvoiceId, InRptDetailId, Prozent, Provisionsbetrag, ProvisionTyp, Verrechnet) VALUES (1, 1, 10, 0, 1, True)",
-                           "INSERT INTO TeamworkProvision (InvoiceId, InRptDetailId, Prozent, Provisionsbetrag, ProvisionTyp, Verrechnet) VALUES (1, 1, 10, 3, 1, False)");
+                           "INSERT INTO TeamworkProvision (InvoiceId, InRptDetailId, Prozent, Provisionsbetrag, ProvisionTyp, Verrechnet) VALUES (1, 1, 10, 3, 1, False)",
+                           "INSERT INTO TeamworkProvision (InvoiceId, InRptDetailId, Prozent, Provisionsbetrag, ProvisionTyp, Verrechnet) VALUES (9, 1, 10, 0, 1, False)",
+                           "INSERT INTO TeamworkProvision (InvoiceId, InRptDetailId, Prozent, Provisionsbetrag, ProvisionTyp, Verrechnet) VALUES (1, 9, 10, 0, 1, False)");
 
                 var culture = Thread.CurrentThread.CurrentCulture;
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("de-AT");
@@ -164,8 +166,8 @@ namespace WelleNex.Tests
                 finally { Thread.CurrentThread.CurrentCulture = culture; }
 
                 Assert.Empty(errors);
-                Assert.Equal(new[] { 12.5m, 0m, 3m }, Run(db.MdbPath, da => da.GetDataTable("SELECT Provisionsbetrag FROM TeamworkProvision ORDER BY ID")).Rows.Cast<DataRow>().Select(r => (decimal)r[0]));
-                Assert.Equal("0;1;1", Rows(db.MdbPath, "SELECT ProvisionTyp FROM TeamworkProvision ORDER BY ID"));
+                Assert.Equal(new[] { 12.5m, 0m, 3m, 0m, 0m }, Run(db.MdbPath, da => da.GetDataTable("SELECT Provisionsbetrag FROM TeamworkProvision ORDER BY ID")).Rows.Cast<DataRow>().Select(r => (decimal)r[0]));
+                Assert.Equal("0;1;1;1;1", Rows(db.MdbPath, "SELECT ProvisionTyp FROM TeamworkProvision ORDER BY ID"));
             }
         }
 

@@ -542,6 +542,9 @@ namespace WelleNex.BusinessLayer.DbUpgrade
             {
                 Invoices invoices = dal.GetInvoiceByID(provision.InvoiceId);
 
+                // Rechnung oder Rechnungszeile gelöscht: Provision bleibt wie sie ist
+                if (invoices == null || !invoices.ItemList.Any(i => i.ID == provision.InRptDetailId)) continue;
+
                 decimal netSum = invoices.ItemList.Where(i => i.ID == provision.InRptDetailId).Select(i => i.Summe).First();
 
                 provision.Provisionsbetrag = provision.Prozent * (netSum / 100);
