@@ -123,7 +123,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
             }
 
 
-            if (update == false)
+            if (cmds.Count == 0)
             {
                 return;
             }
@@ -160,7 +160,8 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                 conn.Close();
             }
 
-            this.WriteDbVersion(12);
+            // WelleNex 6 kennt nur die Updates bis Version 3
+            this.WriteDbVersion(kbVersion.Major >= 7 ? 12 : 3);
         }
 
         /// <summary>
@@ -241,9 +242,11 @@ namespace WelleNex.BusinessLayer.DbUpgrade
             string sql = "select TOP 1 * from DokumentBestellung";
             string sqlDetails = "select TOP 1 * from DokumentBestellungProdukte";
 
+            bool orderTableExists = false;
             try
             {
                 dal.GenericMan.GetGenericData(sql);
+                orderTableExists = true;
                 dal.GenericMan.GetGenericData(sqlDetails);
             }
             catch
@@ -265,7 +268,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
 
                 try
                 {
-                    dal.GenericMan.ExecuteDirectQuery(createdsql);
+                    if (!orderTableExists) dal.GenericMan.ExecuteDirectQuery(createdsql);
                     dal.GenericMan.ExecuteDirectQuery(createddetailssql);
                 }
                 catch
