@@ -223,6 +223,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
             finally
             {
                 if (conn.State != ConnectionState.Closed) conn.Close();
+                tr.Dispose();
             }
         }
 
@@ -334,7 +335,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                 return true;
             }
             catch { conn.Close();  return false; }
-            finally { if (conn.State != ConnectionState.Closed) conn.Close(); }
+            finally { if (conn.State != ConnectionState.Closed) conn.Close(); tr.Dispose(); }
 
         }
     }
