@@ -351,6 +351,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                     }
                     catch
                     {
+                        throw;
                     }
 
                 }
@@ -428,7 +429,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                         {
                             //--- no artikellist or the subitem doesn't exist thats fine
                             if (((ObjectReportContainer)o).SubItems.Count <= 0) continue;
-                            SubItemTable si = (SubItemTable)((ObjectReportContainer)o).SubItems[0];
+                            SubItemTable si = ((ObjectReportContainer)o).SubItems[0] as SubItemTable;
                             if (si == null) continue;
                             //----- Fix all table rows
                             foreach (TableLineData tp in si.Lines.Data)
@@ -472,7 +473,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                             ((ObjectReportContainer)o).Condition = "not DokumentTyp.Mahnung";
                             //--- no artikellist or the subitem doesn't exist thats fine
                             if (((ObjectReportContainer)o).SubItems.Count <= 0) continue;
-                            SubItemTable si = (SubItemTable)((ObjectReportContainer)o).SubItems[0];
+                            SubItemTable si = ((ObjectReportContainer)o).SubItems[0] as SubItemTable;
                             if (si == null) continue;
                             //----- Fix all table rows
                             foreach (TableLineData tp in si.Lines.Data)
@@ -730,7 +731,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                 int i2 = fileStr.IndexOf("[", i1 + section.Length);
                 if (i2 == -1)
                 {
-                    i2 = fileStr.Length - 1;
+                    i2 = fileStr.Length;
                 }
                 i1 += section.Length;
                 fileStr = fileStr.Remove(i1, i2 - i1);
