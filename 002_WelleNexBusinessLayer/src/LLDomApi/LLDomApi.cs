@@ -53,6 +53,8 @@ namespace WelleNex.BusinessLayer.LLDomApi
             SubItemTable tbl = null;
 
             proj.Open(_LLFile, LlDomFileMode.Open, LlDomAccessMode.ReadWrite, true);
+            try
+            {
 
             // das Object "Artikelliste" holen
             cont = (ObjectReportContainer)proj.Objects["Artikelliste"];
@@ -186,7 +188,11 @@ namespace WelleNex.BusinessLayer.LLDomApi
                 #endregion
             }
             proj.Save(_LLFile);
-            proj.Close();
+            }
+            finally
+            {
+                proj.Close();
+            }
         }
         #endregion
     }
