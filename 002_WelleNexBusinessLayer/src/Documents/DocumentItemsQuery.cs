@@ -87,6 +87,7 @@ namespace WelleNex.BusinessLayer.Documents
             catch (Exception er)
             {
                 WelleNex.BusinessLayer.Common.PublicCode.WriteErrorLog(er.Message, ModulName, MethodeName);
+                rk = null;
             }
 
             return rk;
