@@ -145,6 +145,23 @@ namespace WelleNex.Tests
             }
         }
 
+        [Fact]
+        public void A_line_added_to_a_goods_receipt_is_stored_by_Update()
+        {
+            using (var db = NewDatabase())
+            {
+                var dal = new WareneingangDal(db.MdbPath);
+                var w = new Wareneingang { Lieferant = "Holz GmbH" };
+                w.Produkte.Add(new WareneingangProdukt { Produkt_ID = 1, Menge = 2 });
+                dal.save(w);
+                var read = dal.Get(w.ID);
+                read.Produkte.Add(new WareneingangProdukt { Produkt_ID = 2, Menge = 4 });
+                dal.Update(read);
+                dal.Update(read);
+                Assert.EndsWith("|1:2,2:4", Describe(dal.Get(w.ID)));
+            }
+        }
+
         private static string Describe(Wareneingang w)
         {
             return string.Join("|", w.Bestellung_ID, w.Datum.ToString("yyyy-MM-dd HH:mm:ss"), w.Kommentar, w.Lieferant,

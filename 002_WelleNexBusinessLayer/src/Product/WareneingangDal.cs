@@ -277,7 +277,13 @@ namespace WelleNex.BusinessLayer.Product
                 iRow = ExecuteTransactionNonQuery(strsql);
                 foreach (var pro in war.Produkte)
                 {
-                    Update_Product(pro);
+                    if (pro.ID == 0)
+                    {
+                        pro.Wareneingang_ID = war.ID;
+                        Save_product(pro);
+                    }
+                    else
+                        Update_Product(pro);
                 }
                 CommitTrans();
 
@@ -304,7 +310,8 @@ namespace WelleNex.BusinessLayer.Product
                                                         pro.Menge.CleanSql()
                                                         );
 
-            return ExecuteTransactionNonQuery(strsql);
+            pro.ID = InsertTransactionDataAndGetIdentity(strsql);
+            return 1;
         }
 
         public int save(Wareneingang war)
