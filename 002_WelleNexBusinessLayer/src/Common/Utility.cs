@@ -88,6 +88,7 @@ namespace WelleNex.BusinessLayer.Common
 
             try
             {
+                ToRound = Math.Round(ToRound, 2, MidpointRounding.AwayFromZero);
                 string sep = CurrentCult.NumberFormat.NumberDecimalSeparator;
 
                 i_Pos2 = ToRound.ToString().IndexOf(sep, 1);
