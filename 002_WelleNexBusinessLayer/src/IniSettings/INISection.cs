@@ -29,7 +29,7 @@ namespace WelleNex.BusinessLayer.IniSettings
                 string s = LineValue;
                 return unqualifySectionName(s);
             }
-            set { qualifySectionName(value); LineValue = value; }
+            set { LineValue = qualifySectionName(value); }
         }
 
         ///<summary>
