@@ -344,6 +344,7 @@ namespace WelleNex.BusinessLayer.Access.Code
             catch (Exception ex)
             {
                 ErrorString = ex.Message;
+                throw new GenericDalException(ex.Message, Query);
             }
             return iRow;
         }
