@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using Stubs.Vies;
+using WelleNex.BusinessLayer.Access.Code;
 using WelleNex.BusinessLayer.Apps.KingReminderBUS.ECP;
 using WelleNex.BusinessLayer.Common;
 using WelleNex.BusinessLayer.Setting;
@@ -356,6 +357,32 @@ namespace WelleNex.Tests
             Assert.Equal("9", SettingManager2.DowngradeNumberString("10"));
             Assert.Equal("1", SettingManager2.DowngradeNumberString("1"));
             Assert.Equal("1", SettingManager2.UpgradeNumberString("A7"));
+        }
+
+        [Fact]
+        public void Swiss_rounding_rounds_values_with_more_decimals_to_five_rappen()
+        {
+            Assert.Equal(1.25, Utility.SwissRounding(1.234, CultureInfo.CurrentCulture), 2);
+            Assert.Equal(1.25, Utility.SwissRounding(1.2567, CultureInfo.CurrentCulture), 2);
+        }
+
+        [Fact]
+        public void A_failing_statement_in_a_transaction_throws()
+        {
+            using (var db = NewDatabase())
+            {
+                var da = db.Open();
+                try
+                {
+                    da.BeginTrans();
+                    Assert.Throws<GenericDalException>(() => da.InsertTransactionData("INSERT INTO Fehlt ([Val]) VALUES ('x')"));
+                    da.Rollback();
+                }
+                finally
+                {
+                    da.CloseConnection();
+                }
+            }
         }
 
         [Fact]
