@@ -110,11 +110,17 @@ namespace WelleNex.BusinessLayer.Ansprechpartner
                 throw new ArgumentNullException("pID", "Die Daten sind fehlerhaft oder unvollständig.");
 
             LowDA.OpenConnection();
-            using (var reader = LowDA.GetDataReader(strProc))
+            try
             {
-                reader.ReadAll(r => ansprechpartners.Add(LoadAnsprechpartnerFromDataReader(r)));
+                using (var reader = LowDA.GetDataReader(strProc))
+                {
+                    reader.ReadAll(r => ansprechpartners.Add(LoadAnsprechpartnerFromDataReader(r)));
+                }
             }
-            LowDA.CloseConnection();
+            finally
+            {
+                LowDA.CloseConnection();
+            }
 
             return ansprechpartners;
         }
@@ -129,11 +135,17 @@ namespace WelleNex.BusinessLayer.Ansprechpartner
             var ansprechpartners = new List<Ansprechpartner>();
             string strProc = string.Format("SELECT ID, [FremdID], [FremdIdTyp], [Vorname], [Nachname], [Funktion], [Telefon], [Mobil], [Email], [Adresse], [PLZ], [Ort], [Firma] FROM Ansprechpartner WHERE FremdID = {0} And FremdIdTyp = {1}", pID, (int)anspechpartnerTyp);
             LowDA.OpenConnection();
-            using (var reader = LowDA.GetDataReader(strProc))
+            try
             {
-                reader.ReadAll(r => ansprechpartners.Add(LoadAnsprechpartnerFromDataReader(r)));
+                using (var reader = LowDA.GetDataReader(strProc))
+                {
+                    reader.ReadAll(r => ansprechpartners.Add(LoadAnsprechpartnerFromDataReader(r)));
+                }
             }
-            LowDA.CloseConnection();
+            finally
+            {
+                LowDA.CloseConnection();
+            }
             return ansprechpartners;
         }
 
@@ -146,11 +158,17 @@ namespace WelleNex.BusinessLayer.Ansprechpartner
             var ansprechpartners = new List<Ansprechpartner>();
             const string strProc = "SELECT ID, [FremdID], [FremdIdTyp], [Vorname], [Nachname], [Funktion], [Telefon], [Mobil], [Email], [Adresse], [PLZ], [Ort], [Firma] FROM Ansprechpartner ORDER BY ID ASC";
             LowDA.OpenConnection();
-            using (var reader = LowDA.GetDataReader(strProc))
+            try
             {
-                reader.ReadAll(r => ansprechpartners.Add(LoadAnsprechpartnerFromDataReader(r)));
+                using (var reader = LowDA.GetDataReader(strProc))
+                {
+                    reader.ReadAll(r => ansprechpartners.Add(LoadAnsprechpartnerFromDataReader(r)));
+                }
             }
-            LowDA.CloseConnection();
+            finally
+            {
+                LowDA.CloseConnection();
+            }
             return ansprechpartners;
         }
 
