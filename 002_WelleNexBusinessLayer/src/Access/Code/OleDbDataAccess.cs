@@ -85,7 +85,7 @@ namespace WelleNex.BusinessLayer.Access.Code
             }
             catch (Exception ex)
             {
-                _errorString = string.Empty;
+                _errorString = ex.Message;
                 throw new GenericDalException(ex.Message, Query);
             }
             return ds;
