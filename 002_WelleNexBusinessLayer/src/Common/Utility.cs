@@ -91,12 +91,12 @@ namespace WelleNex.BusinessLayer.Common
                 ToRound = Math.Round(ToRound, 2, MidpointRounding.AwayFromZero);
                 string sep = CurrentCult.NumberFormat.NumberDecimalSeparator;
 
-                i_Pos2 = ToRound.ToString().IndexOf(sep, 1);
+                i_Pos2 = ToRound.ToString(CurrentCult).IndexOf(sep, 1);
 
                 if (i_Pos2 > -1)
                 {
-                    d_Result = Convert.ToSingle(ToRound.ToString().Substring(0, i_Pos2));
-                    s_Decimals = ToRound.ToString().Substring(i_Pos2 + 1);
+                    d_Result = Convert.ToSingle(ToRound.ToString(CurrentCult).Substring(0, i_Pos2));
+                    s_Decimals = ToRound.ToString(CurrentCult).Substring(i_Pos2 + 1);
                     i_Decimal = Convert.ToInt16(s_Decimals.Substring(0, 1));
                     if (s_Decimals.Length == 2)
                         i_Pos = Convert.ToInt16(s_Decimals.Substring(s_Decimals.Length - 1));
@@ -171,8 +171,7 @@ namespace WelleNex.BusinessLayer.Common
             string functionName = "WriteIniValue";
             try
             {
-                WritePrivateProfileString(Section, Key, Value, IniFile);
-                return true;
+                return WritePrivateProfileString(Section, Key, Value, IniFile) != 0;
             }
             catch (Exception Ex)
             {
