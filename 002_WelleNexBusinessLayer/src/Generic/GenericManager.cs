@@ -272,11 +272,11 @@ namespace WelleNex.BusinessLayer.Generic
                 string SQLQuery = string.Format("DELETE FROM Lists WHERE [Section] = '{0}'", sectionName.Replace("'", "''"));
                 LowDA.ExecuteTransactionNonQuery(SQLQuery);
 
-                string cmdLine = string.Format("INSERT INTO Lists ([Section], [Val]) VALUES ('{0}', '{1}')", sectionName.Replace("'", "''"), @"{0}");
+                string cmdLine = "INSERT INTO Lists ([Section], [Val]) VALUES ('{0}', '{1}')";
                 
                 foreach (string loopval in Values)
                 {
-                    SQLQuery = string.Format(cmdLine, loopval.Replace("'", "''"));
+                    SQLQuery = string.Format(cmdLine, sectionName.Replace("'", "''"), loopval.Replace("'", "''"));
 
                     insParam += LowDA.ExecuteTransactionNonQuery(SQLQuery);
                 }
