@@ -1060,8 +1060,7 @@ namespace WelleNex.BusinessLayer.Setting
         {
             try
             {
-                WritePrivateProfileString(Section, Key, Value, IniFile);
-                return true;
+                return WritePrivateProfileString(Section, Key, Value, IniFile) != 0;
             }
             catch (Exception ex)
             {
@@ -1474,7 +1473,7 @@ namespace WelleNex.BusinessLayer.Setting
             try
             {
                 Setting setting = this.ReadValueFromDatabase(new Setting(SETTING_STANDARDTEXT_PREFIX, "NettGross", "1"));
-                return setting.Value;
+                return setting.Value == "" ? "1" : setting.Value;
             }
             catch (Exception ex)
             {
