@@ -570,8 +570,7 @@ namespace WelleNex.JalreLia.Code
         {
             try
             {
-                string[] Option = new string[2];
-                Option = (string[])ThreadData;
+                string[] Option = (string[])ThreadData;
 
                 JRO.JetEngine jro = new JRO.JetEngine();
                 jro.CompactDatabase(Option[0], Option[1]);

@@ -217,11 +217,7 @@ namespace WelleNex.JalreLia.Code
 
                bkData.Application = "KingNotes";
                bkData.PostFix = "";
-               string tmp;
-
-               tmp = Path.Combine(GetApplicationPath("KingNotes"), "Daten");
-                  
-               bkData.LocalSourcePath = tmp;
+               bkData.LocalSourcePath = Path.Combine(GetApplicationPath("KingNotes"), "Daten");
                bkData.NetworkSourcePath = PublicCode.MainInfo.KingNotesNetworkPath;
                bkData.LocalDestinationPath = LocalBackupPath;
                bkData.ZIPFileName = PublicCode.ZIPFileNameKingNotes;
@@ -343,11 +339,7 @@ namespace WelleNex.JalreLia.Code
 
          if ( Application == "KingNotes" )
          {
-            string tmp;
-
-            tmp = Path.Combine(GetApplicationPath("KingNotes"), "Daten");
-
-            LocalDestinationPath = tmp;
+            LocalDestinationPath = Path.Combine(GetApplicationPath("KingNotes"), "Daten");
          }
 
          #endregion

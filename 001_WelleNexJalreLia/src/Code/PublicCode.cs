@@ -82,7 +82,7 @@ namespace WelleNex.JalreLia.Code
             try
             {
                 StringBuilder temp = new StringBuilder(255);
-                int i = GetPrivateProfileString(Section, Key, "", temp, 255, IniFile);
+                GetPrivateProfileString(Section, Key, "", temp, 255, IniFile);
 
                 return temp.ToString().Trim();
             }
