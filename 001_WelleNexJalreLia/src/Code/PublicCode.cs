@@ -193,15 +193,15 @@ namespace WelleNex.JalreLia.Code
 
                 if (errorMsg == string.Empty)
                 {
-                    #region Write OrderDefaultAddInMail
+                    #region Read Sicherung Ordner
 
-                    string mailsql = string.Format("SELECT [Val] FROM Settings WHERE [Section] = 'Folder' AND [Key] = '{0}'", EscapeSql(OrderType));
+                    string sql = string.Format("SELECT [Val] FROM Settings WHERE [Section] = 'Folder' AND [Key] = '{0}'", EscapeSql(OrderType));
 
-                    string MailResult = (string)LowDA.GetSingleResult(mailsql);
+                    string FolderResult = (string)LowDA.GetSingleResult(sql);
                     errorMsg = LowDA.ErrorString;
 
                     if (errorMsg == string.Empty)
-                        return (MailResult == null) ? "" : MailResult;
+                        return (FolderResult == null) ? "" : FolderResult;
                     else
                         WriteErrorLog(errorMsg, ModulName, "GetDefaultOrder : " + OrderType);
 
