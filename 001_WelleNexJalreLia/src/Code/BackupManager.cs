@@ -40,20 +40,20 @@ namespace WelleNex.JalreLia.Code
             set { _ErrorString = value; }
         }
 
-        private string BuildNetworkName(string GeneralNetworkPath, string postfix)
+        private string BuildNetworkName(string ZipFileName, string postfix)
         {
             if (!string.IsNullOrWhiteSpace(postfix))
                 postfix = "_" + postfix;
 
-            return GeneralNetworkPath.Insert(GeneralNetworkPath.Length - 4, postfix + "_Netzwerk");
+            return ZipFileName.Insert(ZipFileName.Length - 4, postfix + "_Netzwerk");
         }
 
-        private string BuildLocalName(string GeneralNetworkPath, string postfix)
+        private string BuildLocalName(string ZipFileName, string postfix)
         {
             if (!string.IsNullOrWhiteSpace(postfix))
                 postfix = "_" + postfix;
 
-            return GeneralNetworkPath.Insert(GeneralNetworkPath.Length - 4, postfix + "_Lokal");
+            return ZipFileName.Insert(ZipFileName.Length - 4, postfix + "_Lokal");
         }
 
         public bool CreateZip(BackupData BackData)
