@@ -181,11 +181,11 @@ namespace WelleNex.JalreLia
     {
       while (!Directory.Exists(this.txtBackupPath.Text))
       {
-        FolderBrowserDialog folder11 = new FolderBrowserDialog();
-        folder11.Description = "Der ausgewählte Ordner konnte nicht gefunden werden. Bitte wählen Sie einen anderen Ordner aus.";
-        if (folder11.ShowDialog() == DialogResult.OK)
+        FolderBrowserDialog folder = new FolderBrowserDialog();
+        folder.Description = "Der ausgewählte Ordner konnte nicht gefunden werden. Bitte wählen Sie einen anderen Ordner aus.";
+        if (folder.ShowDialog() == DialogResult.OK)
         {
-          txtBackupPath.Text = folder11.SelectedPath;
+          txtBackupPath.Text = folder.SelectedPath;
         }
         else
         {
@@ -193,15 +193,15 @@ namespace WelleNex.JalreLia
         }
       }
 
-      UserDirectoryAccessRights direrights = new UserDirectoryAccessRights(txtBackupPath.Text);
-      while (!direrights.CanWrite)
+      UserDirectoryAccessRights directoryRights = new UserDirectoryAccessRights(txtBackupPath.Text);
+      while (!directoryRights.CanWrite)
       {
-        FolderBrowserDialog folder12 = new FolderBrowserDialog();
-        folder12.Description = "Im ausgewählten Ordner haben Sie keine Schreibrechte. Bitte wählen Sie einen anderen Ordner aus.";
-        if (folder12.ShowDialog() == DialogResult.OK)
+        FolderBrowserDialog folder = new FolderBrowserDialog();
+        folder.Description = "Im ausgewählten Ordner haben Sie keine Schreibrechte. Bitte wählen Sie einen anderen Ordner aus.";
+        if (folder.ShowDialog() == DialogResult.OK)
         {
-          txtBackupPath.Text = folder12.SelectedPath;
-          direrights = new UserDirectoryAccessRights(txtBackupPath.Text);
+          txtBackupPath.Text = folder.SelectedPath;
+          directoryRights = new UserDirectoryAccessRights(txtBackupPath.Text);
         }
         else
         {
@@ -376,10 +376,10 @@ namespace WelleNex.JalreLia
     {
       System.Drawing.Rectangle rect_screen = Screen.GetBounds(this.Bounds);
 
-      int X_type = rect_screen.Width / 2 - this.ClientSize.Width / 2;
-      int Y_type = rect_screen.Height / 2 - this.ClientSize.Height / 2;
+      int x = rect_screen.Width / 2 - this.ClientSize.Width / 2;
+      int y = rect_screen.Height / 2 - this.ClientSize.Height / 2;
 
-      this.Location = new System.Drawing.Point(X_type, Y_type);
+      this.Location = new System.Drawing.Point(x, y);
     }
 
     private void CallTask(ApplicationTask Task)
