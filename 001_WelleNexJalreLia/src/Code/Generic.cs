@@ -384,11 +384,11 @@ namespace WelleNex.JalreLia.Code
                   string originalFileName, newFileName;
 
                   originalFileName = LocalDestinationPath + @"\reports\RptMain.lst";
-                  newFileName = string.Format(NEW, LocalDestinationPath, Environment.MachineName, (1).ToString());
+                  newFileName = string.Format(NEW, LocalDestinationPath, Environment.MachineName, 1);
 
                   File.Copy(originalFileName, newFileName, true);
 
-                  newFileName = string.Format(NEW, LocalDestinationPath, Environment.MachineName, (2).ToString());
+                  newFileName = string.Format(NEW, LocalDestinationPath, Environment.MachineName, 2);
 
                   File.Copy(originalFileName, newFileName, true);
                }
