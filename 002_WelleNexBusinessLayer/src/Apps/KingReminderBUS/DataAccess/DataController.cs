@@ -286,8 +286,7 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
         {
 
             DataTable PaymentsData = CreditData.GetPayments(InvoiceID);
-            float TotalRecipity = GetTotalPayed(PaymentsData);
-            return TotalRecipity;
+            return GetTotalPayed(PaymentsData);
             
         }
 
@@ -432,11 +431,9 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
         /// <returns></returns>
         public ReminderLog GetReminderLogByID(int id)
         {
-            ReminderLog ret = (from DataRow row in ReminderLogsDataTable.Rows.Cast<DataRow>()
+            return (from DataRow row in ReminderLogsDataTable.Rows.Cast<DataRow>()
                             where row["ID"].ToString() == id.ToString()
                             select CreditData.GetRemLogFromRow(row,id)).FirstOrDefault();
-
-            return ret;
         }
 
 
