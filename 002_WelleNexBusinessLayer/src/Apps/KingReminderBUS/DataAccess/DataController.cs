@@ -153,8 +153,8 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
             try 
 	        {
 
-                DataTable temp = CreditData.GetAllCredits("");
-                if (temp != null) { OutstandingPaymentsDataTable = temp; OutstandingPaymentsDataTable.Columns.Add("isChecked", typeof(bool)); }
+                DataTable credits = CreditData.GetAllCredits("");
+                if (credits != null) { OutstandingPaymentsDataTable = credits; OutstandingPaymentsDataTable.Columns.Add("isChecked", typeof(bool)); }
             }
             catch (Exception ex)
             {
@@ -453,23 +453,23 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
             if (bSuccessfull)
             {
                 //Datatable-be
-                DataRow dataset = ReminderLogsDataTable.NewRow();
+                DataRow newRow = ReminderLogsDataTable.NewRow();
                 DataRow RowBase = OutstandingPaymentsDataTable.Rows.OfType<DataRow>().Where(r => int.Parse(r["InvoiceID"].ToString()) == log.RechnungID).FirstOrDefault();
 
-                dataset["REID"] = log.RechnungID;
-                dataset["KundeID"] = log.KundeID;
-                dataset["Datum"] = log.Datum;
-                dataset["Betreff"] = log.Betreff;
-                dataset["Bezeichnung"] = log.Bezeichnung;
-                dataset["Kommentar"] = log.Kommentar;
-                dataset["Variablen"] = log.Variablen;
-                dataset["Felder"] = log.Felder;
-                dataset["Versandtyp"] = log.Versandtyp;
-                dataset["Status"] = log.Status;
-                dataset["ID"] = LogID;
-                dataset["KundeName"] = RowBase?["InvoiceKundeName"] ?? DBNull.Value;
+                newRow["REID"] = log.RechnungID;
+                newRow["KundeID"] = log.KundeID;
+                newRow["Datum"] = log.Datum;
+                newRow["Betreff"] = log.Betreff;
+                newRow["Bezeichnung"] = log.Bezeichnung;
+                newRow["Kommentar"] = log.Kommentar;
+                newRow["Variablen"] = log.Variablen;
+                newRow["Felder"] = log.Felder;
+                newRow["Versandtyp"] = log.Versandtyp;
+                newRow["Status"] = log.Status;
+                newRow["ID"] = LogID;
+                newRow["KundeName"] = RowBase?["InvoiceKundeName"] ?? DBNull.Value;
 
-                ReminderLogsDataTable.Rows.Add(dataset);
+                ReminderLogsDataTable.Rows.Add(newRow);
             }
             return bSuccessfull;
 
@@ -482,8 +482,8 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
         /// <returns></returns>
         public bool DeleteReminderLog(ReminderLog log)
         {
-            int rk = CreditData.DeleteReminderLog(log);
-            bool bOk = rk != -1;
+            int deleted = CreditData.DeleteReminderLog(log);
+            bool bOk = deleted != -1;
 
             if (bOk)
             {
@@ -617,18 +617,18 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
         /// <returns></returns>
         internal static float GetTotalPayed(DataTable PaymentsData)
         {
-            float rk = 0;
+            float total = 0;
             if (PaymentsData!=null)
             {
                 if (PaymentsData.Rows.Count>0)
                 {
                     for (int i=0;i<PaymentsData.Rows.Count;i++)
                     {
-                        rk = rk + Convert.ToSingle(PaymentsData.Rows[i].ItemArray[1]);
+                        total = total + Convert.ToSingle(PaymentsData.Rows[i].ItemArray[1]);
                     }
                 }
             }
-            return rk;
+            return total;
         }
         #endregion
 
