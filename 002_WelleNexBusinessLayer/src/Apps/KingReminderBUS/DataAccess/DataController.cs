@@ -237,7 +237,7 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
         public Class.Credit GetCreditByID(int InvoiceID)
         {
 
-            return (from DataRow row in OutstandingPaymentsDataTable.Rows.Cast<DataRow>()
+            return (from DataRow row in OutstandingPaymentsDataTable.Rows
                     where (int)row["InvoiceID"] == InvoiceID
                     select CreditData.GetCreditFromRow(row)).FirstOrDefault();
 
@@ -431,7 +431,7 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
         /// <returns></returns>
         public ReminderLog GetReminderLogByID(int id)
         {
-            return (from DataRow row in ReminderLogsDataTable.Rows.Cast<DataRow>()
+            return (from DataRow row in ReminderLogsDataTable.Rows
                             where row["ID"].ToString() == id.ToString()
                             select CreditData.GetRemLogFromRow(row,id)).FirstOrDefault();
         }
@@ -513,7 +513,7 @@ namespace WelleNex.BusinessLayer.Apps.KingReminderBUS.DataAccess
         /// <returns></returns>
         public IEnumerable<Credit> GetAllAktNummers()
         {
-            return (from DataRow row in OutstandingPaymentsDataTable.Rows.Cast<DataRow>()
+            return (from DataRow row in OutstandingPaymentsDataTable.Rows
                     where Convert.ToInt32(row["InvoiceMahnStatus"]) > 4
                     select CreditData.GetCreditFromRow(row));
         }
