@@ -228,32 +228,32 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                 new TableLineFooter(subItemTable.Lines.Footer);
                 tableFooterMahnspesen.Name = "Mahnspesen";
                 tableFooterMahnspesen.ReservedSpace.Left = "100000";
-                TableFieldText footer_spellchg_txtF =
+                TableFieldText footer_mahnspesen_txtF =
                 new TableFieldText(tableFooterMahnspesen.Fields);
-                footer_spellchg_txtF.Contents = "\"Mahnspesen\"";
-                footer_spellchg_txtF.Width = "46000";
-                footer_spellchg_txtF.Filling.Style = "0";
-                TableFieldText footer_spellchg1_txtF =
+                footer_mahnspesen_txtF.Contents = "\"Mahnspesen\"";
+                footer_mahnspesen_txtF.Width = "46000";
+                footer_mahnspesen_txtF.Filling.Style = "0";
+                TableFieldText footer_mahnspesen1_txtF =
                 new TableFieldText(tableFooterMahnspesen.Fields);
-                footer_spellchg1_txtF.Contents = "Waehrung + \" \" + Mahnung.Mahnspesen";
-                footer_spellchg1_txtF.Filling.Style = "0";
-                footer_spellchg1_txtF.AlignmentHorizontal.Alignment = "2";
+                footer_mahnspesen1_txtF.Contents = "Waehrung + \" \" + Mahnung.Mahnspesen";
+                footer_mahnspesen1_txtF.Filling.Style = "0";
+                footer_mahnspesen1_txtF.AlignmentHorizontal.Alignment = "2";
 
 
                 TableLineFooter tableFooterVerzugszinsen =
                 new TableLineFooter(subItemTable.Lines.Footer);
                 tableFooterVerzugszinsen.Name = "Verzugszinsen";
                 tableFooterVerzugszinsen.ReservedSpace.Left = "100000";
-                TableFieldText footer_progold_txtF =
+                TableFieldText footer_verzugszinsen_txtF =
                 new TableFieldText(tableFooterVerzugszinsen.Fields);
-                footer_progold_txtF.Contents = "\"Verzugszinsen\"";
-                footer_progold_txtF.Width = "46000";
-                footer_progold_txtF.Filling.Style = "0";
-                TableFieldText footer_progold1_txtF =
+                footer_verzugszinsen_txtF.Contents = "\"Verzugszinsen\"";
+                footer_verzugszinsen_txtF.Width = "46000";
+                footer_verzugszinsen_txtF.Filling.Style = "0";
+                TableFieldText footer_verzugszinsen1_txtF =
                 new TableFieldText(tableFooterVerzugszinsen.Fields);
-                footer_progold1_txtF.Contents = "Waehrung + \" \" + Mahnung.Verzugszinsen";
-                footer_progold1_txtF.Filling.Style = "0";
-                footer_progold1_txtF.AlignmentHorizontal.Alignment = "2";
+                footer_verzugszinsen1_txtF.Contents = "Waehrung + \" \" + Mahnung.Verzugszinsen";
+                footer_verzugszinsen1_txtF.Filling.Style = "0";
+                footer_verzugszinsen1_txtF.AlignmentHorizontal.Alignment = "2";
 
                 //Offene Forderung
                 TableLineFooter tableFooterOffeneForderung =
@@ -261,16 +261,16 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                 tableFooterOffeneForderung.Name = "Offene Forderung";
                 tableFooterOffeneForderung.ReservedSpace.Left = "100000";
                 tableFooterOffeneForderung.ReservedSpace.Bottom = "5000";
-                TableFieldText footer_art_txtF =
+                TableFieldText footer_offene_forderung_txtF =
                 new TableFieldText(tableFooterOffeneForderung.Fields);
-                footer_art_txtF.Contents = "\"Offene Forderung\"";
-                footer_art_txtF.Width = "46000";
-                footer_art_txtF.Filling.Style = "0";
-                TableFieldText footer_art1_txtF =
+                footer_offene_forderung_txtF.Contents = "\"Offene Forderung\"";
+                footer_offene_forderung_txtF.Width = "46000";
+                footer_offene_forderung_txtF.Filling.Style = "0";
+                TableFieldText footer_offene_forderung1_txtF =
                 new TableFieldText(tableFooterOffeneForderung.Fields);
-                footer_art1_txtF.Contents = "Waehrung + \" \" + Mahnung.OffeneForderung";
-                footer_art1_txtF.Filling.Style = "0";
-                footer_art1_txtF.AlignmentHorizontal.Alignment = "2";
+                footer_offene_forderung1_txtF.Contents = "Waehrung + \" \" + Mahnung.OffeneForderung";
+                footer_offene_forderung1_txtF.Filling.Style = "0";
+                footer_offene_forderung1_txtF.AlignmentHorizontal.Alignment = "2";
 
                 TableLineFooter tableFooterFaelligkeitsdatum =
                 new TableLineFooter(subItemTable.Lines.Footer);
