@@ -148,8 +148,8 @@ namespace WelleNex.BusinessLayer.LLDomApi
             if (!fileText.Contains(key))
                 return false;
 
-            int text = fileText.IndexOf(key) + key.Length;
-            int startIndex = fileText.IndexOf(startPoint, text) + startPoint.Length;
+            int keyEnd = fileText.IndexOf(key) + key.Length;
+            int startIndex = fileText.IndexOf(startPoint, keyEnd) + startPoint.Length;
             int endIndex = fileText.IndexOf(endPoint, startIndex) + 1;
             fileText = fileText.Remove(startIndex, endIndex - startIndex);
 
