@@ -187,7 +187,7 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                     }
                 }
 
-                int ll = 0;
+                int listFilesFound = 0;
                 foreach (var fi in listFiles)
                 {
                     if (File.Exists(fi))
@@ -203,11 +203,11 @@ namespace WelleNex.BusinessLayer.DbUpgrade
                             cmd.Parameters.AddWithValue("@Val", ele.Replace("|", "").Trim());
                             cmd.ExecuteNonQuery();
                         }
-                        ll++;
+                        listFilesFound++;
                     }
                 }
-                if (ll > 0)
-                    LogEvent(string.Format("{0} 'Lists' Files gefunden.", ll));
+                if (listFilesFound > 0)
+                    LogEvent(string.Format("{0} 'Lists' Files gefunden.", listFilesFound));
 
 
                 LogEvent(string.Format("{0}\tHabe fertig Datenbank Convertierung!", Environment.NewLine));
