@@ -48,22 +48,22 @@ namespace WelleNex.BusinessLayer.Setting
             var props = klient.GetType().GetProperties();
             foreach (var p in props)
             {
-                var ss = ReadSingleValueFromDatabase(new Setting("ECPKlient", p.Name, "")).Value;
-                if (ss=="")
+                var storedValue = ReadSingleValueFromDatabase(new Setting("ECPKlient", p.Name, "")).Value;
+                if (storedValue=="")
                 {
                     continue;
                 }
 
                 if (p.PropertyType.IsEnum)
-                    p.SetValue(klient, Enum.Parse(p.PropertyType, ss),null);
+                    p.SetValue(klient, Enum.Parse(p.PropertyType, storedValue),null);
                 else
                 if (p.PropertyType == typeof(int))
-                    p.SetValue(klient, Int32.Parse(ss), null);
+                    p.SetValue(klient, Int32.Parse(storedValue), null);
                 else
                 if (p.PropertyType == typeof(DateTime))
-                p.SetValue(klient, DateTime.Parse(ss),null);
+                p.SetValue(klient, DateTime.Parse(storedValue),null);
                 else
-                p.SetValue(klient, ss, null);
+                p.SetValue(klient, storedValue, null);
             }
             return klient;
         }
@@ -1144,14 +1144,14 @@ namespace WelleNex.BusinessLayer.Setting
         /// <returns></returns>
         public List<Setting> ReadValuesBySectionFromIniFile (string SectionName, string[] Key, string IniFilePath)
         {
-            List<Setting> temp = new List<Setting>();
+            List<Setting> settings = new List<Setting>();
             for (int i = 0; i < Key.Length; i++)
             {
-                string ss = this.ReadIniValue(SectionName, Key[i], IniFilePath);
-                Setting newSetting = new Setting(SectionName, Key[i], ss, IniFilePath);
-                temp.Add(newSetting);
+                string iniValue = this.ReadIniValue(SectionName, Key[i], IniFilePath);
+                Setting newSetting = new Setting(SectionName, Key[i], iniValue, IniFilePath);
+                settings.Add(newSetting);
             }
-            return temp;
+            return settings;
         }
 
         /// <summary>
@@ -1291,16 +1291,16 @@ namespace WelleNex.BusinessLayer.Setting
         /// <returns></returns>
         private bool WriteValueListToIniFile(List<Setting> settings)
         {
-            int blResult = 0;
-            int blCount = settings.Count;
+            int iResult = 0;
+            int iCount = settings.Count;
 
-            for (int i = 0; i < blCount; i++)
+            for (int i = 0; i < iCount; i++)
             {
                 if (this.WriteIniValues(settings[i].Section, settings[i].Key, settings[i].Value, settings[i].IniFilePath))
-                    blResult++;
+                    iResult++;
             }
 
-            return (blResult == blCount);
+            return (iResult == iCount);
         }
 
         /// <summary>
@@ -1311,12 +1311,12 @@ namespace WelleNex.BusinessLayer.Setting
         private bool WriteValueListToDatabase(List<Setting> settings)
         {
             int iResult = 0;
-            int blCount = settings.Count;
+            int iCount = settings.Count;
 
             try
             {
                 LowDA.OpenConnection();
-                for (int i = 0; i < blCount; i++)
+                for (int i = 0; i < iCount; i++)
                 {
                     string SQL = string.Format("SELECT [Val] FROM Settings " +
                                                     "WHERE [Section] = '{0}' " +
@@ -1360,7 +1360,7 @@ namespace WelleNex.BusinessLayer.Setting
                 LowDA.CloseConnection();
             }
 
-            return (iResult == blCount);
+            return (iResult == iCount);
         }
 
         #endregion Write Values 
@@ -1454,9 +1454,9 @@ namespace WelleNex.BusinessLayer.Setting
                                                 "AND [Key] = '{1}'";
             
             object res = null;
-            string[] ss = pKeyValuePair.Split('-');
+            string[] sectionKey = pKeyValuePair.Split('-');
             
-            string tempSql = string.Format(SQL, EscapeSql(ss[0]), EscapeSql(ss[1]));
+            string tempSql = string.Format(SQL, EscapeSql(sectionKey[0]), EscapeSql(sectionKey[1]));
 
 			res = LowDA.GetSingleResult(tempSql);
 			if (res != null && res != DBNull.Value)
