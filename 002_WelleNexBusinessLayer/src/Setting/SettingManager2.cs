@@ -149,110 +149,110 @@ namespace WelleNex.BusinessLayer.Setting
                 {
                     for (var i = 0; i < dtLists.Rows.Count; i++)
                     {
-                        String val;
-                        String val2;
-                        String val3;
-                        String val4;
-                        String val5;
-                        String val6;
-                        String val7;
-                        String val8;
-                        String val9;
-                        String val10;
-                        String val11;
-                        String val12;
-                        String val13;
+                        String country;
+                        String customerGroup;
+                        String salutation;
+                        String productCategory;
+                        String productUnit;
+                        String distributorGroup;
+                        String carrierGroup;
+                        String zahlungsart;
+                        String packmittel;
+                        String artikeltyp;
+                        String vorlage;
+                        String abteilung;
+                        String eingangsrechnungGruppe;
                         switch (dtLists.Rows[i].ItemArray[0].ToString())
                         {
                             case "CustomerCountry":
-                                val = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.CustomerCountryStore.Contains(val))
+                                country = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.CustomerCountryStore.Contains(country))
                                 {
-                                    this.CustomerCountryStore.Add(val);
+                                    this.CustomerCountryStore.Add(country);
                                 }
                                 break;
                             case "CustomerGroup":
-                                val2 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.CustomerGroupStore.Contains(val2))
+                                customerGroup = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.CustomerGroupStore.Contains(customerGroup))
                                 {
-                                    this.CustomerGroupStore.Add(val2);
+                                    this.CustomerGroupStore.Add(customerGroup);
                                 }
                                 break;
                             case "CustomerSalutation":
-                                val3 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.CustomerSalutationStore.Contains(val3))
+                                salutation = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.CustomerSalutationStore.Contains(salutation))
                                 {
-                                    this.CustomerSalutationStore.Add(val3);
+                                    this.CustomerSalutationStore.Add(salutation);
                                 }
                                 break;
                             case "ProductCategory":
-                                val4 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.ProductCategoryStore.Contains(val4))
+                                productCategory = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.ProductCategoryStore.Contains(productCategory))
                                 {
-                                    this.ProductCategoryStore.Add(val4);
+                                    this.ProductCategoryStore.Add(productCategory);
                                 }
                                 break;
                             case "ProductUnit":
-                                val5 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.ProductUnitStore.Contains(val5))
+                                productUnit = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.ProductUnitStore.Contains(productUnit))
                                 {
-                                    this.ProductUnitStore.Add(val5);
+                                    this.ProductUnitStore.Add(productUnit);
                                 }
                                 break;
                             case "DistributorGroup":
-                                val6 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.DistributorGroupStore.Contains(val6))
+                                distributorGroup = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.DistributorGroupStore.Contains(distributorGroup))
                                 {
-                                    this.DistributorGroupStore.Add(val6);
+                                    this.DistributorGroupStore.Add(distributorGroup);
                                 }
                                 break;
                             case "CarrierGroup":
-                                val7 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.CarrierGroupStore.Contains(val7))
+                                carrierGroup = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.CarrierGroupStore.Contains(carrierGroup))
                                 {
-                                    this.CarrierGroupStore.Add(val7);
+                                    this.CarrierGroupStore.Add(carrierGroup);
                                 }
                                 break;
                             case "Zahlungsart":
-                                val8 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.ZahlungsartenStore.Contains(val8))
+                                zahlungsart = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.ZahlungsartenStore.Contains(zahlungsart))
                                 {
-                                    this.ZahlungsartenStore.Add(val8);
+                                    this.ZahlungsartenStore.Add(zahlungsart);
                                 }
                                 break;
                             case "Packmittel":
-                                val9 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.PackmittelStore.Contains(val9))
+                                packmittel = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.PackmittelStore.Contains(packmittel))
                                 {
-                                    this.PackmittelStore.Add(val9);
+                                    this.PackmittelStore.Add(packmittel);
                                 }
                                 break;
                             case "Artikeltyp":
-                                val10 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.ArtikeltypStore.Contains(val10))
+                                artikeltyp = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.ArtikeltypStore.Contains(artikeltyp))
                                 {
-                                    this.ArtikeltypStore.Add(val10);
+                                    this.ArtikeltypStore.Add(artikeltyp);
                                 }
                                 break;
                             case "Vorlagen":
-                                val11 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.VorlagenStore.Contains(val11))
+                                vorlage = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.VorlagenStore.Contains(vorlage))
                                 {
-                                    this.VorlagenStore.Add(val11);
+                                    this.VorlagenStore.Add(vorlage);
                                 }
                                 break;
                             case "Abteilung":
-                                val12 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.AbteilungStore.Contains(val12))
+                                abteilung = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.AbteilungStore.Contains(abteilung))
                                 {
-                                    this.AbteilungStore.Add(val12);
+                                    this.AbteilungStore.Add(abteilung);
                                 }
                                 break;
                             case "EingangsrechnungGruppe":
-                                val13 = dtLists.Rows[i].ItemArray[1].ToString();
-                                if (!this.EingangsrechnungGruppeStore.Contains(val13))
+                                eingangsrechnungGruppe = dtLists.Rows[i].ItemArray[1].ToString();
+                                if (!this.EingangsrechnungGruppeStore.Contains(eingangsrechnungGruppe))
                                 {
-                                    this.EingangsrechnungGruppeStore.Add(val13);
+                                    this.EingangsrechnungGruppeStore.Add(eingangsrechnungGruppe);
                                 }
                                 break;
                         }
@@ -560,91 +560,91 @@ namespace WelleNex.BusinessLayer.Setting
 
         public string GetDefaultBetreffDokumentInvoice()
         {
-            var str = GetValueFromDB("Document-InvoiceSubject");
-            var str2 = GetValueFromDB("Document-StartInvoiceNr");
-            return str + str2;
+            var subject = GetValueFromDB("Document-InvoiceSubject");
+            var startNumber = GetValueFromDB("Document-StartInvoiceNr");
+            return subject + startNumber;
         }
 
         public string GetDefaultBetreffDokumentOffers()
         {
-            var str = GetValueFromDB("Document-OfferSubject");
-            var str2 = GetValueFromDB("Document-StartOfferNr");
-            return str + str2;
+            var subject = GetValueFromDB("Document-OfferSubject");
+            var startNumber = GetValueFromDB("Document-StartOfferNr");
+            return subject + startNumber;
         }
 
         public string GetDefaultBetreffDokumentOrder()
         {
-            var str = GetValueFromDB("Document-OrderSubject");
-            var str2 = GetValueFromDB("Document-StartOrderNr");
-            return str + str2;
+            var subject = GetValueFromDB("Document-OrderSubject");
+            var startNumber = GetValueFromDB("Document-StartOrderNr");
+            return subject + startNumber;
         }
 
         public string GetDefaultBetreffDokumentDeliveryNote()
         {
-            var str = GetValueFromDB("Document-DeliveryNoteSubject");
-            var str2 = GetValueFromDB("Document-StartDeliveryNoteNr");
-            return str + str2;
+            var subject = GetValueFromDB("Document-DeliveryNoteSubject");
+            var startNumber = GetValueFromDB("Document-StartDeliveryNoteNr");
+            return subject + startNumber;
         }
 
         public string GetDefaultBetreffDokumentCreditNote()
         {
-            var str = GetValueFromDB("Document-CreditNoteSubject");
-            var str2 = GetValueFromDB("Document-StartCreditNoteNr");
-            return str + str2;
+            var subject = GetValueFromDB("Document-CreditNoteSubject");
+            var startNumber = GetValueFromDB("Document-StartCreditNoteNr");
+            return subject + startNumber;
         }
 
         public string GetDefaultBetreffDokumentBestellung()
         {
-            var str = GetValueFromDB("Document-BestellungSubject");
-            var str2 = GetValueFromDB("Document-StartBestellungNr");
-            return str + str2;
+            var subject = GetValueFromDB("Document-BestellungSubject");
+            var startNumber = GetValueFromDB("Document-StartBestellungNr");
+            return subject + startNumber;
         }
 
         public void UpdateDefaultStartNumberInvoice()
         {
-            var v = GetValueFromDB("Document-StartInvoiceNr");
-            var v2 = UpgradeNumberString(v);
-            var setting = new Setting("Document", "StartInvoiceNr", v2);
+            var currentNumber = GetValueFromDB("Document-StartInvoiceNr");
+            var nextNumber = UpgradeNumberString(currentNumber);
+            var setting = new Setting("Document", "StartInvoiceNr", nextNumber);
             this.WriteSingleValueToDatabase(setting);
         }
 
         public void UpdateDefaultStartNumberOffers()
         {
-            var v = GetValueFromDB("Document-StartOfferNr");
-            var v2 = UpgradeNumberString(v);
-            var setting = new Setting("Document", "StartOfferNr", v2);
+            var currentNumber = GetValueFromDB("Document-StartOfferNr");
+            var nextNumber = UpgradeNumberString(currentNumber);
+            var setting = new Setting("Document", "StartOfferNr", nextNumber);
             this.WriteSingleValueToDatabase(setting);
         }
 
         public void UpdateDefaultStartNumberOrder()
         {
-            var v = GetValueFromDB("Document-StartOrderNr");
-            var v2 = UpgradeNumberString(v);
-            var setting = new Setting("Document", "StartOrderNr", v2);
+            var currentNumber = GetValueFromDB("Document-StartOrderNr");
+            var nextNumber = UpgradeNumberString(currentNumber);
+            var setting = new Setting("Document", "StartOrderNr", nextNumber);
             this.WriteSingleValueToDatabase(setting);
         }
 
         public void UpdateDefaultStartNumberDeliveryNote()
         {
-            var v = GetValueFromDB("Document-StartDeliveryNoteNr");
-            var v2 = UpgradeNumberString(v);
-            var setting = new Setting("Document", "StartDeliveryNoteNr", v2);
+            var currentNumber = GetValueFromDB("Document-StartDeliveryNoteNr");
+            var nextNumber = UpgradeNumberString(currentNumber);
+            var setting = new Setting("Document", "StartDeliveryNoteNr", nextNumber);
             this.WriteSingleValueToDatabase(setting);
         }
 
         public void UpdateDefaultStartNumberCreditNote()
         {
-            var v = GetValueFromDB("Document-StartCreditNoteNr");
-            var v2 = UpgradeNumberString(v);
-            var setting = new Setting("Document", "StartCreditNoteNr", v2);
+            var currentNumber = GetValueFromDB("Document-StartCreditNoteNr");
+            var nextNumber = UpgradeNumberString(currentNumber);
+            var setting = new Setting("Document", "StartCreditNoteNr", nextNumber);
             this.WriteSingleValueToDatabase(setting);
         }
 
         public void UpdateDefaultStartNumberBestellung()
         {
-            var v = GetValueFromDB("Document-StartBestellungNr");
-            var v2 = UpgradeNumberString(v);
-            var setting = new Setting("Document", "StartBestellungNr", v2);
+            var currentNumber = GetValueFromDB("Document-StartBestellungNr");
+            var nextNumber = UpgradeNumberString(currentNumber);
+            var setting = new Setting("Document", "StartBestellungNr", nextNumber);
             this.WriteSingleValueToDatabase(setting);
         }
 
@@ -682,13 +682,13 @@ namespace WelleNex.BusinessLayer.Setting
             var newValue = old;
             try
             {
-                var downGrage = DowngradeNumberString(old);
-                var query = String.Format("Select [Betreff] FROM OffRptHeads WHERE [Betreff]='{0}{1}'", EscapeSql(GetValueFromDB("Document-OfferSubject")), downGrage);
+                var downGrade = DowngradeNumberString(old);
+                var query = String.Format("Select [Betreff] FROM OffRptHeads WHERE [Betreff]='{0}{1}'", EscapeSql(GetValueFromDB("Document-OfferSubject")), downGrade);
                 LowDA.OpenConnection();
                 var reader = LowDA.GetDataReaderSingleRowReaded(query);
                 if (!reader.HasRows)
                 {
-                    newValue = downGrage;
+                    newValue = downGrade;
                 }
             }
             catch (Exception ex)
@@ -710,13 +710,13 @@ namespace WelleNex.BusinessLayer.Setting
             var newValue = old;
             try
             {
-                var downGrage = DowngradeNumberString(old);
-                var query = String.Format("Select [Betreff] FROM DokumentAuftrag WHERE [Betreff]='{0}{1}'", EscapeSql(GetValueFromDB("Document-OrderSubject")), downGrage);
+                var downGrade = DowngradeNumberString(old);
+                var query = String.Format("Select [Betreff] FROM DokumentAuftrag WHERE [Betreff]='{0}{1}'", EscapeSql(GetValueFromDB("Document-OrderSubject")), downGrade);
                 LowDA.OpenConnection();
                 var reader = LowDA.GetDataReaderSingleRowReaded(query);
                 if (!reader.HasRows)
                 {
-                    newValue = downGrage;
+                    newValue = downGrade;
                 }
             }
             catch (Exception ex)
@@ -738,13 +738,13 @@ namespace WelleNex.BusinessLayer.Setting
             var newValue = old;
             try
             {
-                var downGrage = DowngradeNumberString(old);
-                var query = String.Format("Select [Betreff] FROM DokumentLieferschein WHERE [Betreff]='{0}{1}'", EscapeSql(GetValueFromDB("Document-DeliveryNoteSubject")), downGrage);
+                var downGrade = DowngradeNumberString(old);
+                var query = String.Format("Select [Betreff] FROM DokumentLieferschein WHERE [Betreff]='{0}{1}'", EscapeSql(GetValueFromDB("Document-DeliveryNoteSubject")), downGrade);
                 LowDA.OpenConnection();
                 var reader = LowDA.GetDataReaderSingleRowReaded(query);
                 if (!reader.HasRows)
                 {
-                    newValue = downGrage;
+                    newValue = downGrade;
                 }
             }
             catch (Exception ex)
@@ -766,13 +766,13 @@ namespace WelleNex.BusinessLayer.Setting
             var newValue = old;
             try
             {
-                var downGrage = DowngradeNumberString(old);
-                var query = String.Format("Select [Betreff] FROM DokumentGutschrift WHERE [Betreff]='{0}{1}'", EscapeSql(GetValueFromDB("Document-CreditNoteSubject")), downGrage);
+                var downGrade = DowngradeNumberString(old);
+                var query = String.Format("Select [Betreff] FROM DokumentGutschrift WHERE [Betreff]='{0}{1}'", EscapeSql(GetValueFromDB("Document-CreditNoteSubject")), downGrade);
                 LowDA.OpenConnection();
                 var reader = LowDA.GetDataReaderSingleRowReaded(query);
                 if (!reader.HasRows)
                 {
-                    newValue = downGrage;
+                    newValue = downGrade;
                 }
             }
             catch (Exception ex)
@@ -794,13 +794,13 @@ namespace WelleNex.BusinessLayer.Setting
             var newValue = old;
             try
             {
-                var downGrage = DowngradeNumberString(old);
-                var query = String.Format("Select [Betreff] FROM DokumentBestellung WHERE [Betreff]='{0}{1}'", EscapeSql(GetValueFromDB("Document-BestellungSubject")), downGrage);
+                var downGrade = DowngradeNumberString(old);
+                var query = String.Format("Select [Betreff] FROM DokumentBestellung WHERE [Betreff]='{0}{1}'", EscapeSql(GetValueFromDB("Document-BestellungSubject")), downGrade);
                 LowDA.OpenConnection();
                 var reader = LowDA.GetDataReaderSingleRowReaded(query);
                 if (!reader.HasRows)
                 {
-                    newValue = downGrage;
+                    newValue = downGrade;
                 }
             }
             catch (Exception ex)
@@ -882,10 +882,10 @@ namespace WelleNex.BusinessLayer.Setting
                                                     "Die Variable hat ein falsches Format.");
 
                 var returnString = "";
-                var where = "SELECT [Val] FROM Settings WHERE [Section] = '{0}' AND [Key] = '{1}'";
+                var sqlTemplate = "SELECT [Val] FROM Settings WHERE [Section] = '{0}' AND [Key] = '{1}'";
                 object result = null;
                 var split = pKeyValuePair.Split('-');
-                var query = String.Format(where, split[0], split[1]);
+                var query = String.Format(sqlTemplate, split[0], split[1]);
                 result = LowDA.GetSingleResult(query);
 
                 if (result != null && result != DBNull.Value)
