@@ -31,12 +31,12 @@ namespace WelleNex.BusinessLayer.StandardTexts
                 {
                     for (int row = 0; row < dt.Rows.Count; row++)
                     {
-                        var wh = new StandardTexts();
-                        wh.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
-                        wh.Category = dt.Rows[row].ItemArray[1].ToString();
-                        wh.Key = dt.Rows[row].ItemArray[2].ToString();
-                        wh.Val = dt.Rows[row].ItemArray[3].ToString();
-                        list.Add(wh);
+                        var text = new StandardTexts();
+                        text.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
+                        text.Category = dt.Rows[row].ItemArray[1].ToString();
+                        text.Key = dt.Rows[row].ItemArray[2].ToString();
+                        text.Val = dt.Rows[row].ItemArray[3].ToString();
+                        list.Add(text);
                     }
                 }
             }
@@ -66,12 +66,12 @@ namespace WelleNex.BusinessLayer.StandardTexts
                 {
                     for (int row = 0; row < dt.Rows.Count; row++)
                     {
-                        var wh = new StandardTexts();
-                        wh.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
-                        wh.Category = dt.Rows[row].ItemArray[1].ToString();
-                        wh.Key = dt.Rows[row].ItemArray[2].ToString();
-                        wh.Val = dt.Rows[row].ItemArray[3].ToString();
-                        list.Add(wh);
+                        var text = new StandardTexts();
+                        text.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
+                        text.Category = dt.Rows[row].ItemArray[1].ToString();
+                        text.Key = dt.Rows[row].ItemArray[2].ToString();
+                        text.Val = dt.Rows[row].ItemArray[3].ToString();
+                        list.Add(text);
                     }
                 }
             }
@@ -107,12 +107,12 @@ namespace WelleNex.BusinessLayer.StandardTexts
                 {
                     for (int row = 0; row < dt.Rows.Count; row++)
                     {
-                        var wh = new StandardTexts();
-                        wh.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
-                        wh.Category = dt.Rows[row].ItemArray[1].ToString();
-                        wh.Key = dt.Rows[row].ItemArray[2].ToString();
-                        wh.Val = dt.Rows[row].ItemArray[3].ToString();
-                        list.Add(wh);
+                        var text = new StandardTexts();
+                        text.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
+                        text.Category = dt.Rows[row].ItemArray[1].ToString();
+                        text.Key = dt.Rows[row].ItemArray[2].ToString();
+                        text.Val = dt.Rows[row].ItemArray[3].ToString();
+                        list.Add(text);
                     }
                 }
             }
