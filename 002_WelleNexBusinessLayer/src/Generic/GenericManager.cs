@@ -222,8 +222,8 @@ namespace WelleNex.BusinessLayer.Generic
 
         private int InsertEmployeeCollectionString(string[] Values)
         {
-            int insParam = 0;
-            if (Values == null) return insParam;
+            int insertedRows = 0;
+            if (Values == null) return insertedRows;
 
             try
             {
@@ -239,7 +239,7 @@ namespace WelleNex.BusinessLayer.Generic
                     if (loopval != "")
                     {
                         SQLQuery = string.Format(cmdLine, loopval.Replace("'", "''"));
-                        insParam += LowDA.ExecuteTransactionNonQuery(SQLQuery);
+                        insertedRows += LowDA.ExecuteTransactionNonQuery(SQLQuery);
                     }
                 }
                 LowDA.CommitTrans();
@@ -254,14 +254,14 @@ namespace WelleNex.BusinessLayer.Generic
                 LowDA.CloseConnection();
             }
 
-            return insParam;
+            return insertedRows;
         }
 
         private int InsertCollectionString(string sectionName, string[] Values)
         {
-            int insParam = 0;
+            int insertedRows = 0;
             if ((sectionName == null) || (sectionName == "")) throw new ArgumentNullException(sectionName, "Die Abfrage ist fehlerhaft oder unvollständig.");
-            if (Values == null) return insParam;
+            if (Values == null) return insertedRows;
             
             try
             {
@@ -278,7 +278,7 @@ namespace WelleNex.BusinessLayer.Generic
                 {
                     SQLQuery = string.Format(cmdLine, sectionName.Replace("'", "''"), loopval.Replace("'", "''"));
 
-                    insParam += LowDA.ExecuteTransactionNonQuery(SQLQuery);
+                    insertedRows += LowDA.ExecuteTransactionNonQuery(SQLQuery);
                 }
                 LowDA.CommitTrans();
             }
@@ -292,7 +292,7 @@ namespace WelleNex.BusinessLayer.Generic
                 LowDA.CloseConnection();
             }
             
-            return insParam;
+            return insertedRows;
         }
 
         private string GetSQLDate(DateTime dt)
