@@ -192,19 +192,19 @@ namespace WelleNex.BusinessLayer.IniSettings
                 var iLine = (INILine)iter.Current;
                 if (iLine.GetLineType == KEY)
                 {
-                    var key2 = (INIKey)iLine;
+                    var iniKey = (INIKey)iLine;
                     if (CaseSensitive)
                     {
-                        if (key2.GetKey.Equals(key))
+                        if (iniKey.GetKey.Equals(key))
                         {
-                            return key2;
+                            return iniKey;
                         }
                     }
                     else
                     {
-                        if (key2.GetKey.ToUpper().Equals(key))
+                        if (iniKey.GetKey.ToUpper().Equals(key))
                         {
-                            return key2;
+                            return iniKey;
                         }
                     }
                 }
