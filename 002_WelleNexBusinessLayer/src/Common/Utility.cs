@@ -79,11 +79,11 @@ namespace WelleNex.BusinessLayer.Common
         {
             string functionName = "SwissRounding";
 
-            double d_Result;
+            double d_Whole;
             string s_Decimals;
             int i_Decimal;
-            int i_Pos = 0;
-            int i_Pos2;
+            int i_SecondDecimal = 0;
+            int i_SepPos;
             double d_Res = 0;
 
             try
@@ -91,23 +91,23 @@ namespace WelleNex.BusinessLayer.Common
                 ToRound = Math.Round(ToRound, 2, MidpointRounding.AwayFromZero);
                 string sep = CurrentCult.NumberFormat.NumberDecimalSeparator;
 
-                i_Pos2 = ToRound.ToString(CurrentCult).IndexOf(sep, 1);
+                i_SepPos = ToRound.ToString(CurrentCult).IndexOf(sep, 1);
 
-                if (i_Pos2 > -1)
+                if (i_SepPos > -1)
                 {
-                    d_Result = Convert.ToSingle(ToRound.ToString(CurrentCult).Substring(0, i_Pos2));
-                    s_Decimals = ToRound.ToString(CurrentCult).Substring(i_Pos2 + 1);
+                    d_Whole = Convert.ToSingle(ToRound.ToString(CurrentCult).Substring(0, i_SepPos));
+                    s_Decimals = ToRound.ToString(CurrentCult).Substring(i_SepPos + 1);
                     i_Decimal = Convert.ToInt16(s_Decimals.Substring(0, 1));
                     if (s_Decimals.Length == 2)
-                        i_Pos = Convert.ToInt16(s_Decimals.Substring(s_Decimals.Length - 1));
+                        i_SecondDecimal = Convert.ToInt16(s_Decimals.Substring(s_Decimals.Length - 1));
 
-                    switch (i_Pos)
+                    switch (i_SecondDecimal)
                     {
                         case 3:
                         case 4:
                         case 6:
                         case 7:
-                            d_Res = Math.Abs(d_Result) + (((i_Decimal) * 10) + 5) / 100.0;
+                            d_Res = Math.Abs(d_Whole) + (((i_Decimal) * 10) + 5) / 100.0;
 
                             if (ToRound < 0) d_Res = (-(d_Res));
                             break;
@@ -117,13 +117,13 @@ namespace WelleNex.BusinessLayer.Common
                             break;
                         case 1:
                         case 2:
-                            d_Res = Math.Abs(d_Result) + ((i_Decimal) * 10) / 100.0;
+                            d_Res = Math.Abs(d_Whole) + ((i_Decimal) * 10) / 100.0;
 
                             if (ToRound < 0) d_Res = (-(d_Res));
                             break;
                         case 8:
                         case 9:
-                            d_Res = Math.Abs(d_Result) + (((i_Decimal) * 10) + 10) / 100.0;
+                            d_Res = Math.Abs(d_Whole) + (((i_Decimal) * 10) + 10) / 100.0;
 
                             if (ToRound < 0) d_Res = (-(d_Res));
                             break;
