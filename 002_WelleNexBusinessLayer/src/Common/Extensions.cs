@@ -109,10 +109,10 @@ namespace WelleNex.BusinessLayer.Common
         }
         public static TimeSpan to_timeSpan(this string value)
         {
-            string[] _val = value.Split(':');
-            if (_val.Length == 2)
+            string[] parts = value.Split(':');
+            if (parts.Length == 2)
             {
-                return new TimeSpan(int.Parse(_val[0]), int.Parse(_val[1]), 0);
+                return new TimeSpan(int.Parse(parts[0]), int.Parse(parts[1]), 0);
             }
             else
             {
@@ -177,12 +177,12 @@ namespace WelleNex.BusinessLayer.Common
         public static string ToFormatVersion(this string value)
         {
             int counter = 0;
-            int t = 0;
+            int dots = 0;
 
-            while (t < 3)
+            while (dots < 3)
             {
                 if (value.Substring(counter, 1) == ".")
-                    t++;
+                    dots++;
                 counter++;
             }
             return value.Substring(0, counter - 1);
