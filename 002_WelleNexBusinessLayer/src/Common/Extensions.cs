@@ -85,15 +85,13 @@ namespace WelleNex.BusinessLayer.Common
         public static string ToSQLDateLong(this DateTime value)
         {
             string dtString = "#{0}/{1}/{2} {3}:{4}:{5}#";
-            string ret = String.Format(dtString, value.Month, value.Day, value.Year,
+            return String.Format(dtString, value.Month, value.Day, value.Year,
                 value.Hour, value.Minute, value.Second);
-            return ret;
         }
         public static string ToSQLTime(this DateTime value)
         {
             string dtString = "#{0}:{1}:{2}#";
-            string ret = String.Format(dtString, value.Hour, value.Minute, value.Second);
-            return ret;
+            return String.Format(dtString, value.Hour, value.Minute, value.Second);
         }
         public static string ToSQLDateShort(this DateTime value)
         {

@@ -156,7 +156,7 @@ namespace WelleNex.BusinessLayer.Common
             try
             {
                 StringBuilder value = new StringBuilder(255);
-                int X = GetPrivateProfileString(Section, Key, "", value, 255, IniFile);
+                GetPrivateProfileString(Section, Key, "", value, 255, IniFile);
                 return value.ToString().Trim();
             }
             catch(Exception Ex)

@@ -26,8 +26,7 @@ namespace WelleNex.BusinessLayer.IniSettings
         {
             get
             {
-                string s = LineValue;
-                return unqualifySectionName(s);
+                return unqualifySectionName(LineValue);
             }
             set { LineValue = qualifySectionName(value); }
         }

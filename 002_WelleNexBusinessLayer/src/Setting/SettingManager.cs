@@ -1039,7 +1039,7 @@ namespace WelleNex.BusinessLayer.Setting
             try
             {
                 System.Text.StringBuilder strBuilder = new System.Text.StringBuilder(512);
-                int result = GetPrivateProfileString(Section, Key, "", strBuilder, 512, IniPath);
+                GetPrivateProfileString(Section, Key, "", strBuilder, 512, IniPath);
                 return strBuilder.ToString().Trim();
             }
             catch (Exception ex)
@@ -1075,9 +1075,8 @@ namespace WelleNex.BusinessLayer.Setting
         /// <returns></returns>
         private Setting ReadSingleValueFromIniFile(Setting setting)
         {
-            Setting newSetting = setting;
-            newSetting.Value = this.ReadIniValue(setting.Section, setting.Key, setting.IniFilePath);
-            return newSetting;
+            setting.Value = this.ReadIniValue(setting.Section, setting.Key, setting.IniFilePath);
+            return setting;
         }
 
         /// <summary>
@@ -1087,7 +1086,6 @@ namespace WelleNex.BusinessLayer.Setting
         /// <returns></returns>
         private Setting ReadSingleValueFromDatabase(Setting setting)
         {
-            Setting newSetting = setting;
             string SQL = "";
             string strRetVal = "";
 
@@ -1121,7 +1119,7 @@ namespace WelleNex.BusinessLayer.Setting
                 if (objRetVal != null)
                     strRetVal = objRetVal.ToString();
 
-                newSetting.Value = strRetVal;
+                setting.Value = strRetVal;
             }
             catch (Exception ex)
             {
@@ -1132,7 +1130,7 @@ namespace WelleNex.BusinessLayer.Setting
                 LowDA.CloseConnection();
             }
                        
-            return newSetting;
+            return setting;
         }
 
         /// <summary>

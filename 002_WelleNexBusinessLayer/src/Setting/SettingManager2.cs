@@ -259,9 +259,7 @@ namespace WelleNex.BusinessLayer.Setting
                     }
                 }
 
-                var s = new Setting();
-
-                s = new Setting("Druckvorlage", "BruttoText", "Gesamtbetrag", String.Empty, SettingsTableName);
+                var s = new Setting("Druckvorlage", "BruttoText", "Gesamtbetrag", String.Empty, SettingsTableName);
                 if (!this.Store.ContainsKey(s.FullKey))
                 {
                     this.Store.Add(s.FullKey, s);

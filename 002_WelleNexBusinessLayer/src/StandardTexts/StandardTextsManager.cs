@@ -130,7 +130,6 @@ namespace WelleNex.BusinessLayer.StandardTexts
         public StandardTexts GetById(int pId)
         {
             string sql = string.Format("SELECT ID, Category, [Key], [Val] FROM StandardTexts WHERE ID = {0}", pId);
-            StandardTexts item;
             try
             {
                 LowDA.OpenConnection();
@@ -138,14 +137,13 @@ namespace WelleNex.BusinessLayer.StandardTexts
 
                 if (reader.HasRows)
                 {
-                    item = new StandardTexts()
+                    return new StandardTexts()
                     {
                         ID = reader.GetInt32(0),
                         Category = reader.GetString(1),
                         Key = reader.GetString(2),
                         Val = reader.GetString(3)
                     };
-                    return item;
                 }
                 return null;
             }
@@ -196,8 +194,7 @@ namespace WelleNex.BusinessLayer.StandardTexts
                     string.Format(
                         "INSERT INTO StandardTexts ([Category], [Key], [Val]) VALUES ('{0}', '{1}', '{2}')",
                         SqlText(pItem.Category), pItem.Key.CleanSql(), pItem.Val.CleanSql());
-                int id = LowDA.InsertDataAndGetIdentity(sql);
-                pItem.ID = id;
+                pItem.ID = LowDA.InsertDataAndGetIdentity(sql);
                 return pItem;
             }
             catch (Exception ex)
