@@ -349,15 +349,15 @@ namespace WelleNex.BusinessLayer.Setting
                     string strSQL = "SELECT [Val] FROM Settings " +
                         "WHERE [Section] = '{0}{1}' AND [Key] = '{2}'";
 
-                    object temp = null;
+                    object objResult = null;
                     SQL = String.Format(strSQL
                         , SETTING_STANDARDTEXT_PREFIX
                         , EscapeSql(AsDefault)
                         , EscapeSql(setting.Section)
                         );
 
-                    temp = LowDA.GetSingleResult(SQL);
-                    if (temp != null && temp != DBNull.Value)
+                    objResult = LowDA.GetSingleResult(SQL);
+                    if (objResult != null && objResult != DBNull.Value)
                     {
                         SQL = String.Format("UPDATE Settings SET [Val] = '{0}' WHERE [Section] = '{1}{2}' AND [Key] = '{3}'"
                             , setting.Key.Replace("'", "''")
@@ -598,7 +598,7 @@ namespace WelleNex.BusinessLayer.Setting
         private Hashtable MainStandardText(string pSectionName)
         {
 
-            Hashtable pHash = new Hashtable();
+            Hashtable hash = new Hashtable();
             try
             {
                 LowDA.OpenConnection();
@@ -612,9 +612,9 @@ namespace WelleNex.BusinessLayer.Setting
                 {
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        string strVal = dt.Rows[i].ItemArray[0].ToString();
-                        if (!pHash.Contains(strVal))
-                            pHash.Add(strVal, dt.Rows[i].ItemArray[1].ToString());
+                        string strKey = dt.Rows[i].ItemArray[0].ToString();
+                        if (!hash.Contains(strKey))
+                            hash.Add(strKey, dt.Rows[i].ItemArray[1].ToString());
                     }
                 }
             }
@@ -627,7 +627,7 @@ namespace WelleNex.BusinessLayer.Setting
                 LowDA.CloseConnection();
             }
 
-            return pHash;
+            return hash;
         }
 
         /// <summary>
@@ -1174,20 +1174,20 @@ namespace WelleNex.BusinessLayer.Setting
 
                 if (Key != null && Key.Length > 0)
                 {
-                    StringBuilder tempKey = new StringBuilder();
-                    tempKey.Append("('");
+                    StringBuilder keyList = new StringBuilder();
+                    keyList.Append("('");
                     for (int i = 0; i < Key.Length; i++)
                     {
-                        tempKey.Append(EscapeSql(Key[i]));
-                        tempKey.Append("','");
+                        keyList.Append(EscapeSql(Key[i]));
+                        keyList.Append("','");
                     }
-                    tempKey.Remove(tempKey.Length - 2, 2);
-                    tempKey.Append(")");
+                    keyList.Remove(keyList.Length - 2, 2);
+                    keyList.Append(")");
 
                     SQL = string.Format("SELECT [Key], [Val] FROM Settings " +
                                              "WHERE [Section] = '{0}' " +
                                              "AND [Key] IN {1} " +
-                                             "ORDER BY [Key]", EscapeSql(SectionName), tempKey);
+                                             "ORDER BY [Key]", EscapeSql(SectionName), keyList);
                 }
 
                 dt = LowDA.GetDataTable(SQL);
