@@ -48,22 +48,22 @@ namespace WelleNex.BusinessLayer.Setting
             var props = klient.GetType().GetProperties();
             foreach (var p in props)
             {
-                var ss = ReadSingleValueFromDatabase(new Setting("ECPKlient", p.Name, "")).Value;
-                if (ss=="")
+                var storedValue = ReadSingleValueFromDatabase(new Setting("ECPKlient", p.Name, "")).Value;
+                if (storedValue=="")
                 {
                     continue;
                 }
 
                 if (p.PropertyType.IsEnum)
-                    p.SetValue(klient, Enum.Parse(p.PropertyType, ss),null);
+                    p.SetValue(klient, Enum.Parse(p.PropertyType, storedValue),null);
                 else
                 if (p.PropertyType == typeof(int))
-                    p.SetValue(klient, Int32.Parse(ss), null);
+                    p.SetValue(klient, Int32.Parse(storedValue), null);
                 else
                 if (p.PropertyType == typeof(DateTime))
-                p.SetValue(klient, DateTime.Parse(ss),null);
+                p.SetValue(klient, DateTime.Parse(storedValue),null);
                 else
-                p.SetValue(klient, ss, null);
+                p.SetValue(klient, storedValue, null);
             }
             return klient;
         }
@@ -349,15 +349,15 @@ namespace WelleNex.BusinessLayer.Setting
                     string strSQL = "SELECT [Val] FROM Settings " +
                         "WHERE [Section] = '{0}{1}' AND [Key] = '{2}'";
 
-                    object temp = null;
+                    object objResult = null;
                     SQL = String.Format(strSQL
                         , SETTING_STANDARDTEXT_PREFIX
                         , EscapeSql(AsDefault)
                         , EscapeSql(setting.Section)
                         );
 
-                    temp = LowDA.GetSingleResult(SQL);
-                    if (temp != null && temp != DBNull.Value)
+                    objResult = LowDA.GetSingleResult(SQL);
+                    if (objResult != null && objResult != DBNull.Value)
                     {
                         SQL = String.Format("UPDATE Settings SET [Val] = '{0}' WHERE [Section] = '{1}{2}' AND [Key] = '{3}'"
                             , setting.Key.Replace("'", "''")
@@ -598,7 +598,7 @@ namespace WelleNex.BusinessLayer.Setting
         private Hashtable MainStandardText(string pSectionName)
         {
 
-            Hashtable pHash = new Hashtable();
+            Hashtable hash = new Hashtable();
             try
             {
                 LowDA.OpenConnection();
@@ -612,9 +612,9 @@ namespace WelleNex.BusinessLayer.Setting
                 {
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        string strVal = dt.Rows[i].ItemArray[0].ToString();
-                        if (!pHash.Contains(strVal))
-                            pHash.Add(strVal, dt.Rows[i].ItemArray[1].ToString());
+                        string strKey = dt.Rows[i].ItemArray[0].ToString();
+                        if (!hash.Contains(strKey))
+                            hash.Add(strKey, dt.Rows[i].ItemArray[1].ToString());
                     }
                 }
             }
@@ -627,7 +627,7 @@ namespace WelleNex.BusinessLayer.Setting
                 LowDA.CloseConnection();
             }
 
-            return pHash;
+            return hash;
         }
 
         /// <summary>
@@ -1039,7 +1039,7 @@ namespace WelleNex.BusinessLayer.Setting
             try
             {
                 System.Text.StringBuilder strBuilder = new System.Text.StringBuilder(512);
-                int result = GetPrivateProfileString(Section, Key, "", strBuilder, 512, IniPath);
+                GetPrivateProfileString(Section, Key, "", strBuilder, 512, IniPath);
                 return strBuilder.ToString().Trim();
             }
             catch (Exception ex)
@@ -1075,9 +1075,8 @@ namespace WelleNex.BusinessLayer.Setting
         /// <returns></returns>
         private Setting ReadSingleValueFromIniFile(Setting setting)
         {
-            Setting newSetting = setting;
-            newSetting.Value = this.ReadIniValue(setting.Section, setting.Key, setting.IniFilePath);
-            return newSetting;
+            setting.Value = this.ReadIniValue(setting.Section, setting.Key, setting.IniFilePath);
+            return setting;
         }
 
         /// <summary>
@@ -1087,7 +1086,6 @@ namespace WelleNex.BusinessLayer.Setting
         /// <returns></returns>
         private Setting ReadSingleValueFromDatabase(Setting setting)
         {
-            Setting newSetting = setting;
             string SQL = "";
             string strRetVal = "";
 
@@ -1121,7 +1119,7 @@ namespace WelleNex.BusinessLayer.Setting
                 if (objRetVal != null)
                     strRetVal = objRetVal.ToString();
 
-                newSetting.Value = strRetVal;
+                setting.Value = strRetVal;
             }
             catch (Exception ex)
             {
@@ -1132,7 +1130,7 @@ namespace WelleNex.BusinessLayer.Setting
                 LowDA.CloseConnection();
             }
                        
-            return newSetting;
+            return setting;
         }
 
         /// <summary>
@@ -1144,14 +1142,14 @@ namespace WelleNex.BusinessLayer.Setting
         /// <returns></returns>
         public List<Setting> ReadValuesBySectionFromIniFile (string SectionName, string[] Key, string IniFilePath)
         {
-            List<Setting> temp = new List<Setting>();
+            List<Setting> settings = new List<Setting>();
             for (int i = 0; i < Key.Length; i++)
             {
-                string ss = this.ReadIniValue(SectionName, Key[i], IniFilePath);
-                Setting newSetting = new Setting(SectionName, Key[i], ss, IniFilePath);
-                temp.Add(newSetting);
+                string iniValue = this.ReadIniValue(SectionName, Key[i], IniFilePath);
+                Setting newSetting = new Setting(SectionName, Key[i], iniValue, IniFilePath);
+                settings.Add(newSetting);
             }
-            return temp;
+            return settings;
         }
 
         /// <summary>
@@ -1176,20 +1174,20 @@ namespace WelleNex.BusinessLayer.Setting
 
                 if (Key != null && Key.Length > 0)
                 {
-                    StringBuilder tempKey = new StringBuilder();
-                    tempKey.Append("('");
+                    StringBuilder keyList = new StringBuilder();
+                    keyList.Append("('");
                     for (int i = 0; i < Key.Length; i++)
                     {
-                        tempKey.Append(EscapeSql(Key[i]));
-                        tempKey.Append("','");
+                        keyList.Append(EscapeSql(Key[i]));
+                        keyList.Append("','");
                     }
-                    tempKey.Remove(tempKey.Length - 2, 2);
-                    tempKey.Append(")");
+                    keyList.Remove(keyList.Length - 2, 2);
+                    keyList.Append(")");
 
                     SQL = string.Format("SELECT [Key], [Val] FROM Settings " +
                                              "WHERE [Section] = '{0}' " +
                                              "AND [Key] IN {1} " +
-                                             "ORDER BY [Key]", EscapeSql(SectionName), tempKey);
+                                             "ORDER BY [Key]", EscapeSql(SectionName), keyList);
                 }
 
                 dt = LowDA.GetDataTable(SQL);
@@ -1291,16 +1289,16 @@ namespace WelleNex.BusinessLayer.Setting
         /// <returns></returns>
         private bool WriteValueListToIniFile(List<Setting> settings)
         {
-            int blResult = 0;
-            int blCount = settings.Count;
+            int iResult = 0;
+            int iCount = settings.Count;
 
-            for (int i = 0; i < blCount; i++)
+            for (int i = 0; i < iCount; i++)
             {
                 if (this.WriteIniValues(settings[i].Section, settings[i].Key, settings[i].Value, settings[i].IniFilePath))
-                    blResult++;
+                    iResult++;
             }
 
-            return (blResult == blCount);
+            return (iResult == iCount);
         }
 
         /// <summary>
@@ -1311,12 +1309,12 @@ namespace WelleNex.BusinessLayer.Setting
         private bool WriteValueListToDatabase(List<Setting> settings)
         {
             int iResult = 0;
-            int blCount = settings.Count;
+            int iCount = settings.Count;
 
             try
             {
                 LowDA.OpenConnection();
-                for (int i = 0; i < blCount; i++)
+                for (int i = 0; i < iCount; i++)
                 {
                     string SQL = string.Format("SELECT [Val] FROM Settings " +
                                                     "WHERE [Section] = '{0}' " +
@@ -1360,7 +1358,7 @@ namespace WelleNex.BusinessLayer.Setting
                 LowDA.CloseConnection();
             }
 
-            return (iResult == blCount);
+            return (iResult == iCount);
         }
 
         #endregion Write Values 
@@ -1454,9 +1452,9 @@ namespace WelleNex.BusinessLayer.Setting
                                                 "AND [Key] = '{1}'";
             
             object res = null;
-            string[] ss = pKeyValuePair.Split('-');
+            string[] sectionKey = pKeyValuePair.Split('-');
             
-            string tempSql = string.Format(SQL, EscapeSql(ss[0]), EscapeSql(ss[1]));
+            string tempSql = string.Format(SQL, EscapeSql(sectionKey[0]), EscapeSql(sectionKey[1]));
 
 			res = LowDA.GetSingleResult(tempSql);
 			if (res != null && res != DBNull.Value)

@@ -31,12 +31,12 @@ namespace WelleNex.BusinessLayer.StandardTexts
                 {
                     for (int row = 0; row < dt.Rows.Count; row++)
                     {
-                        var wh = new StandardTexts();
-                        wh.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
-                        wh.Category = dt.Rows[row].ItemArray[1].ToString();
-                        wh.Key = dt.Rows[row].ItemArray[2].ToString();
-                        wh.Val = dt.Rows[row].ItemArray[3].ToString();
-                        list.Add(wh);
+                        var text = new StandardTexts();
+                        text.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
+                        text.Category = dt.Rows[row].ItemArray[1].ToString();
+                        text.Key = dt.Rows[row].ItemArray[2].ToString();
+                        text.Val = dt.Rows[row].ItemArray[3].ToString();
+                        list.Add(text);
                     }
                 }
             }
@@ -66,12 +66,12 @@ namespace WelleNex.BusinessLayer.StandardTexts
                 {
                     for (int row = 0; row < dt.Rows.Count; row++)
                     {
-                        var wh = new StandardTexts();
-                        wh.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
-                        wh.Category = dt.Rows[row].ItemArray[1].ToString();
-                        wh.Key = dt.Rows[row].ItemArray[2].ToString();
-                        wh.Val = dt.Rows[row].ItemArray[3].ToString();
-                        list.Add(wh);
+                        var text = new StandardTexts();
+                        text.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
+                        text.Category = dt.Rows[row].ItemArray[1].ToString();
+                        text.Key = dt.Rows[row].ItemArray[2].ToString();
+                        text.Val = dt.Rows[row].ItemArray[3].ToString();
+                        list.Add(text);
                     }
                 }
             }
@@ -107,12 +107,12 @@ namespace WelleNex.BusinessLayer.StandardTexts
                 {
                     for (int row = 0; row < dt.Rows.Count; row++)
                     {
-                        var wh = new StandardTexts();
-                        wh.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
-                        wh.Category = dt.Rows[row].ItemArray[1].ToString();
-                        wh.Key = dt.Rows[row].ItemArray[2].ToString();
-                        wh.Val = dt.Rows[row].ItemArray[3].ToString();
-                        list.Add(wh);
+                        var text = new StandardTexts();
+                        text.ID = Convert.ToInt32(dt.Rows[row].ItemArray[0]);
+                        text.Category = dt.Rows[row].ItemArray[1].ToString();
+                        text.Key = dt.Rows[row].ItemArray[2].ToString();
+                        text.Val = dt.Rows[row].ItemArray[3].ToString();
+                        list.Add(text);
                     }
                 }
             }
@@ -130,7 +130,6 @@ namespace WelleNex.BusinessLayer.StandardTexts
         public StandardTexts GetById(int pId)
         {
             string sql = string.Format("SELECT ID, Category, [Key], [Val] FROM StandardTexts WHERE ID = {0}", pId);
-            StandardTexts item;
             try
             {
                 LowDA.OpenConnection();
@@ -138,14 +137,13 @@ namespace WelleNex.BusinessLayer.StandardTexts
 
                 if (reader.HasRows)
                 {
-                    item = new StandardTexts()
+                    return new StandardTexts()
                     {
                         ID = reader.GetInt32(0),
                         Category = reader.GetString(1),
                         Key = reader.GetString(2),
                         Val = reader.GetString(3)
                     };
-                    return item;
                 }
                 return null;
             }
@@ -196,8 +194,7 @@ namespace WelleNex.BusinessLayer.StandardTexts
                     string.Format(
                         "INSERT INTO StandardTexts ([Category], [Key], [Val]) VALUES ('{0}', '{1}', '{2}')",
                         SqlText(pItem.Category), pItem.Key.CleanSql(), pItem.Val.CleanSql());
-                int id = LowDA.InsertDataAndGetIdentity(sql);
-                pItem.ID = id;
+                pItem.ID = LowDA.InsertDataAndGetIdentity(sql);
                 return pItem;
             }
             catch (Exception ex)
