@@ -166,10 +166,8 @@ namespace WelleNex.BusinessLayer.Access.Code
                     if (rowsAffected < 1)
                         throw new GenericDalException( "Einfügen der Zeile gescheitert.",Query);
 
-                    string QueryString = "select @@identity";
-                    Command.CommandText = QueryString;
-                    var newID = (int)Command.ExecuteScalar();
-                    return newID;
+                    Command.CommandText = "select @@identity";
+                    return (int)Command.ExecuteScalar();
                 }
                 catch (Exception ex)
                 {
@@ -220,10 +218,8 @@ namespace WelleNex.BusinessLayer.Access.Code
                 if (rowsAffected < 1)
                     throw new GenericDalException( "Einfügen der Zeile gescheitert.",Query);
 
-                string QueryString = "select @@identity";
-                CmdTrans.CommandText = QueryString;
-                var newID = (int)CmdTrans.ExecuteScalar();
-                return newID;
+                CmdTrans.CommandText = "select @@identity";
+                return (int)CmdTrans.ExecuteScalar();
             }
             catch (Exception ex)
             {
@@ -322,10 +318,8 @@ namespace WelleNex.BusinessLayer.Access.Code
                 if (iRow < 1)
                     throw new GenericDalException( "Einfügen der Zeile gescheitert.",Query);
 
-                string QueryString = "select @@identity";
-                Command.CommandText = QueryString;
-                var newID = (int)Command.ExecuteScalar();
-                return newID;
+                Command.CommandText = "select @@identity";
+                return (int)Command.ExecuteScalar();
             }
             catch (Exception ex)
             {
