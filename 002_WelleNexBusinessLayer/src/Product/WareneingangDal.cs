@@ -17,8 +17,7 @@ namespace WelleNex.BusinessLayer.Product
 
         public WareneingangDal(string db_path)
         {
-            string cs_string = string.Format(CONNECTION_STRING_TEMPLATE, db_path);
-            ConnString = cs_string;
+            ConnString = string.Format(CONNECTION_STRING_TEMPLATE, db_path);
         }
 
         public string WareneingangTablename { get { return WARENEINGNG_TABLE_NAME; } }

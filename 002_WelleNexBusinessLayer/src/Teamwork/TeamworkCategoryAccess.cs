@@ -14,8 +14,7 @@ namespace WelleNex.BusinessLayer.Teamwork
         private const string TABLE_NAME = "TeamworkCategory";
         public TeamworkCategoryAccess(string db_path)
         {
-            var con_string = String.Format(CONNECTION_STRING_TEMPLATE, db_path);
-            ConnString = con_string;
+            ConnString = String.Format(CONNECTION_STRING_TEMPLATE, db_path);
         }
 
         public int save(TeamworkCategory category)

@@ -28,9 +28,8 @@ namespace WelleNex.BusinessLayer.Teamwork
         /// <param name="db_path"></param>
         public TeamworkEntryAccess(string db_path)
         {
-            string connString =
+            this.ConnString =
                 String.Format(CONNECTION_STRING_TEMPLATE, db_path);
-            this.ConnString = connString;
         }
         #endregion
 

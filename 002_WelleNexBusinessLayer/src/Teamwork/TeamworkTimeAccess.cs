@@ -17,8 +17,7 @@ namespace WelleNex.BusinessLayer.Teamwork
         private const string TABLE_NAME = "TeamworkTime";
         public TeamworkTimeAccess(string db_path)
         {           
-            string acces_string = string.Format(CONNECTION_STRING_TEMPLATE, db_path);
-            this.ConnString = acces_string;
+            this.ConnString = string.Format(CONNECTION_STRING_TEMPLATE, db_path);
         }
 
         public string Tablename

@@ -21,8 +21,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
         public TeamworkTimePerEntryAccess(string db_path)
         {
-            string db = string.Format(CONNECTION_STRING_TEMPLATE, db_path);
-            this.ConnString = db;
+            this.ConnString = string.Format(CONNECTION_STRING_TEMPLATE, db_path);
 
             check_table();
         }
