@@ -31,7 +31,7 @@ namespace WelleNex.BusinessLayer.Product
 
             try
             {
-                string obErr1 = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 ExecuteTransactionNonQuery(strsql);
                 
@@ -57,7 +57,7 @@ namespace WelleNex.BusinessLayer.Product
 
             try
             {
-                string obErr1 = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 ExecuteTransactionNonQuery(strsql);
                 
@@ -98,7 +98,7 @@ namespace WelleNex.BusinessLayer.Product
             try
             {
                 string strsql = string.Format("select * from {0}", WARENEINGNG_TABLE_NAME);
-                string obErr = OpenConnection();
+                OpenConnection();
                 DataTable table = GetDataTable(strsql);
                 ret = get_wareneingang(table);
                 foreach (Wareneingang wa in ret)
@@ -126,7 +126,7 @@ namespace WelleNex.BusinessLayer.Product
             try
             {
                 string strsql = string.Format("select * from {0} where ID={1}", WARENEINGNG_TABLE_NAME,id);
-                string obErr = OpenConnection();
+                OpenConnection();
                 DataTable table = GetDataTable(strsql);
                 List<Wareneingang> res = get_wareneingang(table);
                 if (res.Count>0)
@@ -163,7 +163,7 @@ namespace WelleNex.BusinessLayer.Product
             {
                 string strsql = string.Format("delete from {0} where ID ={1}", WProdukte_TABLE_NAME,id);
 
-                string obErr = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 iRow = ExecuteTransactionNonQuery(strsql);
                 
@@ -191,7 +191,7 @@ namespace WelleNex.BusinessLayer.Product
                 string strsql = string.Format("delete from {0} where Wareneingang_ID={1}", WProdukte_TABLE_NAME,wid);
 
 
-                string obErr = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 iRow = ExecuteTransactionNonQuery(strsql);
                 
@@ -220,7 +220,7 @@ namespace WelleNex.BusinessLayer.Product
 
                 if(products)
                     delete_all_products(id);
-                string obErr = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 iRow = ExecuteTransactionNonQuery(strsql);
 
@@ -260,7 +260,7 @@ namespace WelleNex.BusinessLayer.Product
             int iRow = -1;
             try
             {
-                string obErr = OpenConnection();
+                OpenConnection();
                 string strsql = string.Format("UPDATE Wareneingang " +
                                                 "SET [Bestellung_ID]={0}," +
                                                 "[Datum]={1}," +
@@ -319,7 +319,7 @@ namespace WelleNex.BusinessLayer.Product
             check_table();
             try
             {
-                string obErr = OpenConnection();
+                OpenConnection();
                 string strsql = String.Format("INSERT INTO Wareneingang " +
                                                         "([Bestellung_ID],[Datum],[Kommentar],[Lieferant]) " +
                                                         "VALUES ({0},{1},'{2}','{3}');",

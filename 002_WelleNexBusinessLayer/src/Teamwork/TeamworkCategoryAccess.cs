@@ -32,7 +32,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             int n = -1;
             try
             {
-                string con_string = OpenConnection();
+                OpenConnection();
                 var query =
                     String.Format("update TeamworkCategory set Name='{0}',[Index]={1},Icon_ID={2} where ID={3}",
                         Extensions.CleanSql(category.Name),
@@ -80,7 +80,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             try
             {
                 string query = string.Format("delete from {0} where ID ={1}", TABLE_NAME, id);
-                string con_string = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 n = ExecuteTransactionNonQuery(query);
                 CommitTrans();
@@ -103,7 +103,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             try
             {
                 var query = string.Format("select * from TeamworkCategory where ID={0}", id);
-                string con_string = OpenConnection();
+                OpenConnection();
                 DataTable table = GetDataTable(query);
                 List<TeamworkCategory> list = get(table);
                 category = list.Count > 0 ? list[0] : new TeamworkCategory();
@@ -125,7 +125,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             try
             {
                 const string query = "select * from TeamworkCategory";
-                string con_string = OpenConnection();
+                OpenConnection();
                 DataTable table = GetDataTable(query);
                 categories = get(table);
             }
@@ -146,7 +146,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             try
             {
                 const string query = "select * from TeamworkCategory";
-                string con_string = OpenConnection();
+                OpenConnection();
                 tab = GetDataTable(query);
             }
             catch
@@ -169,7 +169,7 @@ namespace WelleNex.BusinessLayer.Teamwork
                                     "Icon_ID long)";
             try
             {
-                string con_string = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 ExecuteTransactionNonQuery(sql);
                 CommitTrans();
@@ -221,7 +221,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string con_string = OpenConnection();
+                OpenConnection();
                 string query = string.Format(
                     "insert into TeamworkCategory (Name,[Index],Icon_ID) values ('{0}',{1},{2})",
                     Extensions.CleanSql(category.Name),

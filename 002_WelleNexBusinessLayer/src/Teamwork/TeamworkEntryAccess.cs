@@ -67,7 +67,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string new_connection = OpenConnection();
+                OpenConnection();
 
                 string sql_update =
                   string.Format("update TeamworkEntry set Name='{0}',Description='{1}',Status={2},Category_ID={3},Urgent={4},Editor_ID={5} where ID={6}",
@@ -165,7 +165,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
 
                 string sqlStatement = string.Format("delete from {0} where ID ={1}", TABLE_NAME, id);
-                string new_connection = OpenConnection();
+                OpenConnection();
 
                 BeginTrans();
                 res = ExecuteTransactionNonQuery(sqlStatement);
@@ -201,7 +201,7 @@ namespace WelleNex.BusinessLayer.Teamwork
                 string sqlStatement =
         string.Format("select * from TeamworkEntry where ID={0}", id);
 
-                string new_connection = OpenConnection();
+                OpenConnection();
 
                 DataTable table = GetDataTable(sqlStatement);
 
@@ -235,7 +235,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             try
             {
                 string sqlStatement = "select * from TeamworkEntry";
-                string new_connection = OpenConnection();
+                OpenConnection();
 
                 DataTable table = GetDataTable(sqlStatement);
 
@@ -266,7 +266,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             try
             {
                 string sqlStatement = "select * from TeamworkEntry";
-                string new_connection = OpenConnection();
+                OpenConnection();
                 result_list = GetDataTable(sqlStatement);
             }
             catch
@@ -291,7 +291,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string new_connction = OpenConnection();
+                OpenConnection();
 
                 BeginTrans();
                 ExecuteTransactionNonQuery(sqlStatement);
@@ -362,7 +362,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string new_connection = OpenConnection();
+                OpenConnection();
 
                 string sql_insert =
                   string.Format("insert into TeamworkEntry (Name,Description,Status,Category_ID,Urgent,Editor_ID) values ('{0}','{1}',{2},{3},{4},{5});",

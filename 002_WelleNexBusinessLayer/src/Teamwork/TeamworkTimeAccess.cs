@@ -44,7 +44,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             int identity = -1;
             try
             {
-                string outError = OpenConnection();
+                OpenConnection();
                 string sql = string.Format("UPDATE TeamworkTime SET [Employee_ID]={0},[Date]={1},[Category]={2},[Start]={3},[End]={4},[Break]='{5}',[Work]='{6}' WHERE [ID]={7}",
 time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQLDateLong(), time.End.ToSQLDateLong(), time.Break.to_timeSpan_string(), time.Work.CleanSql(), time.ID);
                 base.BeginTrans();
@@ -80,7 +80,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = string.Format("delete from {0} where ID ={1}", TABLE_NAME, id);
-                string outError = OpenConnection();
+                OpenConnection();
                 base.BeginTrans();
                 identity = this.ExecuteTransactionNonQuery(sql);
                 base.CommitTrans();
@@ -103,7 +103,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = string.Format("select * from TeamworkTime where ID={0}", id);
-                string outError = OpenConnection();
+                OpenConnection();
 
                 DataTable table = base.GetDataTable(sql);
                 List<TeamworkTime> val_list = get(table);
@@ -127,7 +127,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = string.Format("select * from {0} where Employee_ID={1} and Category=2", TABLE_NAME, employee_id);
-                string outError = OpenConnection();
+                OpenConnection();
 
                 DataTable table = base.GetDataTable(sql);
                 ret = get(table);
@@ -149,7 +149,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = string.Format("select * from {0} where Employee_ID={1}", TABLE_NAME, employee_id);
-                string outError = OpenConnection();
+                OpenConnection();
 
                 DataTable table = base.GetDataTable(sql);
                 ret = get(table);
@@ -171,7 +171,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = string.Format("select * from {0}", TABLE_NAME);
-                string outError = OpenConnection();
+                OpenConnection();
 
                 DataTable table = base.GetDataTable(sql);
                 ret = get(table);
@@ -193,7 +193,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = "select * from TeamworkTime";
-                string outError = OpenConnection();
+                OpenConnection();
                 table = base.GetDataTable(sql);
             }
             catch
@@ -212,7 +212,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             string sql = "create table TeamworkTime (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY,Employee_ID long,[Date] DATETIME NOT NULL DEFAULT NOW(),[Category] long,[Start] DATETIME NOT NULL DEFAULT NOW(),[End] DATETIME NOT NULL DEFAULT NOW(),[Break] text(255),[Work] text(255))";
             try
             {
-                string outError = OpenConnection();
+                OpenConnection();
                 base.BeginTrans();
                 this.ExecuteTransactionNonQuery(sql);
                 base.CommitTrans();
@@ -263,7 +263,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
 
             try
             {
-                string outError = OpenConnection();
+                OpenConnection();
                 string sql = string.Format("INSERT INTO TeamworkTime ([Date],[Category],[Start],[End],[Break],[Work],[Employee_ID]) VALUES ({0},{1},{2},{3},'{4}','{5}',{6});",
 time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQLDateLong(), time.End.ToSQLDateLong(), time.Break.to_timeSpan_string(), time.Work.CleanSql(), time.Employee_ID);
                 base.BeginTrans();

@@ -45,7 +45,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             int NoOfRowsEffected = -1;
             try
             {
-                string connStr = OpenConnection();
+                OpenConnection();
 
                 //[Employee_ID],[Date],[Period],[Work],[Cleared],[Entry_ID],[Bill_ID]
                 string insertSql = string.Format("update {0} set [Employee_ID]={1},[Date]={2},[Period]='{3}',[Work]='{4}',[Cleared]={5},[Entry_ID]={6},[Bill_ID]={7} where ID={8}",
@@ -77,7 +77,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string connStr = OpenConnection();
+                OpenConnection();
 
                 string insertSql = string.Format("update {0} set [Bill_ID]={1} where Bill_ID={2}", TABLE_NAME, -1, billId);
                 BeginTrans();
@@ -105,7 +105,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string connStr = OpenConnection();
+                OpenConnection();
                 string insertSql = string.Format("update {0} set [Cleared]={1}, [Bill_ID]={2} where Bill_ID={3}",
                                                 TABLE_NAME, false, -1, billId);
                 BeginTrans();
@@ -146,7 +146,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             try
             {
                 string sql = string.Format("delete from {0} where ID ={1}", TABLE_NAME, id);
-                string connStr = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 NoOfRowsEffected = ExecuteTransactionNonQuery(sql);
                 CommitTrans();
@@ -172,7 +172,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 string query = string.Format("select * from TeamworkTimePerEntry where ID={0}", id);
 
-                string connStr = OpenConnection();
+                OpenConnection();
                 DataTable table = GetDataTable(query);
 
                 List<TeamworkTimePerEntry> entries = get(table);
@@ -193,7 +193,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 string query = string.Format("select * from {0} where Entry_ID={1}", TABLE_NAME, entry_id);
 
-                string connStr = OpenConnection();
+                OpenConnection();
                 DataTable table = GetDataTable(query);
 
                 retVal = get(table);
@@ -214,7 +214,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 string query = string.Format("select * from {0} where Employee_ID={1}", TABLE_NAME, employee_id);
 
-                string connStr = OpenConnection();
+                OpenConnection();
                 DataTable table = GetDataTable(query);
 
                 retVal = get(table);
@@ -235,7 +235,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 string query = "select * from " + TABLE_NAME;
 
-                string connStr = OpenConnection();
+                OpenConnection();
                 dt = GetDataTable(query);
             }
             catch { throw; }
@@ -252,7 +252,7 @@ namespace WelleNex.BusinessLayer.Teamwork
                                                         + "Entry_ID long,Employee_ID long,[Date] DATETIME NOT NULL,[Period] text(15),[Work] text(255),[Cleared] YESNO,[Bill_ID] long)";
             try
             {
-                string connStr = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 ExecuteTransactionNonQuery(sql);
                 CommitTrans();
@@ -326,7 +326,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 try
                 {
-                    string connStr = OpenConnection();
+                    OpenConnection();
                     BeginTrans();
 
                     string sql = "ALTER TABLE " + TABLE_NAME + " ADD COLUMN [Bill_ID] long"; 
@@ -356,7 +356,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             check_table();
             try
             {
-                string connStr = OpenConnection();
+                OpenConnection();
 
                 string insertSql = string.Format("insert into {0} ([Employee_ID],[Entry_ID],[Date],[Period],[Work],[Cleared],[Bill_ID]) values ({1},{2},{3},'{4}','{5}',{6},{7})",
                                                TABLE_NAME, time.Employee_ID, time.Entry_ID,
