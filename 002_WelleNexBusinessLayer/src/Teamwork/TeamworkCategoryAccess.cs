@@ -189,8 +189,8 @@ namespace WelleNex.BusinessLayer.Teamwork
         {
             try
             {
-                bool b = table_exist(TABLE_NAME);
-                if (!b)
+                bool exists = table_exist(TABLE_NAME);
+                if (!exists)
                 {
                     create_table();
                 }
@@ -208,8 +208,8 @@ namespace WelleNex.BusinessLayer.Teamwork
             
             try
             {
-                bool b = table_exist(TABLE_NAME);
-                if (!b)
+                bool exists = table_exist(TABLE_NAME);
+                if (!exists)
                 {
                     create_table();
                 }

@@ -21,12 +21,12 @@ namespace WelleNex.BusinessLayer.Teamwork
         /// <returns>true, wenn es die Tabelle schon gab</returns>
         public bool CheckTable(bool create)
         {
-            bool b = table_exist(TABLE_NAME);
-            if (!b && create)
+            bool exists = table_exist(TABLE_NAME);
+            if (!exists && create)
             {
                 create_table();
             }
-            return b;
+            return exists;
         }
 
         private void create_table()

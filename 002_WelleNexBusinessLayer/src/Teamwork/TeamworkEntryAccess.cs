@@ -144,12 +144,12 @@ namespace WelleNex.BusinessLayer.Teamwork
             #endregion
 
             #region TeamworkSolution Löschen
-            TeamworkSolutionAccess ac = null;
+            TeamworkSolutionAccess sol = null;
 
             try
             {
-                ac = new TeamworkSolutionAccess(CommonCode.FullPathDataSource);
-                ac.delete_from_entry(id);
+                sol = new TeamworkSolutionAccess(CommonCode.FullPathDataSource);
+                sol.delete_from_entry(id);
             }
             catch
             {
@@ -157,7 +157,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             }
             finally
             {
-                ac = null;
+                sol = null;
             }
             #endregion
 
@@ -261,13 +261,13 @@ namespace WelleNex.BusinessLayer.Teamwork
         /// <returns>Ergenis</returns>
         public DataTable get_table()
         {
-            DataTable result_list = null;
+            DataTable table = null;
 
             try
             {
                 string sqlStatement = "select * from TeamworkEntry";
                 OpenConnection();
-                result_list = GetDataTable(sqlStatement);
+                table = GetDataTable(sqlStatement);
             }
             catch
             {
@@ -278,7 +278,7 @@ namespace WelleNex.BusinessLayer.Teamwork
                 CloseConnection();
             }
 
-            return result_list;
+            return table;
         }
         #endregion
 
@@ -452,16 +452,16 @@ namespace WelleNex.BusinessLayer.Teamwork
                         #endregion 
                         
                         #region Team Rechte
-                        TeamZuordnungAccess z = null;
+                        TeamZuordnungAccess zuordnung = null;
 
                         try
                         {
-                            z = new TeamZuordnungAccess(CommonCode.FullPathDataSource);
-                            entry.Communitys = z.get(entry.ID);
+                            zuordnung = new TeamZuordnungAccess(CommonCode.FullPathDataSource);
+                            entry.Communitys = zuordnung.get(entry.ID);
                         }
                         finally
                         {
-                            z = null;
+                            zuordnung = null;
                         }
                         #endregion
                     }

@@ -41,14 +41,14 @@ namespace WelleNex.BusinessLayer.Teamwork
 
         public int update(TeamworkTime time)
         {
-            int identity = -1;
+            int res = -1;
             try
             {
                 OpenConnection();
                 string sql = string.Format("UPDATE TeamworkTime SET [Employee_ID]={0},[Date]={1},[Category]={2},[Start]={3},[End]={4},[Break]='{5}',[Work]='{6}' WHERE [ID]={7}",
 time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQLDateLong(), time.End.ToSQLDateLong(), time.Break.to_timeSpan_string(), time.Work.CleanSql(), time.ID);
                 base.BeginTrans();
-                identity = this.ExecuteTransactionNonQuery(sql);
+                res = this.ExecuteTransactionNonQuery(sql);
                 base.CommitTrans();
             }
             catch
@@ -60,7 +60,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             {
                 base.CloseConnection();
             }
-            return identity;
+            return res;
         }
 
         public int try_update_save(TeamworkTime time)
@@ -76,13 +76,13 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
 
         public int delete(int id)
         {
-            int identity = -1;
+            int res = -1;
             try
             {
                 string sql = string.Format("delete from {0} where ID ={1}", TABLE_NAME, id);
                 OpenConnection();
                 base.BeginTrans();
-                identity = this.ExecuteTransactionNonQuery(sql);
+                res = this.ExecuteTransactionNonQuery(sql);
                 base.CommitTrans();
             }
             catch
@@ -94,7 +94,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             {
                 base.CloseConnection();
             }
-            return identity;
+            return res;
         }
 
         public TeamworkTime get(int id)
@@ -246,7 +246,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
 
         private int save(TeamworkTime time, bool result_flag)
         {
-            int identity = -1;
+            int res = -1;
 
             try
             {
@@ -269,11 +269,11 @@ time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQLDateLong(), time.
                 base.BeginTrans();
                 if (result_flag)
                 {
-                    identity = this.InsertTransactionDataAndGetIdentity(sql);
+                    res = this.InsertTransactionDataAndGetIdentity(sql);
                 }
                 else
                 {
-                    identity = this.ExecuteTransactionNonQuery(sql);
+                    res = this.ExecuteTransactionNonQuery(sql);
                 }
                 base.CommitTrans();
             }
@@ -286,7 +286,7 @@ time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQLDateLong(), time.
             {
                 base.CloseConnection();
             }
-            return identity;
+            return res;
         }
 
         public List<TeamworkTime> get(DataTable table)

@@ -48,12 +48,12 @@ namespace WelleNex.BusinessLayer.Teamwork
                 OpenConnection();
 
                 //[Employee_ID],[Date],[Period],[Work],[Cleared],[Entry_ID],[Bill_ID]
-                string insertSql = string.Format("update {0} set [Employee_ID]={1},[Date]={2},[Period]='{3}',[Work]='{4}',[Cleared]={5},[Entry_ID]={6},[Bill_ID]={7} where ID={8}",
+                string updateSql = string.Format("update {0} set [Employee_ID]={1},[Date]={2},[Period]='{3}',[Work]='{4}',[Cleared]={5},[Entry_ID]={6},[Bill_ID]={7} where ID={8}",
                                                 TABLE_NAME,
                                                 time.Employee_ID, time.Date.ToSQLDateLong(), time.Peroid.to_timeSpan_string(), time.Work.CleanSql(),
                                                 time.Cleared, time.Entry_ID, time.Bill_ID, time.ID);
                 BeginTrans();
-                NoOfRowsEffected = ExecuteTransactionNonQuery(insertSql);
+                NoOfRowsEffected = ExecuteTransactionNonQuery(updateSql);
                 CommitTrans();
             }
             catch
@@ -79,9 +79,9 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 OpenConnection();
 
-                string insertSql = string.Format("update {0} set [Bill_ID]={1} where Bill_ID={2}", TABLE_NAME, -1, billId);
+                string updateSql = string.Format("update {0} set [Bill_ID]={1} where Bill_ID={2}", TABLE_NAME, -1, billId);
                 BeginTrans();
-                NoOfRowsEffected = ExecuteTransactionNonQuery(insertSql);
+                NoOfRowsEffected = ExecuteTransactionNonQuery(updateSql);
                 CommitTrans();
             }
             catch
@@ -106,10 +106,10 @@ namespace WelleNex.BusinessLayer.Teamwork
             try
             {
                 OpenConnection();
-                string insertSql = string.Format("update {0} set [Cleared]={1}, [Bill_ID]={2} where Bill_ID={3}",
+                string updateSql = string.Format("update {0} set [Cleared]={1}, [Bill_ID]={2} where Bill_ID={3}",
                                                 TABLE_NAME, false, -1, billId);
                 BeginTrans();
-                NoOfRowsEffected = ExecuteTransactionNonQuery(insertSql);
+                NoOfRowsEffected = ExecuteTransactionNonQuery(updateSql);
                 CommitTrans();
             }
             catch
@@ -272,8 +272,8 @@ namespace WelleNex.BusinessLayer.Teamwork
         {
             try
             {
-                bool vald = table_exist(TABLE_NAME);
-                if (!vald)
+                bool exists = table_exist(TABLE_NAME);
+                if (!exists)
                 {
                     //hat das table noch nicht, deshalb anlegen
                     create_table();
