@@ -80,8 +80,8 @@ namespace WelleNex.BusinessLayer.Access.Code
             var ds = new DataSet();
             try
             {
-                var cmd = new OleDbDataAdapter(Query, Conn);
-                cmd.Fill(ds);
+                var adapter = new OleDbDataAdapter(Query, Conn);
+                adapter.Fill(ds);
             }
             catch (Exception ex)
             {
