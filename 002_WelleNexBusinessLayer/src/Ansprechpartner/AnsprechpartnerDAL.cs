@@ -294,9 +294,9 @@ namespace WelleNex.BusinessLayer.Ansprechpartner
 
         private void UpdateDataFieds()
         {
-            string relationshipQuery = "select * from Ansprechpartner";
+            string selectQuery = "select * from Ansprechpartner";
             LowDA.OpenConnection();
-            var dt = LowDA.GetDataTable(relationshipQuery);
+            var dt = LowDA.GetDataTable(selectQuery);
             if (!dt.ColumnExistsInTable("FremdID"))
             {
                 try
