@@ -104,14 +104,14 @@ namespace WelleNex.BusinessLayer.Product
 
             foreach (int id in productIDs)
             {
-                DocumentItem td = new DocumentItem();
-                List<DocumentItem> tempList = documentItems.Cast<DocumentItem>().Where(i => i.ProductID == id).ToList<DocumentItem>();
-                td.ProductID = id; td.Quantitiy = tempList[0].Quantitiy;
+                DocumentItem distinctItem = new DocumentItem();
+                List<DocumentItem> productItems = documentItems.Cast<DocumentItem>().Where(i => i.ProductID == id).ToList<DocumentItem>();
+                distinctItem.ProductID = id; distinctItem.Quantitiy = productItems[0].Quantitiy;
 
-                for (int i = 1; i < tempList.Count; i++)
-                    td.Quantitiy += tempList[i].Quantitiy;
+                for (int i = 1; i < productItems.Count; i++)
+                    distinctItem.Quantitiy += productItems[i].Quantitiy;
 
-                distinctStockItems.Add(td);
+                distinctStockItems.Add(distinctItem);
             }
             #endregion
 
