@@ -100,12 +100,12 @@ namespace WelleNex.BusinessLayer.Product
            
             #region distinct
             IEnumerable<int> productIDs =
-                documentItems.Cast<DocumentItem>().Where(i => i.ProductID > 0).Select(i => i.ProductID).Distinct();
+                documentItems.Where(i => i.ProductID > 0).Select(i => i.ProductID).Distinct();
 
             foreach (int id in productIDs)
             {
                 DocumentItem distinctItem = new DocumentItem();
-                List<DocumentItem> productItems = documentItems.Cast<DocumentItem>().Where(i => i.ProductID == id).ToList<DocumentItem>();
+                List<DocumentItem> productItems = documentItems.Where(i => i.ProductID == id).ToList<DocumentItem>();
                 distinctItem.ProductID = id; distinctItem.Quantitiy = productItems[0].Quantitiy;
 
                 for (int i = 1; i < productItems.Count; i++)
@@ -118,7 +118,7 @@ namespace WelleNex.BusinessLayer.Product
             #region nach Stock Artikel nur filtern
             ProductDal dal = new ProductDal(WelleNex.BusinessLayer.Common.CommonCode.FullPathDataSource);
             List<DocumentItem> stockItems =
-                distinctStockItems.Cast<DocumentItem>().Where(i => dal.GetProductByID(i.ProductID).UseStock == true).ToList<DocumentItem>();
+                distinctStockItems.Where(i => dal.GetProductByID(i.ProductID).UseStock == true).ToList<DocumentItem>();
             #endregion
 
 
