@@ -21,7 +21,7 @@ namespace WelleNex.BusinessLayer.Ansprechpartner
 
         private Ansprechpartner LoadAnsprechpartnerFromDataReader(System.Data.IDataReader reader)
         {
-            var ansprechpartner = new Ansprechpartner
+            return new Ansprechpartner
                                       {
 
                                           ID = reader.Get<int>("ID"),
@@ -51,8 +51,6 @@ namespace WelleNex.BusinessLayer.Ansprechpartner
                                           Firma = reader.Get<string>("Firma")
 
                                       };
-
-            return ansprechpartner;
         }
         #endregion
 
