@@ -7,7 +7,6 @@ using System.Data.OleDb;
 using WelleNex.BusinessLayer.Common;
 using WelleNex.BusinessLayer.Access.Code;
 using WelleNex.BusinessLayer.ExceptionHandler;
-using SettingPath = System.Windows.Forms.Application;
 
 namespace WelleNex.BusinessLayer.Teamwork
 {
