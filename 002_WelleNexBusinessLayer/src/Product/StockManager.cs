@@ -100,25 +100,25 @@ namespace WelleNex.BusinessLayer.Product
            
             #region distinct
             IEnumerable<int> productIDs =
-                documentItems.Cast<DocumentItem>().Where(i => i.ProductID > 0).Select(i => i.ProductID).Distinct();
+                documentItems.Where(i => i.ProductID > 0).Select(i => i.ProductID).Distinct();
 
             foreach (int id in productIDs)
             {
-                DocumentItem td = new DocumentItem();
-                List<DocumentItem> tempList = documentItems.Cast<DocumentItem>().Where(i => i.ProductID == id).ToList<DocumentItem>();
-                td.ProductID = id; td.Quantitiy = tempList[0].Quantitiy;
+                DocumentItem distinctItem = new DocumentItem();
+                List<DocumentItem> productItems = documentItems.Where(i => i.ProductID == id).ToList<DocumentItem>();
+                distinctItem.ProductID = id; distinctItem.Quantitiy = productItems[0].Quantitiy;
 
-                for (int i = 1; i < tempList.Count; i++)
-                    td.Quantitiy += tempList[i].Quantitiy;
+                for (int i = 1; i < productItems.Count; i++)
+                    distinctItem.Quantitiy += productItems[i].Quantitiy;
 
-                distinctStockItems.Add(td);
+                distinctStockItems.Add(distinctItem);
             }
             #endregion
 
             #region nach Stock Artikel nur filtern
             ProductDal dal = new ProductDal(WelleNex.BusinessLayer.Common.CommonCode.FullPathDataSource);
             List<DocumentItem> stockItems =
-                distinctStockItems.Cast<DocumentItem>().Where(i => dal.GetProductByID(i.ProductID).UseStock == true).ToList<DocumentItem>();
+                distinctStockItems.Where(i => dal.GetProductByID(i.ProductID).UseStock == true).ToList<DocumentItem>();
             #endregion
 
 

@@ -7,7 +7,6 @@ using System.Data.OleDb;
 using WelleNex.BusinessLayer.Common;
 using WelleNex.BusinessLayer.Access.Code;
 using WelleNex.BusinessLayer.ExceptionHandler;
-using SettingPath = System.Windows.Forms.Application;
 
 namespace WelleNex.BusinessLayer.Teamwork
 {
@@ -28,9 +27,8 @@ namespace WelleNex.BusinessLayer.Teamwork
         /// <param name="db_path"></param>
         public TeamworkEntryAccess(string db_path)
         {
-            string connString =
+            this.ConnString =
                 String.Format(CONNECTION_STRING_TEMPLATE, db_path);
-            this.ConnString = connString;
         }
         #endregion
 
@@ -68,7 +66,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string new_connection = OpenConnection();
+                OpenConnection();
 
                 string sql_update =
                   string.Format("update TeamworkEntry set Name='{0}',Description='{1}',Status={2},Category_ID={3},Urgent={4},Editor_ID={5} where ID={6}",
@@ -145,12 +143,12 @@ namespace WelleNex.BusinessLayer.Teamwork
             #endregion
 
             #region TeamworkSolution Löschen
-            TeamworkSolutionAccess ac = null;
+            TeamworkSolutionAccess sol = null;
 
             try
             {
-                ac = new TeamworkSolutionAccess(CommonCode.FullPathDataSource);
-                ac.delete_from_entry(id);
+                sol = new TeamworkSolutionAccess(CommonCode.FullPathDataSource);
+                sol.delete_from_entry(id);
             }
             catch
             {
@@ -158,7 +156,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             }
             finally
             {
-                ac = null;
+                sol = null;
             }
             #endregion
 
@@ -166,7 +164,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
 
                 string sqlStatement = string.Format("delete from {0} where ID ={1}", TABLE_NAME, id);
-                string new_connection = OpenConnection();
+                OpenConnection();
 
                 BeginTrans();
                 res = ExecuteTransactionNonQuery(sqlStatement);
@@ -202,7 +200,7 @@ namespace WelleNex.BusinessLayer.Teamwork
                 string sqlStatement =
         string.Format("select * from TeamworkEntry where ID={0}", id);
 
-                string new_connection = OpenConnection();
+                OpenConnection();
 
                 DataTable table = GetDataTable(sqlStatement);
 
@@ -236,7 +234,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             try
             {
                 string sqlStatement = "select * from TeamworkEntry";
-                string new_connection = OpenConnection();
+                OpenConnection();
 
                 DataTable table = GetDataTable(sqlStatement);
 
@@ -262,13 +260,13 @@ namespace WelleNex.BusinessLayer.Teamwork
         /// <returns>Ergenis</returns>
         public DataTable get_table()
         {
-            DataTable result_list = null;
+            DataTable table = null;
 
             try
             {
                 string sqlStatement = "select * from TeamworkEntry";
-                string new_connection = OpenConnection();
-                result_list = GetDataTable(sqlStatement);
+                OpenConnection();
+                table = GetDataTable(sqlStatement);
             }
             catch
             {
@@ -279,7 +277,7 @@ namespace WelleNex.BusinessLayer.Teamwork
                 CloseConnection();
             }
 
-            return result_list;
+            return table;
         }
         #endregion
 
@@ -292,7 +290,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string new_connction = OpenConnection();
+                OpenConnection();
 
                 BeginTrans();
                 ExecuteTransactionNonQuery(sqlStatement);
@@ -363,7 +361,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string new_connection = OpenConnection();
+                OpenConnection();
 
                 string sql_insert =
                   string.Format("insert into TeamworkEntry (Name,Description,Status,Category_ID,Urgent,Editor_ID) values ('{0}','{1}',{2},{3},{4},{5});",
@@ -453,16 +451,16 @@ namespace WelleNex.BusinessLayer.Teamwork
                         #endregion 
                         
                         #region Team Rechte
-                        TeamZuordnungAccess z = null;
+                        TeamZuordnungAccess zuordnung = null;
 
                         try
                         {
-                            z = new TeamZuordnungAccess(CommonCode.FullPathDataSource);
-                            entry.Communitys = z.get(entry.ID);
+                            zuordnung = new TeamZuordnungAccess(CommonCode.FullPathDataSource);
+                            entry.Communitys = zuordnung.get(entry.ID);
                         }
                         finally
                         {
-                            z = null;
+                            zuordnung = null;
                         }
                         #endregion
                     }

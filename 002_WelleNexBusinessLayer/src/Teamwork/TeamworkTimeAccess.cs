@@ -17,8 +17,7 @@ namespace WelleNex.BusinessLayer.Teamwork
         private const string TABLE_NAME = "TeamworkTime";
         public TeamworkTimeAccess(string db_path)
         {           
-            string acces_string = string.Format(CONNECTION_STRING_TEMPLATE, db_path);
-            this.ConnString = acces_string;
+            this.ConnString = string.Format(CONNECTION_STRING_TEMPLATE, db_path);
         }
 
         public string Tablename
@@ -42,14 +41,14 @@ namespace WelleNex.BusinessLayer.Teamwork
 
         public int update(TeamworkTime time)
         {
-            int identity = -1;
+            int res = -1;
             try
             {
-                string outError = OpenConnection();
+                OpenConnection();
                 string sql = string.Format("UPDATE TeamworkTime SET [Employee_ID]={0},[Date]={1},[Category]={2},[Start]={3},[End]={4},[Break]='{5}',[Work]='{6}' WHERE [ID]={7}",
 time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQLDateLong(), time.End.ToSQLDateLong(), time.Break.to_timeSpan_string(), time.Work.CleanSql(), time.ID);
                 base.BeginTrans();
-                identity = this.ExecuteTransactionNonQuery(sql);
+                res = this.ExecuteTransactionNonQuery(sql);
                 base.CommitTrans();
             }
             catch
@@ -61,7 +60,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             {
                 base.CloseConnection();
             }
-            return identity;
+            return res;
         }
 
         public int try_update_save(TeamworkTime time)
@@ -77,13 +76,13 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
 
         public int delete(int id)
         {
-            int identity = -1;
+            int res = -1;
             try
             {
                 string sql = string.Format("delete from {0} where ID ={1}", TABLE_NAME, id);
-                string outError = OpenConnection();
+                OpenConnection();
                 base.BeginTrans();
-                identity = this.ExecuteTransactionNonQuery(sql);
+                res = this.ExecuteTransactionNonQuery(sql);
                 base.CommitTrans();
             }
             catch
@@ -95,7 +94,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             {
                 base.CloseConnection();
             }
-            return identity;
+            return res;
         }
 
         public TeamworkTime get(int id)
@@ -104,7 +103,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = string.Format("select * from TeamworkTime where ID={0}", id);
-                string outError = OpenConnection();
+                OpenConnection();
 
                 DataTable table = base.GetDataTable(sql);
                 List<TeamworkTime> val_list = get(table);
@@ -128,7 +127,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = string.Format("select * from {0} where Employee_ID={1} and Category=2", TABLE_NAME, employee_id);
-                string outError = OpenConnection();
+                OpenConnection();
 
                 DataTable table = base.GetDataTable(sql);
                 ret = get(table);
@@ -150,7 +149,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = string.Format("select * from {0} where Employee_ID={1}", TABLE_NAME, employee_id);
-                string outError = OpenConnection();
+                OpenConnection();
 
                 DataTable table = base.GetDataTable(sql);
                 ret = get(table);
@@ -172,7 +171,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = string.Format("select * from {0}", TABLE_NAME);
-                string outError = OpenConnection();
+                OpenConnection();
 
                 DataTable table = base.GetDataTable(sql);
                 ret = get(table);
@@ -194,7 +193,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             try
             {
                 string sql = "select * from TeamworkTime";
-                string outError = OpenConnection();
+                OpenConnection();
                 table = base.GetDataTable(sql);
             }
             catch
@@ -213,7 +212,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
             string sql = "create table TeamworkTime (ID COUNTER CONSTRAINT PrimaryKey PRIMARY KEY,Employee_ID long,[Date] DATETIME NOT NULL DEFAULT NOW(),[Category] long,[Start] DATETIME NOT NULL DEFAULT NOW(),[End] DATETIME NOT NULL DEFAULT NOW(),[Break] text(255),[Work] text(255))";
             try
             {
-                string outError = OpenConnection();
+                OpenConnection();
                 base.BeginTrans();
                 this.ExecuteTransactionNonQuery(sql);
                 base.CommitTrans();
@@ -247,7 +246,7 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
 
         private int save(TeamworkTime time, bool result_flag)
         {
-            int identity = -1;
+            int res = -1;
 
             try
             {
@@ -264,17 +263,17 @@ time.Employee_ID, time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQ
 
             try
             {
-                string outError = OpenConnection();
+                OpenConnection();
                 string sql = string.Format("INSERT INTO TeamworkTime ([Date],[Category],[Start],[End],[Break],[Work],[Employee_ID]) VALUES ({0},{1},{2},{3},'{4}','{5}',{6});",
 time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQLDateLong(), time.End.ToSQLDateLong(), time.Break.to_timeSpan_string(), time.Work.CleanSql(), time.Employee_ID);
                 base.BeginTrans();
                 if (result_flag)
                 {
-                    identity = this.InsertTransactionDataAndGetIdentity(sql);
+                    res = this.InsertTransactionDataAndGetIdentity(sql);
                 }
                 else
                 {
-                    identity = this.ExecuteTransactionNonQuery(sql);
+                    res = this.ExecuteTransactionNonQuery(sql);
                 }
                 base.CommitTrans();
             }
@@ -287,7 +286,7 @@ time.Date.ToSQLDateLong(), (int)time.Category, time.Start.ToSQLDateLong(), time.
             {
                 base.CloseConnection();
             }
-            return identity;
+            return res;
         }
 
         public List<TeamworkTime> get(DataTable table)

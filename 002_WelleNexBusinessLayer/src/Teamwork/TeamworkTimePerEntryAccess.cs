@@ -21,8 +21,7 @@ namespace WelleNex.BusinessLayer.Teamwork
 
         public TeamworkTimePerEntryAccess(string db_path)
         {
-            string db = string.Format(CONNECTION_STRING_TEMPLATE, db_path);
-            this.ConnString = db;
+            this.ConnString = string.Format(CONNECTION_STRING_TEMPLATE, db_path);
 
             check_table();
         }
@@ -46,15 +45,15 @@ namespace WelleNex.BusinessLayer.Teamwork
             int NoOfRowsEffected = -1;
             try
             {
-                string connStr = OpenConnection();
+                OpenConnection();
 
                 //[Employee_ID],[Date],[Period],[Work],[Cleared],[Entry_ID],[Bill_ID]
-                string insertSql = string.Format("update {0} set [Employee_ID]={1},[Date]={2},[Period]='{3}',[Work]='{4}',[Cleared]={5},[Entry_ID]={6},[Bill_ID]={7} where ID={8}",
+                string updateSql = string.Format("update {0} set [Employee_ID]={1},[Date]={2},[Period]='{3}',[Work]='{4}',[Cleared]={5},[Entry_ID]={6},[Bill_ID]={7} where ID={8}",
                                                 TABLE_NAME,
                                                 time.Employee_ID, time.Date.ToSQLDateLong(), time.Peroid.to_timeSpan_string(), time.Work.CleanSql(),
                                                 time.Cleared, time.Entry_ID, time.Bill_ID, time.ID);
                 BeginTrans();
-                NoOfRowsEffected = ExecuteTransactionNonQuery(insertSql);
+                NoOfRowsEffected = ExecuteTransactionNonQuery(updateSql);
                 CommitTrans();
             }
             catch
@@ -78,11 +77,11 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string connStr = OpenConnection();
+                OpenConnection();
 
-                string insertSql = string.Format("update {0} set [Bill_ID]={1} where Bill_ID={2}", TABLE_NAME, -1, billId);
+                string updateSql = string.Format("update {0} set [Bill_ID]={1} where Bill_ID={2}", TABLE_NAME, -1, billId);
                 BeginTrans();
-                NoOfRowsEffected = ExecuteTransactionNonQuery(insertSql);
+                NoOfRowsEffected = ExecuteTransactionNonQuery(updateSql);
                 CommitTrans();
             }
             catch
@@ -106,11 +105,11 @@ namespace WelleNex.BusinessLayer.Teamwork
 
             try
             {
-                string connStr = OpenConnection();
-                string insertSql = string.Format("update {0} set [Cleared]={1}, [Bill_ID]={2} where Bill_ID={3}",
+                OpenConnection();
+                string updateSql = string.Format("update {0} set [Cleared]={1}, [Bill_ID]={2} where Bill_ID={3}",
                                                 TABLE_NAME, false, -1, billId);
                 BeginTrans();
-                NoOfRowsEffected = ExecuteTransactionNonQuery(insertSql);
+                NoOfRowsEffected = ExecuteTransactionNonQuery(updateSql);
                 CommitTrans();
             }
             catch
@@ -147,7 +146,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             try
             {
                 string sql = string.Format("delete from {0} where ID ={1}", TABLE_NAME, id);
-                string connStr = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 NoOfRowsEffected = ExecuteTransactionNonQuery(sql);
                 CommitTrans();
@@ -173,7 +172,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 string query = string.Format("select * from TeamworkTimePerEntry where ID={0}", id);
 
-                string connStr = OpenConnection();
+                OpenConnection();
                 DataTable table = GetDataTable(query);
 
                 List<TeamworkTimePerEntry> entries = get(table);
@@ -194,7 +193,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 string query = string.Format("select * from {0} where Entry_ID={1}", TABLE_NAME, entry_id);
 
-                string connStr = OpenConnection();
+                OpenConnection();
                 DataTable table = GetDataTable(query);
 
                 retVal = get(table);
@@ -215,7 +214,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 string query = string.Format("select * from {0} where Employee_ID={1}", TABLE_NAME, employee_id);
 
-                string connStr = OpenConnection();
+                OpenConnection();
                 DataTable table = GetDataTable(query);
 
                 retVal = get(table);
@@ -236,7 +235,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 string query = "select * from " + TABLE_NAME;
 
-                string connStr = OpenConnection();
+                OpenConnection();
                 dt = GetDataTable(query);
             }
             catch { throw; }
@@ -253,7 +252,7 @@ namespace WelleNex.BusinessLayer.Teamwork
                                                         + "Entry_ID long,Employee_ID long,[Date] DATETIME NOT NULL,[Period] text(15),[Work] text(255),[Cleared] YESNO,[Bill_ID] long)";
             try
             {
-                string connStr = OpenConnection();
+                OpenConnection();
                 BeginTrans();
                 ExecuteTransactionNonQuery(sql);
                 CommitTrans();
@@ -273,8 +272,8 @@ namespace WelleNex.BusinessLayer.Teamwork
         {
             try
             {
-                bool vald = table_exist(TABLE_NAME);
-                if (!vald)
+                bool exists = table_exist(TABLE_NAME);
+                if (!exists)
                 {
                     //hat das table noch nicht, deshalb anlegen
                     create_table();
@@ -327,7 +326,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             {
                 try
                 {
-                    string connStr = OpenConnection();
+                    OpenConnection();
                     BeginTrans();
 
                     string sql = "ALTER TABLE " + TABLE_NAME + " ADD COLUMN [Bill_ID] long"; 
@@ -357,7 +356,7 @@ namespace WelleNex.BusinessLayer.Teamwork
             check_table();
             try
             {
-                string connStr = OpenConnection();
+                OpenConnection();
 
                 string insertSql = string.Format("insert into {0} ([Employee_ID],[Entry_ID],[Date],[Period],[Work],[Cleared],[Bill_ID]) values ({1},{2},{3},'{4}','{5}',{6},{7})",
                                                TABLE_NAME, time.Employee_ID, time.Entry_ID,
